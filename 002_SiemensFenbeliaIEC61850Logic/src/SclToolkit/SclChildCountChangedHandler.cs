@@ -1,0 +1,8 @@
+namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
+{
+	/// <summary>
+	/// Für Event-Features. 
+	/// </summary>
+	public delegate void SclChildCountChangedHandler(ChildCountChangedEventArgs eargs);
+
+}
