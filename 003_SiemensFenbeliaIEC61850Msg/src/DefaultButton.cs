@@ -34,6 +34,10 @@ namespace Siemens.Fenbelia.IEC61850Msg
     /// <summary>
     /// No       
     /// </summary>
-    No
+    No,
+    // The first, the second or no default button of the shown set, as in MessageBoxDefaultButton.
+    Button1,
+    Button2,
+    None
   }
 }

@@ -74,6 +74,15 @@ namespace Siemens.Fenbelia.IEC61850Msg
             case DefaultButton.No:
                ActiveControl = m_Button_No;
                break;
+            // Button1 keeps the first button that ShowDialogBox made active; the second button of
+            // each set is its CancelButton; None leaves Enter without a button.
+            case DefaultButton.Button2:
+               ActiveControl = (Button)CancelButton;
+               break;
+            case DefaultButton.None:
+               AcceptButton = null;
+               ActiveControl = m_MessageBox;
+               break;
          }
       }
       
