@@ -3,7 +3,6 @@ using Siemens.PTD.CommandHandling;
 using Siemens.PTD;
 using Siemens.Siprotec.SclNET;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
-using Siemens.Fenbelia.IEC61850Logic.ScdModel;
 
 
 namespace Siemens.Fenbelia.IEC61850Logic.Commands

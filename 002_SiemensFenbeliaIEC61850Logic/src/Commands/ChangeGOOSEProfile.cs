@@ -8,7 +8,6 @@ using Siemens.Fenbelia.IEC61850Logic.ConfPresets;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
-using Siemens.PTD.Collections;
 using Siemens.PTD.CommandHandling;
 using Siemens.Siprotec.SclNET;
 

@@ -7,7 +7,6 @@ using Siemens.Fenbelia.IEC61850Logic.SclCheck;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
 using Siemens.Siprotec.SclNET;
-using Siemens.PTD.Collections;
 using Siemens.PTD.CommandHandling;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Commands

@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Specialized;
 
-using Siemens.EVDAVIO;
-using Siemens.EVDAVIO.CommandHandling;
+using Siemens.PTD;
+using Siemens.PTD.CommandHandling;
 using Siemens.Siprotec.SclNET;
 using Siemens.Fenbelia.IEC61850Logic.Control;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;

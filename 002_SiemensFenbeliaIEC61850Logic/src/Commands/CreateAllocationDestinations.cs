@@ -2,7 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.Collections;
 
-using Siemens.EVDAVIO.CommandHandling;
+using Siemens.PTD.CommandHandling;
 using Siemens.Siprotec.SclNET;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Logic.Control;

@@ -68,6 +68,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			get { return m_newAllocation; }
 		}
 
+		/// <summary>True after Execute when every source FCDA already existed, so no new source
+		/// connection was created: the allocation is already there.</summary>
+		public bool RedundantAllocationExists
+		{
+			get { return m_NewFCDAsNecessary && m_newAllocation != null && !m_newAllocation.HasLConnections; }
+		}
+
 		public bool InitErrorDueToCommandCount
 		{
 			get { return m_initErrorDueToCommandCount; }

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Collections.Specialized;
 using Siemens.PTD.CommandHandling;
-using Siemens.PTD.Utility;
 using Siemens.Siprotec.SclNET;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;

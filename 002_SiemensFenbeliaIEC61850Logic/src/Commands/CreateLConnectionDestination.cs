@@ -6,7 +6,6 @@ using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Siprotec.SclNET;
-using Siemens.Siprotec.SclNET.Interfaces;
 using Siemens.Fenbelia.IEC61850Msg;
 using PTD = Siemens.PTD;
 

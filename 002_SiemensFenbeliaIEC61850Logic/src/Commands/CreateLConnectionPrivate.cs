@@ -78,7 +78,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             return false;
          // The internal address is computed from the alloc object now and stored as text for
          // Execute.
-         return Initialize(destObj.LNBase, TextHelper.CreateIntAdr(destObj), application);
+         return Initialize(destObj.LNBase, Helpers.TextHelper.CreateIntAdr(destObj), application);
       }
 
       public bool Initialize(SclLNBase lnBase, string IntAdr, ApplicationBase application)

@@ -3,7 +3,6 @@ using System.Diagnostics;
 
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Siprotec.SclNET;
-using Siemens.Siprotec.SclNET.Interfaces;
 using PTD = Siemens.PTD;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Commands

@@ -353,7 +353,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 return null;
             }
 
-            Siprotec.SclNET.SclContainer[] refContainers =
+            System.Collections.ArrayList refContainers =
                 SclTools.SclObjectFinder.GetReferencingContainersByType(ap, Siprotec.SclNET.SclClassIdNet.Connected);
 
             foreach(Siprotec.SclNET.SclConnectedAP connAp in refContainers)

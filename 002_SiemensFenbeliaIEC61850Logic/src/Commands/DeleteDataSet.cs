@@ -1,12 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Siemens.PTD.CommandHandling;
-using Siemens.PTD.Utilities;
-using Siemens.Siprotec.Common.Logic.DataModels.FileXfraDomain;
-using Siemens.Siprotec.Common.Logic.DataModels.CommDomain;
-using Siemens.Siprotec.Common.Logic.DataModels.TopologyDomain;
-using Siemens.Siprotec.ObjectManagement.Logic.DataModel.ObjectDataManager;
-using Siemens.Siprotec.ObjectManagement.Logic.DataModel.ObjectDataManager.ReferenzRemover;
 using Siemens.Fenbelia.IEC61850Logic.Control;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;

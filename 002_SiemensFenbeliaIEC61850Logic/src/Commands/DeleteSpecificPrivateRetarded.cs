@@ -2,9 +2,7 @@ using System;
 using System.Windows.Forms;
 using Siemens.PTD.CommandHandling;
 
-using Siemens.Siprotec.ObjectManagement.Logic.DataModel.ObjectDataManager;
 
-using Siemens.PTD.Utilities;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Siprotec.SclNET;

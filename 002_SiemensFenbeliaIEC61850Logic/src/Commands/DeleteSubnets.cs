@@ -3,7 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 using Siemens.PTD.CommandHandling;
 
-using Siemens.PTD.Utilities;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Siprotec.SclNET;
 

@@ -8,8 +8,6 @@ using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Msg;
 using Siemens.PTD.CommandHandling;
-using Siemens.PTD.Utilities;
-using Siemens.Siprotec.ObjectManagement.Logic.DataModel.ObjectDataManager;
 using Siemens.Siprotec.SclNET;
 
 
@@ -88,7 +86,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 					, ap2iptable.Count
 					, out freeIPs);
 
-				if(IPErrorCode.Success != retCode)
+				if(IPErrorCode.None != retCode)
 				{
 					base.ErrorMessage = "IPErrorCode." + retCode.ToString();
 					m_ErrorCode = MessageBoxIcon.Error;
@@ -103,7 +101,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 				ArrayList APs = new ArrayList(ap2iptable.Keys);
 				foreach(string ied_and_ap in APs)
 					// Prüfung auf gültige IP-Adresse
-					if(IPErrorCode.Success == IPControlling.ValidateIP(ap2iptable[ied_and_ap], SubnetworkTools.GetDefaultSubnetMask(subnet), out ip))
+					if(IPErrorCode.None == IPControlling.ValidateIP(ap2iptable[ied_and_ap], SubnetworkTools.GetDefaultSubnetMask(subnet), out ip))
 					{
 						// Eintrag ist OK 
 						// IP-Adresse aus der Liste der freien entfernen

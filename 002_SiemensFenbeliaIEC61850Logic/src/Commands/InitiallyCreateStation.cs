@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using Siemens.Siprotec.SclNET;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
-using Siemens.Fenbelia.IEC61850Logic.ViewModelObjects;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Commands
 {

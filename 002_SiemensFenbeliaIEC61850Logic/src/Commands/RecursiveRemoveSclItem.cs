@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.PTD.CommandHandling;
-using Siemens.PTD.Common.CS;
 using Siemens.Siprotec.SclNET;
 
 

@@ -105,7 +105,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.ConfPresets
             Siemens.Fenbelia.IEC61850Logic.Helpers.IPErrorCode errorCodE = Siemens.Fenbelia.IEC61850Logic.Helpers.IPControlling.ValidateIP(s,
                                                                                                                                        string.Empty,
                                                                                                                                        out s);
-            m_preset.CommunicationPresets.SubnetworkPreset.AutoAddressStartAddress = errorCodE == Siemens.Fenbelia.IEC61850Logic.Helpers.IPErrorCode.ERR_NO_ERROR ? s : "172.16.0.1";
+            m_preset.CommunicationPresets.SubnetworkPreset.AutoAddressStartAddress = errorCodE == Siemens.Fenbelia.IEC61850Logic.Helpers.IPErrorCode.None ? s : "172.16.0.1";
 
             return true;
         }

@@ -47,6 +47,17 @@ namespace Siemens.Fenbelia.IEC61850Logic.ConfPresets
         public ReportPresets ReportPreset = new ReportPresets();
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public GOOSEPresets GOOSEPreset = new GOOSEPresets();
+        [XmlElement(Form=XmlSchemaForm.Unqualified)]
+        public IEDPresets IEDPresetContainer = new IEDPresets();
+    }
+
+    /// <summary>
+    /// Address values written into the Address of a new connected access point.
+    /// </summary>
+    public class IEDPresets
+    {
+        [XmlElement(Form=XmlSchemaForm.Unqualified)] public string AddressIP = string.Empty;
+        [XmlElement(Form=XmlSchemaForm.Unqualified)] public string AddressSubnet = "255.255.255.0";
     }
 
     public class GOOSEPresets

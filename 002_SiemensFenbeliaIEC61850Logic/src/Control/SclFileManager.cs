@@ -50,7 +50,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 		private SclFile m_ScdFile=null;
 		private string m_ScdPath=string.Empty;
 		private Siemens.Fenbelia.IEC61850Logic.ProjectFile.ProjectFileManager m_projectFileManager=
-			ProjectFile.ProjectFileManager.Instance;
+			Siemens.Fenbelia.IEC61850Logic.ProjectFile.ProjectFileManager.Instance;
 
 		/// <summary>Die Struktur des Scd-Files aufgebaut im SCL-Toolkit Framework</summary>
 		public ProjectFile.ProjectFileManager ProjectFile

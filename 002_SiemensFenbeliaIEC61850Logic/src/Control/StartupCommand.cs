@@ -5,7 +5,6 @@ using Siemens.Siprotec.SclNET;
 using Siemens.Fenbelia.IEC61850Logic;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
-using Siemens.Fenbelia.IEC61850Logic.LogicManager;
 using Siemens.Fenbelia.IEC61850SharedReporterPage;
 using Siemens.Fenbelia.IEC61850Msg;
 

@@ -902,7 +902,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
             foreach (ApplicationBase application in ApplicationBase.GetApplications())
             {
                 // Only primary and Siemens GOOSE applications have their allocations checked.
-                if (application.AppType != ApplicationType.PrimaryApplication &&
+                if (application.AppType != ApplicationType.SiemensDataSetApplication &&
                     application.AppType != ApplicationType.GooseSiemensApplication)
                     continue;
 

@@ -128,6 +128,19 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
         /// Reads exactly the first six bytes; a shorter array throws. The buffer is only read
         /// despite ref. The register is returned without the final inversion.
         /// </summary>
+        /// <summary>
+        /// Increments the address by one (p_MacAddr[5] LSB); null after the last address.
+        /// </summary>
+        public static void AddrInc(ref byte[] p_MacAddr)
+        {
+            for (int i = p_MacAddr.Length - 1; i >= 0; i--)
+            {
+                if (++p_MacAddr[i] != 0)
+                    return;
+            }
+            p_MacAddr = null;
+        }
+
         public static uint CalcCRC32(ref byte[] r_buffer)
         {
             uint rCRC = 0xffffffff;

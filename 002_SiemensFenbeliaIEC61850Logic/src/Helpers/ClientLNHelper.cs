@@ -84,7 +84,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             ArrayList listOfAllocatedIeds = new ArrayList();
 			StringCollection existingClientLnNames = new StringCollection();
 			// check how many different LNs the dataset is published on
-			foreach (Allocation alloc in AllocTools.GetAllocations(appBase, dataSet))
+			foreach (Allocation alloc in AllocTools.GetAllocations(appBase, new SclDataSet[] { dataSet }))
 			{
 				if (alloc.DestinationLNBase != null)
 				{

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using PTD.CommandManager;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Helpers
 {

@@ -1,9 +1,7 @@
 using System;
 using Microsoft.Win32;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
-using Siemens.Fenbelia.IEC61850Logic.ObjectModellProperties;
 using Siemens.Siprotec.SclNET;
-using Siemens.PTD.Utilities;
 
 
 

@@ -5,7 +5,6 @@ using System.Text;
 
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Siprotec.SclNET;
-using Siemens.Fenbelia.IEC61850Logic.Globals;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Helpers {
 	/// <summary>

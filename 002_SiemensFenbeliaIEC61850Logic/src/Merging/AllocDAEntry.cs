@@ -1,9 +1,7 @@
 using System;
 using System.Text;
-using Siemens.Fenbelia.CMW.Interfaces;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
-using Siemens.Fenbelia.IEC61850Logic.ConfigurationEngine;
 using Siemens.Siprotec.SclNET;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Merging

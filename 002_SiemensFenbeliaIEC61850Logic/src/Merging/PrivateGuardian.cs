@@ -4,7 +4,6 @@ using System.Collections;
 using Siemens.Siprotec.SclNET;
 using Siemens.PTD;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
-using Siemens.Fenbelia.IEC61850Logic.GUIDs;
 using Siemens.Fenbelia.IEC61850Logic.Control;
 
 

@@ -1,6 +1,4 @@
 using System;
-using Siemens.Fenbelia.IEC61850Log;
-using Siemens.Fenbelia.IEC61850Logic.SCLMessages;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Msg;
 using Siemens.Fenbelia.IEC61850SharedReporterPage;
@@ -93,7 +91,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 				// The subnet starts a new group only for report, Siemens GOOSE and third-party
 				// sampled value applications. For other types, entries on different subnets stay
 				// in one group.
-				if (entry.ApplicationType == ApplicationType.Report || ApplicationType.GooseSiemensApplication == entry.ApplicationType || ApplicationType.SampledValue3rdPartyApplication == entry.ApplicationType)
+				if (entry.ApplicationType == ApplicationType.ReportSiemensApplication || ApplicationType.GooseSiemensApplication == entry.ApplicationType || ApplicationType.SampledValue3rdPartyApplication == entry.ApplicationType)
 					if (lastSubnet != entry.Subnet)
 				    {
 					    newHeader = true;
@@ -107,7 +105,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 					string appType = MessageTable.GetText(entry.ApplicationType.ToString());
                     // Third-party sampled values are split by subnet, but this check leaves them
                     // out, so their header uses the text without a subnet.
-                    bool hasSubnet = entry.ApplicationType == ApplicationType.Report || ApplicationType.GooseSiemensApplication == entry.ApplicationType;
+                    bool hasSubnet = entry.ApplicationType == ApplicationType.ReportSiemensApplication || ApplicationType.GooseSiemensApplication == entry.ApplicationType;
 					string message = string.Empty;
 
 					if (!hasSubnet)

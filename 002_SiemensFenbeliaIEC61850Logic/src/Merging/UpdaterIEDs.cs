@@ -6,15 +6,12 @@ using System.Windows.Forms;
 using Siemens.PTD;
 using Siemens.Siprotec.SclNET;
 using Siemens.Fenbelia.IEC61850Msg;
-using Siemens.Fenbelia.IEC61850Logic.CommonTypes;
 using Siemens.Fenbelia.IEC61850Logic.Control;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
-using Siemens.Fenbelia.IEC61850Logic.Actions;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
-using Siemens.Fenbelia.IEC61850Logic.Database;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Merging
 {
@@ -297,7 +294,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
                         continue;
                     case MergeTools.FCDAState.FCDAWithoutDA:
                         continue;
-                    case MergeTools.FCDAState.FCDAWithoutRefLN:
+                    case MergeTools.FCDAState.FCDAInvalid:
                         if (!fcdaToDelete.Contains(realFCDA))
                             fcdaToDelete.Add(realFCDA);
                         // Removed FCDAs are logged from the virtual copy, because the real copy is
@@ -813,7 +810,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
                     // the ExtRef is dropped. Either way the real ExtRef is queued for deletion.
                     case MergeTools.ExtRefState.ExtRefInvalidDO:
                     case MergeTools.ExtRefState.ExtRefInvalidDA:
-                    case MergeTools.ExtRefState.ExtRefUnknownOrNoPrivate:
+                    case MergeTools.ExtRefState.ExtRefInvalidIntAddr:
                         if (!invalidExtRefObjects.Contains(realExtRef))
                             invalidExtRefObjects.Add(realExtRef);
                         

@@ -8,7 +8,6 @@ using System.Diagnostics;
 using System.Collections.Specialized;
 using System.Runtime.InteropServices;
 using Siemens.Fenbelia.IEC61850Logic.Control;
-using Siemens.Fenbelia.IEC61850Logic.SharedReporter;
 using Siemens.Fenbelia.IEC61850Msg;
 
 #endregion NameSpaces

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Siemens.Fenbelia.IEC61850Logic.SclCheck;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
-using Siemens.Siprotec.SclMobilePds;
 using Siemens.Siprotec.SclNET;
 
 namespace Siemens.Fenbelia.IEC61850Logic.ProjectFile

@@ -1,5 +1,4 @@
 using System;
-using Siemens.PTD.Common.CS;
 using Siemens.Siprotec.SclNET;
 using Siemens.Fenbelia.IEC61850Msg;
 using System.Windows.Forms;

@@ -18,7 +18,7 @@ using Siemens.Fenbelia.IEC61850Progress;
 using Siemens.Fenbelia.IEC61850Msg;
 using Siemens.Fenbelia.IEC61850SharedReporterPage;
 
-using Siemens.EVDAVIO.CommandHandling;
+using Siemens.PTD.CommandHandling;
 
 namespace Siemens.Fenbelia.IEC61850Logic.SclCheck
 {
@@ -360,7 +360,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck
 
          bool ret = false;
          foreach (ApplicationBase appbase in ApplicationBase.GetApplications())
-            if (appbase.AppType != ApplicationType.Siprotec && appbase.AppType != ApplicationType.GooseSiemensApplication)
+            if (appbase.AppType != ApplicationType.SiemensDataSetApplication && appbase.AppType != ApplicationType.GooseSiemensApplication)
             {
                // Only SIPROTEC and Siemens GOOSE applications are checked.
                continue;
@@ -417,7 +417,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck
                         // Only these two types reach this point, so bNoSubnet is always true and
                         // the text that includes the subnetwork name is always the one used.
                         // appbase.Subnetwork must not be null here.
-                        bool bNoSubnet = appbase.AppType == ApplicationType.Siprotec || ApplicationType.GooseSiemensApplication == appbase.AppType;
+                        bool bNoSubnet = appbase.AppType == ApplicationType.SiemensDataSetApplication || ApplicationType.GooseSiemensApplication == appbase.AppType;
                         string txt = string.Empty;
                         if (!bNoSubnet)
                         {

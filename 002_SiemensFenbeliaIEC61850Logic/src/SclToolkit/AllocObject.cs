@@ -291,6 +291,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
         }
 
         /// <summary>
+        /// Creates an AllocObject for a DO of the given LN (no DA, no FCDA).
+        /// </summary>
+        public AllocObject(SclLNBase lnBase, SclDO Do) : this(lnBase, Do, null, null)
+        {
+        }
+
+        /// <summary>
         /// Creates a new instance of the AllocObject type. No initialization is done. 
         /// </summary>
         public AllocObject()

@@ -45,7 +45,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 				if ((eargs.ChildType == ChildCountChangedEventType.GOOSEApp3rdParty) || 
 					(eargs.ChildType == ChildCountChangedEventType.GOOSEAppSiemens) || 
 					(eargs.ChildType == ChildCountChangedEventType.InfoReportApp3rdParty) || 
-					(eargs.ChildType == ChildCountChangedEventType.None) || 
+					(eargs.ChildType == ChildCountChangedEventType.InfoReportAppSiemens) || 
 					(eargs.ChildType == ChildCountChangedEventType.SclConnectedAP) || 
 					(eargs.ChildType == ChildCountChangedEventType.SclSubNetwork) || 
 					(eargs.ChildType == ChildCountChangedEventType.TopologyElement) || 

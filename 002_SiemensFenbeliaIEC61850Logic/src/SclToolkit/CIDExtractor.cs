@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using IEC61850;
 using Siemens.PTD;
-using Siemens.Siprotec.Scl.Strings;
-using Siemens.Siprotec.Scl.StringsNet;
 using Siemens.Siprotec.SclNET;
 
 namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit

@@ -447,7 +447,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 
             // Creation is allowed only while the IED-wide count stays strictly below the max.
             // Example: max 20 with 20 existing refuses creation.
-            return (dataSetCount < maxDataSets) ? PublishResultCode.Success : PublishResultCode.DataSetMaxNumberReached;
+            return (dataSetCount < maxDataSets) ? PublishResultCode.CreationAllowed : PublishResultCode.DataSetMaxNumberReached;
         }
 		#endregion
 

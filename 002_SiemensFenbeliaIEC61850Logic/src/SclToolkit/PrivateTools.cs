@@ -3,7 +3,6 @@ using System.Collections;
 using System.Text;
 
 using Siemens.Siprotec.SclNET;
-using SclTools;
 using Siemens.PTD;
 
 

@@ -428,6 +428,16 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 		}
 
 		/// <summary>
+		/// Returns the nearest ancestor of the given class, or null.
+		/// </summary>
+		public static SclContainer GetParent(SclContainer cont, SclClassIdNet classId)
+		{
+			if (cont == null)
+				return null;
+			return cont.get_Parent(classId) as SclContainer;
+		}
+
+		/// <summary>
 		/// resolves from id struct array contained in SclIdStructNet-array to container; 
 		/// range of searched structure array: from root to target container
 		/// </summary>

@@ -728,7 +728,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			if (subnet == null)
 				return ids;
 
-			ApplicationBase[] goApps = GooseApplicationBase.GetApplications(subnet);
+			ArrayList goApps = GooseApplicationBase.GetApplications(subnet);
 			foreach (GooseApplicationBase app in goApps)
 				ids.Add(app.GSEAppId);
 
@@ -749,7 +749,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			if (subnet == null)
 				return false;
 
-			ApplicationBase[] goApps = GooseApplicationBase.GetApplications(subnet);
+			ArrayList goApps = GooseApplicationBase.GetApplications(subnet);
 			foreach (GooseApplicationBase app in goApps)
 			{
 				if (app.GSEAppId.GSEAppIdAsInt == gseAppId.GSEAppIdAsInt)

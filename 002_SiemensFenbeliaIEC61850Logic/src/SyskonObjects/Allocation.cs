@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Specialized;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
-using Siemens.Fenbelia.IEC61850Logic.Int;
 using Siemens.PTD;
 using Siemens.Siprotec.SclNET;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using PTDTrace;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;

@@ -3,12 +3,10 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.Collections;
 using Siemens.PTD;
-using Siemens.CommandManager;
 using Siemens.Siprotec.SclNET;
 using Siemens.Fenbelia.IEC61850Msg;
 
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
-using Siemens.Fenbelia.IEC61850Logic.SclHandling;
 using Siemens.Fenbelia.IEC61850Logic.ConfPresets;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
 
@@ -625,7 +623,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                 return PublishResultCode.GooseMaxNumberReached;
             // The count covers every LN0 in the device, not only this application, so other
             // applications use up the same limit.
-            return GetGSEContolCount( ied ) < maxCBCount ? PublishResultCode.Ok : PublishResultCode.GooseMaxNumberReached;
+            return GetGSEContolCount( ied ) < maxCBCount ? PublishResultCode.CreationAllowed : PublishResultCode.GooseMaxNumberReached;
         }
         /// <summary>
         /// Get the control block creation count of all goose applications

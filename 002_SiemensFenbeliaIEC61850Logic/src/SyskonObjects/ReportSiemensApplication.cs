@@ -132,7 +132,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
       // Example: a limit of 10 with 10 existing gives ReportMaxNumberReached.
       if (GetReportControlCount(ied) >= maxReportControlBlocks) return PublishResultCode.ReportMaxNumberReached;
 
-      return PublishResultCode.Success;
+      return PublishResultCode.CreationAllowed;
     }
 
 

@@ -598,12 +598,12 @@ namespace Siemens.Energy.UI.Controls
 			// Only rows marked 'Y' in the visible column and with a category position are shown; a
 			// null position is mapped to -1 and dropped.
 			string filter = "{0}='Y' AND IsNull({1}, -1) <> -1";
-			string query = string.Format(cul, filter, Definitions.visible, Definitions.categoryPosition);
+			string query = string.Format(cul, filter, Definitions.RowVisible, Definitions.CategoryPosition);
 			cul = CultureInfo.CurrentUICulture;
 			string sort = "{0}, {1} ASC";
 			// Sorts by category position, then by name position within a category, so rows arrive
 			// in display order.
-			string order = string.Format(cul, sort, Definitions.categoryPosition, Definitions.visibleNamePosition);
+			string order = string.Format(cul, sort, Definitions.CategoryPosition, Definitions.RowPosition);
 
 			DataRow[] rows = table.Select(query, order, DataViewRowState.CurrentRows);
 
@@ -615,8 +615,8 @@ namespace Siemens.Energy.UI.Controls
 
 				// The category position groups rows; rows with the same position share one
 				// category.
-				int catpos = Convert.ToInt32(dbrow[Definitions.categoryPosition], CultureInfo.CurrentUICulture);
-				string catname = dbrow[Definitions.categoryText] as string;
+				int catpos = Convert.ToInt32(dbrow[Definitions.CategoryPosition], CultureInfo.CurrentUICulture);
+				string catname = dbrow[Definitions.CategoryName] as string;
 
 				// Rows with an empty category text get no grid row and no entry in
 				// m_RowAssociation.
@@ -627,7 +627,7 @@ namespace Siemens.Energy.UI.Controls
 					// text; later rows only add entries.
 					if (!pgcDict.TryGetValue(catpos, out pgc))
 					{
-						string helptext = dbrow[Definitions.categoryHelp] as string;
+						string helptext = dbrow[Definitions.CategoryHelp] as string;
 						pgc = CreatePropertyGridCategory(catpos, catname, helptext);
 
 						pgcDict.Add(catpos, pgc);
@@ -755,9 +755,9 @@ namespace Siemens.Energy.UI.Controls
 				DataRow dr = m_DataSource.Rows[r];
 				if (dr.HasErrors)
 				{
-					string errorName = dr[Definitions.visibleNameText].ToString();
+					string errorName = dr[Definitions.RowName].ToString();
 					// Only the error on the attribute value column is shown.
-					string errorText = dr.GetColumnError(Definitions.attributeValue);
+					string errorText = dr.GetColumnError(Definitions.RowError);
 					LinkLabelLinkClickedEventHandler delegateFunction = null;
 					// Rows without a grid row get an error label without a link.
 					if (m_RowAssociation.TryGetValue(dr, out EAPropertyGridRow rowentry))

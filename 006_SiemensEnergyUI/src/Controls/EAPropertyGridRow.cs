@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Globalization;
 
-using Siemens.Energy.UI.Controls.Designer;
 using System.ComponentModel;
 
 namespace Siemens.Energy.UI.Controls

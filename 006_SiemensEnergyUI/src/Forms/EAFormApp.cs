@@ -264,7 +264,7 @@ namespace Siemens.Energy.UI.Forms
 		/// Hides the form's own Controls so callers add to the working area and not next to the
 		/// strips.
 		/// </summary>
-		public new ControlCollection Controls {get{return m_ClientPanel.Controls;}}
+		public new Control.ControlCollection Controls {get{return m_ClientPanel.Controls;}}
 
 		protected override void OnHandleCreated(System.EventArgs e)
 		{
