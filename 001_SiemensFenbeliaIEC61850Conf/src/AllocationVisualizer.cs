@@ -1,7 +1,7 @@
 namespace Siemens.Fenbelia.IEC61850Conf
 {
 	using System.Windows.Forms;
-	using Siemens.EVDAVIO.Controls;
+	using Siemens.PTD.Controls;
 	using Fenbelia.IEC61850Logic;
 	using Siemens.Siprotec.SclNET;
 	using Fenbelia.IEC61850Logic.SclToolkit;

@@ -3,7 +3,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Siemens.Fenbelia.IEC61850Logic.SclHelper;
 using Siemens.Fenbelia.IEC61850Msg;
 using Siemens.Siprotec.SclNET;
 

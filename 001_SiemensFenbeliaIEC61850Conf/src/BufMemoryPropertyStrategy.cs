@@ -4,11 +4,9 @@ using System;
 using System.Windows.Forms;
 
 using Siemens.Fenbelia.IEC61850Logic.Commands;
-using Siemens.Fenbelia.IEC61850Logic.SclHelper;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Msg;
-using Siemens.Fenbelia.IEC61850Shared;
 using Siemens.PTD.CommandHandling;
 
 using Siemens.Siprotec.SclNET;
@@ -27,7 +25,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
     {
 
         private readonly SclAccessPoint m_AccessPoint;
-        private MemoryMode m_PreviousMemoryMode = MemoryMode.UserDefined;
+        private MemoryMode m_PreviousMemoryMode = MemoryMode.Unknown;
         private bool m_BlockMemoryModeUpdate;
         private readonly GlobalizedObject m_PropertyOwner;
 
@@ -61,7 +59,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 // later set succeeds.
                 m_BlockMemoryModeUpdate = true;
 
-                MemoryMode newMode = MemoryMode.UserDefined;
+                MemoryMode newMode = MemoryMode.Unknown;
 
                 if (value.Equals(MessageTable.GetText("MemoryMode.StaticDynamic")))
                 {
@@ -74,7 +72,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 
                 // User defined cannot be chosen here; only the two static modes are accepted, and
                 // any other text shows an error.
-                if (newMode == MemoryMode.UserDefined)
+                if (newMode == MemoryMode.Unknown)
                 {
                     MessageBox.Show("Network.ChangeValueErr", MessageBoxButtons.OK,
                                     MessageBoxIcon.Error);
@@ -123,8 +121,8 @@ namespace Siemens.Fenbelia.IEC61850Conf
                     result = MessageTable.GetText( "MemoryMode.StaticOnly" );
                     break;
 
-                case MemoryMode.UserDefined:
-                    result = MessageTable.GetText( "MemoryMode.UserDefined" );
+                case MemoryMode.Unknown:
+                    result = MessageTable.GetText( "MemoryMode.Unknown" );
                     break;
             }
 

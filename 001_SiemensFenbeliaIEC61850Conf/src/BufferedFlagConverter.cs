@@ -2,7 +2,6 @@
 
 using System.ComponentModel;
 using System.Windows.Forms;
-using Siemens.Fenbelia.IEC61850Logic.SclHelper;
 using Siemens.Fenbelia.IEC61850Msg;
 
 #endregion

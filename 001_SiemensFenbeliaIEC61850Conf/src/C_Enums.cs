@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Siemens.Fenbelia.IEC61850Conf.Controls;
 
 namespace Siemens.Fenbelia.IEC61850Conf
 {
@@ -12,6 +11,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 		LNode,
 		ConnectivityNode,
 		DeviceExport,
+		AccessPointSelection,
 	}
 
 	//  SessionHandling
@@ -120,4 +120,19 @@ namespace Siemens.Fenbelia.IEC61850Conf
 		/// </summary>
 		Unknown
     }
+
+	// Image indexes of the network view (MainFrame's icon list)
+	public enum MyIconList
+	{
+		SubNetworkNormal = Icons.SclSubNetwork,
+		AutoAddressing = Icons.AutomaticAddressing,
+		SubstationSectionImport = Icons.Import,
+		Properties = Icons.PropertyWindow,
+	}
+
+	// Image indexes of the routing view (MainFrame's icon list)
+	public enum Images
+	{
+		GL_SAS_16_x_16 = Icons.SiemensReportApplication,
+	}
 }

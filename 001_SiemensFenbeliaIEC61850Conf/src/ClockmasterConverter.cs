@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Siemens.Fenbelia.IEC61850Logic.SclHelper;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Msg;
 using Siemens.Siprotec.SclNET;

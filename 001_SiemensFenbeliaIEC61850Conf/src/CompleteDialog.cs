@@ -135,7 +135,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 							// Destination; dominierende LN
 							dominatorLNBase, 
 							// Source; wer will alles auf den dominierendenNode ?
-							(ArrayList)null) == CatalogueProvider.AllocState.noFailure )
+							(ArrayList)null) == CatalogueProvider.AllocState.FitToSelection )
 					{
 						// dh. das Element ist neuer "Dominator" für selektierte Enden
 						// hier eine LN/ DO

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using Siemens.Fenbelia.IEC61850Logic.Import61850;
-using Siemens.Fenbelia.IEC61850Logic.SicapBus;
 using Siemens.Fenbelia.IEC61850Conf;
 using System.Resources;
 

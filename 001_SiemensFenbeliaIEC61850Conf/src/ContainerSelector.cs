@@ -7,7 +7,6 @@ using Siemens.PTD.Controls;
 using Siemens.Siprotec.SclNET;
 using Siemens.Fenbelia.IEC61850Logic.Control;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
-using Siemens.Fenbelia.IEC61850Logic.Adapter;
 
 namespace Siemens.Fenbelia.IEC61850Conf
 {

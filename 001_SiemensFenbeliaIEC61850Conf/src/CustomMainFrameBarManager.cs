@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Syncfusion.Windows.Forms.Tools.Enums;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 
 namespace Siemens.Fenbelia.IEC61850Conf

@@ -1,7 +1,6 @@
 using Siemens.Fenbelia.IEC61850Conf.SessionMemory;
 using Siemens.Fenbelia.IEC61850Logic;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
-using Siemens.Fenbelia.IEC61850Logic.Commands.Custom;
 using Siemens.Fenbelia.IEC61850Logic.Control;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
 using Siemens.Fenbelia.IEC61850Logic.SclCheck;
@@ -17,6 +16,8 @@ using System.Resources;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using MessageBox = Siemens.Fenbelia.IEC61850Msg.MessageBox;
+using SclToolkit = Siemens.Fenbelia.IEC61850Logic.SclToolkit;
+using Helpers = Siemens.Fenbelia.IEC61850Logic.Helpers;
 
 namespace Siemens.Fenbelia.IEC61850Conf
 {

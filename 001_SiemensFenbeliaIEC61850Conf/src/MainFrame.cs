@@ -22,6 +22,9 @@ namespace Siemens.Fenbelia.IEC61850Conf
 	{
 		#region TYPEDEF
 		public event EventHandlerChangeView ChangeView;
+		// Views may veto a view change or the closing (collapsing their trees), or a save.
+		public event EventHandlerChangeView CollapseAllSCLTreeNodesEvent;
+		private EventHandlerChangeView m_CanSaveForm;
 		#endregion
 
 		#region MEMBER

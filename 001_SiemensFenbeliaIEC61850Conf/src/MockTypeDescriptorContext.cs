@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms.Design;
-using Siemens.PTD.ToolControl;
 
 namespace Siemens.Fenbelia.IEC61850Conf
 {

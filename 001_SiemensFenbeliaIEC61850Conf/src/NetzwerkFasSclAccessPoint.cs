@@ -7,11 +7,11 @@ using Siemens.Siprotec.SclNET;
 using Siemens.PTD.CommandHandling;
 
 using Siemens.Fenbelia.IEC61850Conf;
-using Siemens.Fenbelia.IEC61850Conf.Converter;
 using Siemens.Fenbelia.IEC61850Logic;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Msg;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
+using SclToolkit = Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 
 namespace Siemens.Fenbelia.IEC61850Conf
 {

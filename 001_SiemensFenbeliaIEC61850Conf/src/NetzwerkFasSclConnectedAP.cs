@@ -343,7 +343,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 IPErrorCode ret = IPControlling.ValidateIP(value, AccessPointTools.GetSubnetmask(m_ConnectedAP), out newValue);
 
                 // assignment on new value to attribute has to happen within function..!!!
-                if (ret == IPErrorCode.NONE)
+                if (ret == IPErrorCode.None)
                 {
                     ChangeConnectedAPAddress cmd = new ChangeConnectedAPAddress();
 
@@ -358,8 +358,8 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 }
                 else
                 {
-                    // The error key is built from the enum name, for example IPErrorCode.NONE
-                    // would give "IPErrorCode.NONE", so every IPErrorCode member needs a matching
+                    // The error key is built from the enum name, for example IPErrorCode.None
+                    // would give "IPErrorCode.None", so every IPErrorCode member needs a matching
                     // message table entry.
                     string msgcode = @"IPErrorCode." + ret;
                     // The rejected input is passed on so the message can show what the user typed.
@@ -395,7 +395,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 IPErrorCode ret = IPControlling.ValidateSubnetmask(value, out newValue);
 
                 // assignment on new value to attribute has to happen within function..!!!
-                if (ret == IPErrorCode.NONE)
+                if (ret == IPErrorCode.None)
                 {
                     ChangeNetworkPs cmd = new ChangeNetworkPs();
 
@@ -440,7 +440,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                     IPErrorCode retValidateIP = IPControlling.ValidateIP(value, AccessPointTools.GetSubnetmask(m_ConnectedAP), out newValue);
 
                     // assignment on new value to attribute has to happen within function..!!!
-                    if (retValidateIP != IPErrorCode.NONE)
+                    if (retValidateIP != IPErrorCode.None)
                     {
                         msgcode = @"IPErrorCode." + retValidateIP;
                         MessageBox.Show(msgcode, MessageBoxButtons.OK, MessageBoxIcon.Error, value);
@@ -670,7 +670,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 // Only texts that match the three clock master labels become a command; any other
                 // text changes nothing.
                 ChangeClockmaster.ServiceId serviceId = ConvertUITextToServiceId(value);
-                if (serviceId == ChangeClockmaster.ServiceId.NONE)
+                if (serviceId == ChangeClockmaster.ServiceId.Invalid)
                 {
                     //So kann ein sinnvoll belegter Wert nicht mehr manuell verändert werden!
                     return;
@@ -693,18 +693,18 @@ namespace Siemens.Fenbelia.IEC61850Conf
                     string tmpMessage = string.Empty;
                     // Choosing primary for the current secondary, or secondary for the current
                     // primary, swaps the two roles.
-                    if (serviceId == ChangeClockmaster.ServiceId.PRIMARY_CLOCKMASTER &&
+                    if (serviceId == ChangeClockmaster.ServiceId.SetPrimary &&
                         (m_ConnectedAP) == connAP2)
                     {
                         tmpMessage = "ConnectedAP.SelectedClockmasterIsFirst";
                     }
-                    if (serviceId == ChangeClockmaster.ServiceId.SECONDARY_CLOCKMASTER &&
+                    if (serviceId == ChangeClockmaster.ServiceId.SetSecondary &&
                         (m_ConnectedAP) == connAP1)
                     {
                         tmpMessage = "ConnectedAP.SelectedClockmasterIsSecond";
                     }
 
-                    if (serviceId == ChangeClockmaster.ServiceId.DELETE)
+                    if (serviceId == ChangeClockmaster.ServiceId.Delete)
                     {
                         if (m_ConnectedAP == connAP1)
                         {
@@ -793,7 +793,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
         {
             // NONE is returned for any text that matches no label, and the setter treats it as
             // "leave unchanged".
-            ChangeClockmaster.ServiceId id = ChangeClockmaster.ServiceId.NONE;
+            ChangeClockmaster.ServiceId id = ChangeClockmaster.ServiceId.Invalid;
 
             // Die MessageBox-Texte werden in userdata/langage/MessageTables/IECMessages.txt hinterlegt
             string secondaryClockmasterString = MessageTable.GetText("ConnectedAP.SecondaryClockMaster");
@@ -802,15 +802,15 @@ namespace Siemens.Fenbelia.IEC61850Conf
 
             if (secondaryClockmasterString == uitext)
             {
-                id = ChangeClockmaster.ServiceId.SECONDARY_CLOCKMASTER;
+                id = ChangeClockmaster.ServiceId.SetSecondary;
             }
             else if (primaryClockmasterString == uitext)
             {
-                id = ChangeClockmaster.ServiceId.PRIMARY_CLOCKMASTER;
+                id = ChangeClockmaster.ServiceId.SetPrimary;
             }
             else if (noTimeServerString == uitext)
             {
-                id = ChangeClockmaster.ServiceId.DELETE;
+                id = ChangeClockmaster.ServiceId.Delete;
             }
 
             return id;

@@ -169,7 +169,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 Helpers.IPErrorCode error = Helpers.IPControlling.ValidateIP( value, subnetmask, out result );
                 // An unchanged address is still accepted and written, so only real validation
                 // failures reach the error box.
-                if( ( error == Helpers.IPErrorCode.Success ) || ( error == Helpers.IPErrorCode.Success_Nothing_changed) )
+                if( ( error == Helpers.IPErrorCode.None ) || ( error == Helpers.IPErrorCode.None) )
                 {
                     ExecuteCommandPrivate( m_Subnet, result, "Siemens-Start-Address" );
                 }
@@ -218,7 +218,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 string subnetmaskresult;
                 Helpers.IPErrorCode error = 
                     Helpers.IPControlling.ValidateSubnetmask( value, out subnetmaskresult );
-                if( error != Helpers.IPErrorCode.Success )
+                if( error != Helpers.IPErrorCode.None )
                 {
                     string errormsg = "IPErrorCode." + error.ToString();
                     MessageBox.Show( errormsg, MessageBoxButtons.OK,
@@ -286,7 +286,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                         Helpers.IPControlling.ValidateIP( value, subnetmask, out gatewayresult );
                     // Unlike the start address, Success_Nothing_changed is treated as an error
                     // here.
-                    if( error != Helpers.IPErrorCode.Success )
+                    if( error != Helpers.IPErrorCode.None )
                     {
                         string errormsg = "IPErrorCode." + error.ToString();
                         MessageBox.Show( errormsg, MessageBoxButtons.OK

@@ -8,37 +8,22 @@ using Siemens.PTD;
 using Siemens.PTD.Controls;
 using Syncfusion.Windows.Forms.Grid;
 using Siemens.PTD.CommandHandling;
-using Siemens.PTD.DataExchange;
 
-using Siemens.PTD.SirasProRes;
-using PTDTEXT=Siemens.PTD.SirasProRes.PTDTEXT;
 
 using Siemens.Siprotec.SclNET;
-using DinTreeNode=Siemens.PTD.SclNCForms.MMS2SclTreeNode;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
-using Siemens.Fenbelia.Language;
-using drl = Siemens.PTD.Utility;
 
-using sjPTDTrace;
 
 using Siemens.Fenbelia.IEC61850Msg;
-using Siemens.Fenbelia.IEC61850Msg.Standard;
-using Msg=Siemens.Fenbelia.IEC61850Msg.Standard;
-using Siemens.Fenbelia.IEC61850Msg.ACSI;
-using Siemens.PTD.Utility;
 
 
-using Siemens.Fenbelia.IEC61850Conf.ExpertObserverAdministration;
 
 // PrintLibrary
-using Siemens.Fenbelia.IEC61850PrintLibrary;
 
 
 
 namespace Siemens.Fenbelia.IEC61850Conf
 {
-  using RangierungSiprocomObject = Siemens.Fenbelia.IEC61850Logic.SyskonObjects.SiprocomObject;
-  using RangierungSiprocomObjectCollection = Siemens.Fenbelia.IEC61850Logic.SyskonObjects.SiprocomObjectCollection;
 
   /// <summary>
   /// Summary description for Rangierung.
@@ -741,17 +726,17 @@ namespace Siemens.Fenbelia.IEC61850Conf
       m_HelpProvider.HelpNamespace = helpNamespace;
       // The keyword already registered for each control is applied again after the help namespace
       // has changed.
-      Siemens.PTD.Controls.HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this, m_HelpProvider.GetHelpKeyword(this) );
-      Siemens.PTD.Controls.HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_Panel_TreeView, m_HelpProvider.GetHelpKeyword(this.m_Panel_TreeView) );
-      Siemens.PTD.Controls.HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_StationExplorerGrid , m_HelpProvider.GetHelpKeyword(this.m_StationExplorerGrid) );
-      Siemens.PTD.Controls.HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_Label_Connections, m_HelpProvider.GetHelpKeyword(this.m_Label_Connections) );
-      Siemens.PTD.Controls.HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_GridControl_Connections, m_HelpProvider.GetHelpKeyword(this.m_GridControl_Connections) );
-      Siemens.PTD.Controls.HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_Panel_Source, m_HelpProvider.GetHelpKeyword(this.m_Panel_Source) );
-      Siemens.PTD.Controls.HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_GridControl_Source, m_HelpProvider.GetHelpKeyword(this.m_GridControl_Source) );
-      Siemens.PTD.Controls.HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_Panel_Target, m_HelpProvider.GetHelpKeyword(this.m_Panel_Target) );
-      Siemens.PTD.Controls.HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_GridControl_Target, m_HelpProvider.GetHelpKeyword(this.m_GridControl_Target) );
-      Siemens.PTD.Controls.HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_Panel_Properties, m_HelpProvider.GetHelpKeyword(this.m_Panel_Properties));
-      Siemens.PTD.Controls.HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_PropertyGrid, m_HelpProvider.GetHelpKeyword(this.m_PropertyGrid) );
+      HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this, m_HelpProvider.GetHelpKeyword(this) );
+      HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_Panel_TreeView, m_HelpProvider.GetHelpKeyword(this.m_Panel_TreeView) );
+      HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_StationExplorerGrid , m_HelpProvider.GetHelpKeyword(this.m_StationExplorerGrid) );
+      HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_Label_Connections, m_HelpProvider.GetHelpKeyword(this.m_Label_Connections) );
+      HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_GridControl_Connections, m_HelpProvider.GetHelpKeyword(this.m_GridControl_Connections) );
+      HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_Panel_Source, m_HelpProvider.GetHelpKeyword(this.m_Panel_Source) );
+      HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_GridControl_Source, m_HelpProvider.GetHelpKeyword(this.m_GridControl_Source) );
+      HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_Panel_Target, m_HelpProvider.GetHelpKeyword(this.m_Panel_Target) );
+      HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_GridControl_Target, m_HelpProvider.GetHelpKeyword(this.m_GridControl_Target) );
+      HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_Panel_Properties, m_HelpProvider.GetHelpKeyword(this.m_Panel_Properties));
+      HelpMapping.SetHelpForKey( ref this.m_HelpProvider, this.m_PropertyGrid, m_HelpProvider.GetHelpKeyword(this.m_PropertyGrid) );
     }
 
     public void EnableHelpProvider(bool onOff)

@@ -5,20 +5,21 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using Syncfusion.Collections;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Grid;
 
-using Siemens.EVDAVIO.Controls;
+using Siemens.PTD.Controls;
 
 using Siemens.Siprotec.SclNET;
 
 using Siemens.Fenbelia.IEC61850Logic;
+using SclToolkit = Siemens.Fenbelia.IEC61850Logic.SclToolkit;
+using SyskonObjects = Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 
 
 namespace Siemens.Fenbelia.IEC61850Conf {
-	public partial class Rangierung : Form, IMergeMenu, ISupportTLVContextMenu, ISupportGLContextMenu, Siemens.EVDAVIO.CommandHandling.IProvideContext {
+	public partial class Rangierung : Form, IMergeMenu, ISupportTLVContextMenu, ISupportGLContextMenu, Siemens.PTD.CommandHandling.IProvideContext {
 
 
 		#region event handler methods for the controls
@@ -500,8 +501,8 @@ namespace Siemens.Fenbelia.IEC61850Conf {
 
 
 			switch( eargs.ChildType ) {
-				case SclToolkit.ChildCountChangedEventType.SclHBtypes:
-				case SclToolkit.ChildCountChangedEventType.SclVTypes:
+				case SclToolkit.ChildCountChangedEventType.GOOSEAppSiemens:
+				case SclToolkit.ChildCountChangedEventType.GOOSEApp3rdParty:
 
 					node = FindObject( m_StationExplorer.Nodes, eargs.Parent );
 					if(node == null ) { return; }
@@ -524,8 +525,8 @@ namespace Siemens.Fenbelia.IEC61850Conf {
 
 					return;
 
-				case SclToolkit.ChildCountChangedEventType.IEDs:
-				case SclToolkit.ChildCountChangedEventType.Applications:
+				case SclToolkit.ChildCountChangedEventType.InfoReportAppSiemens:
+				case SclToolkit.ChildCountChangedEventType.InfoReportApp3rdParty:
 
 					node = FindObject( m_StationExplorer.Nodes, eargs.Parent );
 					if(node == null ) { return; }
@@ -546,7 +547,7 @@ namespace Siemens.Fenbelia.IEC61850Conf {
 
 					return;
 
-				case SclToolkit.ChildCountChangedEventType.SubNetworks:
+				case SclToolkit.ChildCountChangedEventType.SclSubNetwork:
 					node = FindObject( m_StationExplorer.Nodes, SclToolkit.SclObjectFinder.GetSubstation() );
 					if(node == null ) { return; }
 
@@ -576,7 +577,7 @@ namespace Siemens.Fenbelia.IEC61850Conf {
 					return;
 
 
-				case SclToolkit.ChildCountChangedEventType.Substation:
+				case SclToolkit.ChildCountChangedEventType.TopologyElement:
 
 					// --- Substation muss vorhanden sein
 					node = FindObject( m_StationExplorer.Nodes, SclToolkit.SclObjectFinder.GetSubstation() );
@@ -608,9 +609,7 @@ namespace Siemens.Fenbelia.IEC61850Conf {
 					m_StationExplorer.LoadSelectionState( ref selectedNodes2 );
 					return;
 
-				case SclToolkit.ChildCountChangedEventType.SclNetworkTypesDatasetContainers:
-				case SclToolkit.ChildCountChangedEventType.SclNetworkTypesLDevices:
-				case SclToolkit.ChildCountChangedEventType.SclNetworkTypesReportContainers:
+				case SclToolkit.ChildCountChangedEventType.SiemensDataSetApp:
 					node = FindObject( m_StationExplorer.Nodes, eargs.Parent );
 					if(node == null ) { return; }
 

@@ -8,11 +8,9 @@ using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Siemens.Siprotec.SclNET;
 
 using Siemens.PTD.Controls;
-using Siemens.PTD.Controls.DataGridExtensions;
 using Siemens.PTD.CommandHandling;
 
 
-using Siemens.Fenbelia.IEC61850Conf.Properties;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Msg;
@@ -511,8 +509,6 @@ namespace Siemens.Fenbelia.IEC61850Conf
 				this.Cursor = oldCursor;
 			}
 		}
-
-		private enum AllocationActionResult { OK, UserCancel, Error }
 
 		/// <summary>
 		/// Checks for data inconstistency abd deletes the desired allocations carefully...

@@ -3,21 +3,16 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.Windows.Forms;
 
-using Siemens.Fenbelia.IEC61850Conf.Properties;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Syncfusion.Windows.Forms.Grid;
 
-using Siemens.Fenbelia.IEC61850Conf.IEC61850.Applications;
-using Siemens.Fenbelia.IEC61850Logic.DataModelBase;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Msg;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
-using Siemens.Garlalin.Scl;
-using Siemens.Garlalin.SclNET;
+using Siemens.Siprotec.SclNET;
 using Siemens.PTD.Controls;
 using Siemens.PTD.CommandHandling;
-using Siemens.PTD.Tools;
 using MessageBox = Siemens.Fenbelia.IEC61850Msg.MessageBox;
 
 namespace Siemens.Fenbelia.IEC61850Conf
@@ -99,7 +94,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 				}
 
 				// Moving would remove the last sources of the source application; after
-				// confirmation the command is rebuilt with the Replace move type for the same
+				// confirmation the command is rebuilt with the same move type for the same
 				// allocations.
 				if (cmd.DeleteLastSources)
 				{
@@ -110,7 +105,6 @@ namespace Siemens.Fenbelia.IEC61850Conf
 					cur_sav = this.Cursor;
 					this.Cursor = Cursors.WaitCursor;
 					cmd = new MoveAllocations();
-					movetype = MoveAllocations.AllocMoveType.Replace;
 					if (!cmd.Initialize(sourceAllocs, sourceApp, destAllocs, destApp, movetype, withDelete))
 					{
 						this.Cursor = cur_sav;
@@ -280,7 +274,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 					else
 					{
 						CatalogueProvider.AllocState newstate = CatalogueProvider.GetAllocState(this.m_CCAllocations, alloc, (other_col == SelCol.Source));
-						if(newstate != CatalogueProvider.AllocState.NewAlloc)
+						if(newstate != CatalogueProvider.AllocState.FitToSelection)
 							paste = false;
 					}
 				}

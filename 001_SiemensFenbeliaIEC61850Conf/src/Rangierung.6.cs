@@ -4,16 +4,13 @@ using System.Collections.Specialized;
 using System.Windows.Forms;
 
 using Syncfusion.Windows.Forms.Tools.XPMenus; 
-using Siemens.PTD.PTDTrace;
 using Siemens.Fenbelia.IEC61850Msg;
 using Siemens.PTD.Controls;
 using Siemens.PTD.CommandHandling;
 
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
-using Siemens.Fenbelia.IEC61850Logic.Configuration;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
-using Siemens.Fenbelia.IEC61850Logic.Hierarchy;
 
 
 using Siemens.Siprotec.SclNET;
@@ -507,8 +504,8 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 switch (state)
                 {
                     // Sources may be copied or moved; destinations may only be moved.
-                    case CatalogueProvider.AllocState.Equal: return isSource ? DragDropEffects.Copy | DragDropEffects.Move : DragDropEffects.Move;
-                    case CatalogueProvider.AllocState.None:
+                    case CatalogueProvider.AllocState.FitToSelection: return isSource ? DragDropEffects.Copy | DragDropEffects.Move : DragDropEffects.Move;
+                    case CatalogueProvider.AllocState.Available:
                         // An unmatched state only allows a drop onto an empty group; otherwise the
                         // drop is refused.
                         if (group == Allocation.None)
@@ -552,7 +549,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 CatalogueProvider.AllocState state = CatalogueProvider.GetAllocState(ident, ln, m, p, true);
                 // Every dragged node must match the target entry exactly, otherwise the whole drop
                 // is refused.
-                if (state != CatalogueProvider.AllocState.Equal) { output = DragDropEffects.None;  break; }
+                if (state != CatalogueProvider.AllocState.FitToSelection) { output = DragDropEffects.None;  break; }
             }
             return output;
         }

@@ -2,14 +2,12 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.Text;
-using Syncfusion.Grid;
 using Siemens.PTD.Controls;
 using Siemens.Siprotec.SclNET;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Siemens.PTD.CommandHandling;
-using Siemens.Fenbelia.IEC61850Logic.Commands.GOOSEOnDemandOutbound;
 using Siemens.Fenbelia.IEC61850Msg;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
 using AllocMoveType = Siemens.Fenbelia.IEC61850Logic.Commands.MoveAllocations.AllocMoveType;
@@ -75,9 +73,9 @@ namespace Siemens.Fenbelia.IEC61850Conf
 					case "QuelleText":
 						if (args.DragDropAction == DragDropAction.CopyCtrlDraggedToCtrl
 							|| args.DragDropAction == DragDropAction.CopyDraggedToCtrl)
-							action = AllocMoveType.Copy;
+							action = AllocMoveType.CopyToSource;
 						else
-							action = AllocMoveType.Move;
+							action = AllocMoveType.MoveToSource;
 						msgBoxText2 = "Rangierung.ErrorMoveReplaceSource";
 						// The resource key is built from the drop column. Dropping on "Ziel" or
 						// "ZielText" gives "Rangierung.MoveReplaceSourceTarget", and any other
@@ -89,7 +87,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 					case "ZielText":
 						msgBoxText2 = "Rangierung.ErrorMoveReplaceTarget";
 						msgBoxText = "Rangierung.MoveReplaceTarget";
-						action = AllocMoveType.MoveTargetInDevice;
+						action = AllocMoveType.MoveToDest;
 						// Moving a target onto a source column skips the overwrite check, since no
 						// target entry is replaced there.
 						evalTargets = (args.DragEndColumn == "Ziel" || args.DragEndColumn == "ZielText");
@@ -129,7 +127,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 						// the entry about to be overwritten. A target move checks its destination,
 						// every other move checks its source, and only the first element of dest
 						// is inspected.
-						evalTargets = (action == AllocMoveType.MoveTargetInDevice) ? a.HasDestination : a.HasSource;
+						evalTargets = (action == AllocMoveType.MoveToDest) ? a.HasDestination : a.HasSource;
 					}
 				}
 	
@@ -188,7 +186,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 		/// <param name="result">CreateClientLNResult</param>
 		private static void ShowClientLNErrorMsg (CreateClientLNResult result)
 		{
-			if (result.Result == CreateClientLNResultCode.LNAlreadyReserved)
+			if (result.Result == CreateClientLNResultCode.ClientLNUsedInOtherApp)
 			{
 				Siemens.Fenbelia.IEC61850Msg.MessageBox.Show(
 					"Rangierung.LnReservedByOtherApplication",														// MessageResID
@@ -321,7 +319,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 			}
 			Allocation[] sources2 = (Allocation [])sources.ToArray(typeof(Allocation));
 			string msgBoxText2 = "Rangierung.MoveAllocationsFailed";
-			AllocMoveType action = AllocMoveType.MoveAllocation;
+			AllocMoveType action = AllocMoveType.AllocsToOtherApp;
 
 			// A drag that starts in an unnamed column keeps the defaults and moves whole
 			// allocations.
@@ -330,12 +328,12 @@ namespace Siemens.Fenbelia.IEC61850Conf
 				case "Quelle":
 				case "QuelleText":
 					msgBoxText2 = "Rangierung.MoveSourcesFailed";
-					action = AllocMoveType.MoveSource;
+					action = AllocMoveType.SourceToOtherApp;
 					break;
 				case "Ziel":
 				case "ZielText":
 					msgBoxText2 = "Rangierung.MoveTargetsFailed";
-					action = AllocMoveType.MoveTarget;
+					action = AllocMoveType.DestToOtherApp;
 					break;
 			}
 
@@ -371,8 +369,8 @@ namespace Siemens.Fenbelia.IEC61850Conf
 		public Context GetContext()
 		{
 			m_StationExplorer.BeginUpdate();
-			ArrayList context;
-			m_StationExplorer.SaveSelectionState (out context);
+			ArrayList context = null;
+			m_StationExplorer.SaveSelectionState (ref context);
 			m_StationExplorer.EndUpdate();
 			Context dc = new Context(ProviderId, context);
 			return dc;
@@ -479,7 +477,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 				return;
 			}
 
-			AllocMoveType action = AllocMoveType.OnlySyskon;
+			AllocMoveType action;
 
 			// The column remembered at cut/copy time picks the action, not the column selected
 			// now. The current column only picks the prompt text.
@@ -491,10 +489,10 @@ namespace Siemens.Fenbelia.IEC61850Conf
 					break;
 				case "Ziel":
 				case "ZielText":
-					action = AllocMoveType.MoveTargetInDevice;
+					action = AllocMoveType.MoveToDest;
 					break;
 				default:
-					action = AllocMoveType.MoveAllocation;
+					action = AllocMoveType.AllocsToOtherApp;
 					break;
 			}
 
@@ -533,17 +531,17 @@ namespace Siemens.Fenbelia.IEC61850Conf
 			bool skip_FileExistMessage = true;
 			switch (action)
 			{
-				case AllocMoveType.MoveAllocation:
+				case AllocMoveType.AllocsToOtherApp:
 					msgBoxText2 = "Rangierung.MoveAllocationsFailed";
 					break;
-				case AllocMoveType.MoveSource:
+				case AllocMoveType.SourceToOtherApp:
 					msgBoxText2 = "Rangierung.MoveSourcesFailed";
 					break;
-				case AllocMoveType.MoveTarget:
+				case AllocMoveType.DestToOtherApp:
 					msgBoxText2 = "Rangierung.MoveTargetsFailed";
 					break;
-				case AllocMoveType.Copy:
-				case AllocMoveType.Move:
+				case AllocMoveType.CopyToSource:
+				case AllocMoveType.MoveToSource:
 					if (hasSource)
 					{
 						string msgBoxText = "Rangierung.MoveReplaceSource" + (
@@ -560,7 +558,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 					}
 					msgBoxText2 = "Rangierung.ErrorMoveReplaceSource";
 					break;
-				case AllocMoveType.MoveTargetInDevice:
+				case AllocMoveType.MoveToDest:
 					if (hasDestination)
 					{
 						if (col == "Ziel" || col == "ZielText")
@@ -578,9 +576,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 					}
 					msgBoxText2 = "Rangierung.ErrorMoveReplaceTarget";
 					break;
-				// A paste that resolves to OnlySyskon or an unlisted action does nothing.
-				case AllocMoveType.OnlySyskon:						
-					return;
+				// A paste that resolves to an unlisted action does nothing.
 				default:
 					return;
 			}
@@ -591,8 +587,8 @@ namespace Siemens.Fenbelia.IEC61850Conf
 		private static AllocMoveType CheckCopyMove(bool copy)
 		{
 			if (copy)
-				return AllocMoveType.Copy;
-			return AllocMoveType.Move;
+				return AllocMoveType.CopyToSource;
+			return AllocMoveType.MoveToSource;
 		}
 
 		private void ClearCCMemory()

@@ -8,33 +8,19 @@ using System.IO;
 
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
-using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 
-using Siemens.Global.DataTraffic.Syntaxes.Mms.Management.ListofVariables;
 
 using Siemens.Siprotec.SclNET;
-using Siemens.Siprotec.SclNET.MpelData;
 
-using Siemens.PTD.DataManagement.DBDataTransfer;
 using Siemens.PTD.Controls;
 using Siemens.PTD.CommandHandling;
-using Siemens.PTD.Globals;
-using Siemens.PTD.Trace;
 
 using Siemens.Fenbelia.IEC61850Logic;
 using Siemens.Fenbelia.IEC61850Logic.Control;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
-using Siemens.Fenbelia.IEC61850Logic.Tree;
-using Siemens.Fenbelia.IEC61850Logic.AutomationInternTest;
-using Siemens.Fenbelia.IEC61850ProjectLogic;
 using Siemens.Fenbelia.IEC61850Msg;
-using Siemens.Fenbelia.SibaGlobals;
-using Siemens.Fenbelia.Communication.Global;
-using Siemens.Fenbelia.Communication.Tools.SIMAG6K;
-using Siemens.Fenbelia.Communication.TLEMFactory;
-using Siemens.Fenbelia.Communication.tlem;
 using Siemens.Fenbelia.IEC61850Conf.SessionMemory;
 
 namespace Siemens.Fenbelia.IEC61850Conf {

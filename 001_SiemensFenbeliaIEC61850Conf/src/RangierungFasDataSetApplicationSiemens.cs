@@ -51,6 +51,24 @@ namespace Siemens.Fenbelia.IEC61850Conf
         public RangierungFasDataSetApplicationSiemens()
         {
         }
+
+        /// <summary>
+        /// Shows the data set of <paramref name="app"/> under its parent application: a GOOSE parent
+        /// shows the grouped rows (S_), a report parent the report rows (R_).
+        /// </summary>
+        public RangierungFasDataSetApplicationSiemens(SiemensDataSetApplication app, object parent)
+        {
+            m_app = app;
+            m_DataSetProperties = new SiemensDataSetProperties(app.DataSetObj);
+            m_GooseApp = parent as GooseApplicationBase;
+            m_ReportApp = parent as ReportApplicationBase;
+            m_IsParentGooseApp = (m_GooseApp != null);
+            foreach (System.Reflection.PropertyInfo property in GetType().GetProperties())
+            {
+                if (property.Name != "S_DataSetName" && property.Name.StartsWith(m_IsParentGooseApp ? "R_" : "S_", StringComparison.Ordinal))
+                    AddDynamicPropertyInList(false, property.Name);
+            }
+        }
         #endregion
         #region public properties
         #region S_... (Gruppierte Parameter)
@@ -79,22 +97,22 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 AcsiCheckResult result = PropertyValidator.CheckDataSetName(value, m_DataSetProperties.DataSet);
                 switch (result)
                 {
-                    case AcsiCheckResult.result_empty:
+                    case AcsiCheckResult.Empty:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasDataSetApplicationSiemens.DataSetEmpty", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case AcsiCheckResult.result_invalid_chars:
+                    case AcsiCheckResult.InvalidCharacters:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasDataSetApplicationSiemens.DataSetInvalidCharacters", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case AcsiCheckResult.result_not_unique:
+                    case AcsiCheckResult.NotUnique:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasDataSetApplicationSiemens.DataSetNameNotUnique", MessageBoxButtons.OK, MessageBoxIcon.Error, Siemens.Fenbelia.IEC61850Msg.DefaultButton.Button1, value);
                         break;
-                    case AcsiCheckResult.result_invalid_length:
+                    case AcsiCheckResult.TooLong:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasDataSetApplicationSiemens.DataSetNameTooLong", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case AcsiCheckResult.result_invalid_first_char:
+                    case AcsiCheckResult.DoesNotStartWithLetter:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasDataSetApplicationSiemens.DataSetDoesNotStartWithLetter", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case AcsiCheckResult.result_ok:
+                    case AcsiCheckResult.Valid:
                         // The data set name is passed as both the new value and the new text. pos
                         // 1 selects the data set entry, and the GSE control name uses 2.
                         // forceExpand is true in both cases.
@@ -126,22 +144,22 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 AcsiCheckResult result = PropertyValidator.CheckGSEControlName(value, m_DataSetProperties.GseCtrl);
                 switch (result)
                 {
-                    case AcsiCheckResult.result_empty:
+                    case AcsiCheckResult.Empty:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasDataSetApplicationSiemens.GSEControlNameEmpty", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case AcsiCheckResult.result_invalid_chars:
+                    case AcsiCheckResult.InvalidCharacters:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasDataSetApplicationSiemens.GSEControlNameInvalidCharacters", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case AcsiCheckResult.result_not_unique:
+                    case AcsiCheckResult.NotUnique:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasDataSetApplicationSiemens.GSEControlNameNotUnique", MessageBoxButtons.OK, MessageBoxIcon.Error, Siemens.Fenbelia.IEC61850Msg.DefaultButton.Button1, value);
                         break;
-                    case AcsiCheckResult.result_invalid_length:
+                    case AcsiCheckResult.TooLong:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasDataSetApplicationSiemens.GSEControlNameTooLong", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case AcsiCheckResult.result_invalid_first_char:
+                    case AcsiCheckResult.DoesNotStartWithLetter:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasDataSetApplicationSiemens.GSEControlNameDoesNotStartWithLetter", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case AcsiCheckResult.result_ok:
+                    case AcsiCheckResult.Valid:
                         // Same call as for the data set name, but with pos 2 for the GSE control.
                         ExecuteCommand(m_DataSetProperties.GseCtrl, value, SclNameIdNet.name, value, 2, true);
                         break;
@@ -170,13 +188,13 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 AcsiCheckResult result = PropertyValidator.CheckGoId(value);
                 switch (result)
                 {
-                    case AcsiCheckResult.result_empty:
+                    case AcsiCheckResult.Empty:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasGooseApplicationSiemens.InvalidGoId.Empty", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case AcsiCheckResult.result_invalid_chars:
+                    case AcsiCheckResult.InvalidCharacters:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasGooseApplicationSiemens.InvalidGoId.InvalidCharacters", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case AcsiCheckResult.result_not_unique:
+                    case AcsiCheckResult.NotUnique:
                         {
                             // On a duplicate GoID, the names of every application that already
                             // uses it are collected for the error text.
@@ -191,13 +209,13 @@ namespace Siemens.Fenbelia.IEC61850Conf
                             Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasGooseApplicationSiemens.InvalidGoId.NotUnique", MessageBoxButtons.OK, MessageBoxIcon.Error, name);
                         }
                         break;
-                    case AcsiCheckResult.result_invalid_length:
+                    case AcsiCheckResult.TooLong:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasGooseApplicationSiemens.InvalidGoId.LongerThan65", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case AcsiCheckResult.result_invalid_first_char:
+                    case AcsiCheckResult.DoesNotStartWithLetter:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasGooseApplicationSiemens.InvalidGoId.DoesNotStartWithLetter", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case AcsiCheckResult.result_ok:
+                    case AcsiCheckResult.Valid:
                         ExecuteUpdatingCommandPropertyInsideIED(m_DataSetProperties.GseCtrl, value, SclNameIdNet.appID);
                         break;
                     default:
@@ -225,13 +243,13 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 MacAddressCheckResult result = PropertyValidator.CheckMacAddress(value);
                 switch (result)
                 {
-                    case MacAddressCheckResult.result_invalid_format:
+                    case MacAddressCheckResult.InvalidFormat:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasGooseApplicationSiemens.InvalidMACAddress.InvalidFormat", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case MacAddressCheckResult.result_invalid_start_octet:
+                    case MacAddressCheckResult.InvalidStartOctets:
                         Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasGooseApplicationSiemens.InvalidMACAddress.InvalidStartOctets", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
-                    case MacAddressCheckResult.result_not_unique:
+                    case MacAddressCheckResult.NotUnique:
                         {
                             // On a duplicate, the names of every application that already uses
                             // this MAC are collected for the error text.
@@ -246,7 +264,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                             Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasGooseApplicationSiemens.InvalidMACAddress.NotUnique", MessageBoxButtons.OK, MessageBoxIcon.Error, name);
                         }
                         break;
-                    case MacAddressCheckResult.result_ok:
+                    case MacAddressCheckResult.Valid:
                         // When the AppId/MAC coupling is on, the user is asked first, with No as
                         // the default button. Only Yes switches the coupling off, and that happens
                         // before the address change.

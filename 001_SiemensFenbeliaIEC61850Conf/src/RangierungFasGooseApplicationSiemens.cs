@@ -4,29 +4,16 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Globalization;
 
-using Siemens.PTD.Graphic.Schematic;
-using Siemens.PTD.Graphic.Controls;
-using Siemens.PTD.Graphic.GraphicTable;
-using Siemens.PTD.Graphic;
-using Siemens.PTD.Graphic.Plugins.Drawing;
-using Siemens.Fenbelia.IEC61850Conf.Helper;
-using Siemens.Fenbelia.IEC61850Conf.Plugins.Drawing;
-using Siemens.Fenbelia.IEC61850Conf.ComplexObjects;
-using Siemens.PTD.Graphic.Utils.UndoRedo;
-using Siemens.PTD.Configurator;
 using Siemens.Fenbelia.IEC61850Logic;
 using Siemens.Fenbelia.IEC61850Msg;
-using Siemens.PTD.Graphic.StatusHandling;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
-using Siemens.PTD.UtilLibrary;
 using Siemens.Fenbelia.IEC61850Logic.SclCheck;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
-using Siemens.Fenbelia.IEC61850Logic.GseMulticast;
 using Siemens.PTD.CommandHandling;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
-using Siemens.Fenbelia.IEC61850Conf.Helper.Rangierung;
 using Syncfusion.Windows.Forms.Grid;
+using MessageBox = Siemens.Fenbelia.IEC61850Msg.MessageBox;
 
 namespace Siemens.Fenbelia.IEC61850Conf
 {
@@ -74,16 +61,16 @@ namespace Siemens.Fenbelia.IEC61850Conf
 
                 switch (result)
                 {
-                    case ApplicationNameCheckResult.InvalidChars:
+                    case ApplicationNameCheckResult.InvalidCharacters:
                         MessageBox.Show("Rangierung.AppNameInvalidChars", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                         break;
 
-                    case ApplicationNameCheckResult.NameNotUnique:
+                    case ApplicationNameCheckResult.NotUnique:
                         MessageBox.Show("Rangierung.NameNotUnique", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
 
-                    case ApplicationNameCheckResult.CheckOK:
+                    case ApplicationNameCheckResult.Valid:
                         // The change goes through ExecuteCommand, like the description and text
                         // setters.
                         ExecuteCommand(GooseAppBase, value, CBS_IEC61850Conf.PropertyName.Name);

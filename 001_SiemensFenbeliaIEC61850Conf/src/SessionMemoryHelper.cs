@@ -6,8 +6,6 @@ using Siemens.Siprotec.SclNET;
 using System.Windows.Forms;
 using System.Drawing.Design;
 using Siemens.Fenbelia.IEC61850Conf;
-using Siemens.Fenbelia.IEC61850Conf.GUIScl;
-using Siemens.Fenbelia.IEC61850Conf.Dialogs;
 using Siemens.Fenbelia.IEC61850Conf.SessionMemory;
 namespace Siemens.Fenbelia.IEC61850Conf
 {

@@ -7,13 +7,10 @@ using System.Windows.Forms.Design;
 using System.Windows.Forms.Design.Behavior;
 
 using Siemens.PTD.CommandHandling;
-using Siemens.PTD.DataModel;
 
 using Siemens.Siprotec.SclNET;
-using Siemens.Fenbelia.SharedTypes;
 using Siemens.Fenbelia.IEC61850Logic;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
-using Siemens.Fenbelia.IEC61850Logic.SclExtension;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.SclCheck;
 

@@ -4,20 +4,12 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Siemens.Siprotec.SclNET;
-using Siemens.SclNET_Extensions;
-using Siemens.Siprotec.ParameterSystemService;
-using Siemens.Siprotec.ParameterSystemServices;
-using Siemens.Fenbelia.ParameterSystem;
-using Siemens.Fenbelia.ParameterSystem.Control;
-using Siemens.PTD.ValueHandling;
 using Siemens.PTD.CommandHandling;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.Control;
 using Siemens.Fenbelia.IEC61850Logic.SclCheck;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Msg;
-using Siemens.Siprotec.SclNET.classes;
-using Siemens.PTD.SclNET;
 using MessageBox = Siemens.Fenbelia.IEC61850Msg.MessageBox;
 using Trace = Siemens.PTD.Trace;
 
@@ -169,13 +161,13 @@ namespace Siemens.Fenbelia.IEC61850Conf
                         MessageBox.Show("RangierungFasGooseApplicationSiemens.InvalidMACAddress.InvalidFormat");
                         break;
 
-                    case MacAddressCheckResult.ValidButNotSuitedForAutomaticAddressing:
+                    case MacAddressCheckResult.InvalidStartOctets:
                         MessageBox.Show("RangierungFasGooseApplicationSiemens.InvalidMACAddress.InvalidStartOctets");
                         break;
 
                     case MacAddressCheckResult.Valid:
                     // A duplicate address is accepted and handled like a valid one.
-                    case MacAddressCheckResult.ValidButDuplicate:
+                    case MacAddressCheckResult.NotUnique:
                         // The start address is stored as a private on the Communication section of
                         // the SCD, so without that section nothing can be written.
                         if (SclObjectFinder.ScdScl == null || SclObjectFinder.ScdScl.Communication == null)
@@ -252,7 +244,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 
                 // Set AP as primary clock - enters primary clock also in location section
                 ChangeClockmaster cmd = new ChangeClockmaster();
-                if (!cmd.Initialize(clockAP, ChangeClockmaster.ServiceId.Primary))
+                if (!cmd.Initialize(clockAP, ChangeClockmaster.ServiceId.SetPrimary))
                 {
                     return;
                 }
@@ -318,7 +310,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 
                 // Set AP as secondary clock
                 ChangeClockmaster cmd = new ChangeClockmaster();
-                if (!cmd.Initialize(clockAP, ChangeClockmaster.ServiceId.Secondary))
+                if (!cmd.Initialize(clockAP, ChangeClockmaster.ServiceId.SetSecondary))
                 {
                     return;
                 }

@@ -2,19 +2,11 @@ using System;
 using System.ComponentModel;
 
 using Siemens.Siprotec.SclNET;
-using Siemens.SclNET_Extensions;
-using Siemens.Siprotec.ParameterSystemService;
-using Siemens.Siprotec.ParameterSystemServices;
-using Siemens.Fenbelia.ParameterSystem;
-using Siemens.Fenbelia.ParameterSystem.Control;
-using Siemens.PTD.ValueHandling;
 using Siemens.PTD.CommandHandling;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
-using Siemens.Fenbelia.IEC61850Logic.SclToolkit.CompareListUtil;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.SclCheck;
 using Siemens.Fenbelia.IEC61850Msg;
-using IEC61850Logic.Commands;
 
 namespace Siemens.Fenbelia.IEC61850Conf
 {

@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using System.Windows.Forms.Design;
 
 using Siemens.Siprotec.SclNET;
-using Siemens.SclNET_Extensions;
 
 namespace Siemens.Fenbelia.IEC61850Conf
 {

@@ -1217,8 +1217,8 @@ namespace Siemens.Fenbelia.IEC61850Conf
       {
         // Reading IdStructArray serves only as a probe. If either container throws here, insertion
         // is refused.
-        string[] Crc = src.IdStructArray;
-        string[] CIm = item.IdStructArray;
+        SclIdStructNet[] Crc = src.IdStructArray;
+        SclIdStructNet[] CIm = item.IdStructArray;
       }
       catch
       {
@@ -1322,7 +1322,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
         // Same probe as in AllowInsertSclContainer. If it throws, the method returns with Copy,
         // Cut and Delete enabled, every insert item disabled, and the property grid still showing
         // its previous object.
-        string[] structName = item.IdStructArray;
+        SclIdStructNet[] structName = item.IdStructArray;
       }
       catch
       {

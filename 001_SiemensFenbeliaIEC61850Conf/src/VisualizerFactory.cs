@@ -1,5 +1,4 @@
 using Siemens.Fenbelia.IEC61850Conf.Visualizer;
-using Siemens.Fenbelia.IEC61850Logic.BayReportGeneration;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.PTD.Controls;
 using Siemens.Siprotec.SclNET;

@@ -5,19 +5,11 @@ using System.IO;
 
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Syncfusion.Runtime.Serialization;
-using Siemens.PTD.SystemDataExcisor;
-using Siemens.PTD.UserDef;
 using Siemens.PTD.CommandHandling;
-using Siemens.PTD.ParaDisplayLib;
-using Siemens.PTD.ToolControl;
-using Siemens.PTD.SiemensLookAndFeel;
 using Trace = Siemens.PTD.Trace;
 using TraceSwitch = Siemens.PTD.TraceSwitch;
-using Siemens.PTD.UserDef.Dialogs;
-using Siemens.PTD.UserDef.Dialogs.Custom;
 using Siemens.Fenbelia.IEC61850Msg;
 using Siemens.Fenbelia.IEC61850Logic;
-using Siemens.Fenbelia.IEC61850Print;
 
 namespace Siemens.Fenbelia.IEC61850Conf
 {
@@ -48,11 +40,6 @@ namespace Siemens.Fenbelia.IEC61850Conf
 		private static readonly TraceSwitch s_traceSwitch = new TraceSwitch("FENBELIA_IEC61850Conf_MainFrame",
 			"Trace switch für die Windows Form MainFrame.");
 
-		/// <summary>
-		/// GUI für den Hauptexperten zulassen oder für den Hauptanwender ausblenden.
-		/// Der Standardwert ist false.
-		/// </summary>
-		private static bool m_IsExpertMode = false;
 		#endregion
 
 		/// <summary>

@@ -2,8 +2,7 @@ namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
 {
 	using System.Drawing;
 	using System.Windows.Forms;
-	using Siemens.EVDAVIO.TracingUtils;
-	using Siemens.EVDAVIO.Controls;
+	using Siemens.PTD.Controls;
 	using Siemens.Fenbelia.IEC61850Logic;
 	using Siemens.Siprotec.SclNET;
 	using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;

@@ -2,8 +2,7 @@ namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
 {
 	using System.Drawing;
 	using System.Windows.Forms;
-	using Syncfusion.Grid.Enums;
-	using Siemens.EVDAVIO.Controls;
+	using Siemens.PTD.Controls;
 	using Fenbelia.IEC61850Logic;
 	using Siemens.Siprotec.SclNET;
 	using Fenbelia.IEC61850Logic.SyskonObjects;
@@ -39,12 +38,12 @@ namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
 
 		public int Icon
 		{
-			get{ return (int)Icons.DA; }
+			get{ return (int)Icons.SclDA; }
 		}
 
 		public int IconSelected
 		{
-			get{ return (int)Icons.DA; }
+			get{ return (int)Icons.SclDA; }
 		}
 
 
@@ -131,10 +130,10 @@ namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
 					// other than these two clears the highlight.
 					switch(CatalogueProvider.GetAllocState(m_Object, ldOwner, isSource, null, false))
 					{
-						case CatalogueProvider.AllocState.satisfied:
+						case CatalogueProvider.AllocState.Unavailable:
 							m_Node.Effect = TreeListViewNodeEffects.DependencyFailure;
 							break;
-						case CatalogueProvider.AllocState.notrecommended:
+						case CatalogueProvider.AllocState.Available:
 							m_Node.Effect = TreeListViewNodeEffects.MissingPrecondition;
 							break;
 						default:

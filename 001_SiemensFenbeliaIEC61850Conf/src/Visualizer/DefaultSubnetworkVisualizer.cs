@@ -3,9 +3,7 @@ namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
 	using System;
 	using System.Drawing;
 	using System.Windows.Forms;
-	using Syncfusion.Grid.Enums;
-	using Siemens.EVDAVIO.TracingUtils;
-	using Siemens.EVDAVIO.Controls;
+	using Siemens.PTD.Controls;
 	using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 
 	/// <summary>
@@ -32,12 +30,12 @@ namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
 
 		public int Icon
 		{
-			get{ return (int)Icons.DisconnectedAccessPoints; }
+			get{ return (int)Icons.DefaultSubnetwork; }
 		}
 
 		public int IconSelected
 		{
-			get{ return (int)Icons.DisconnectedAccessPoints_selected; }
+			get{ return (int)Icons.DefaultSubnetworkSelected; }
 		}
 
 

@@ -2,8 +2,7 @@ namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
 {
 	using System.Drawing;
 	using System.Windows.Forms;
-	using Siemens.EVDAVIO.TracingUtils;
-	using Siemens.EVDAVIO.Controls;
+	using Siemens.PTD.Controls;
 	using Siemens.Siprotec.SclNET;
 	using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 
@@ -28,12 +27,12 @@ namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
 
 		public int Icon
 		{
-			get{ return (int)Icons.AccessPoint; }
+			get{ return (int)Icons.SclAccessPoint; }
 		}
 
 		public int IconSelected
 		{
-			get{ return (int)Icons.AccessPoint; }
+			get{ return (int)Icons.SclAccessPoint; }
 		}
 
 

@@ -2,8 +2,7 @@ namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
 {
 	using System.Drawing;
 	using System.Windows.Forms;
-	using Siemens.EVDAVIO.TracingUtils;
-	using Siemens.EVDAVIO.Controls;
+	using Siemens.PTD.Controls;
 	using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 	using Siemens.Siprotec.SclNET;
 
@@ -36,12 +35,12 @@ namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
 
 		public int Icon
 		{
-			get{ return (int)Icons.DO; }
+			get{ return (int)Icons.SclDO; }
 		}
 
 		public int IconSelected
 		{
-			get{ return (int)Icons.DO; }
+			get{ return (int)Icons.SclDO; }
 		}
 
 
@@ -113,10 +112,10 @@ namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
 					// Two states map to highlight effects. Every other state clears the effect.
 					switch(CatalogueProvider.GetAllocState(m_Object, ldOwner, isSource, null, false))
 					{
-						case CatalogueProvider.AllocState.satisfied:
+						case CatalogueProvider.AllocState.Unavailable:
 							m_Node.Effect = TreeListViewNodeEffects.DependencyFailure;
 							break;
-						case CatalogueProvider.AllocState.notrecommended:
+						case CatalogueProvider.AllocState.Available:
 							m_Node.Effect = TreeListViewNodeEffects.MissingPrecondition;
 							break;
 						default:

@@ -2,7 +2,6 @@ using Siemens.Siprotec.SclNET;
 using Siemens.PTD.Controls;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects.SyskonTreeNodes;
 using System.Windows.Forms;
-using Siemens.PTD.Taldeto.Logic;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 
 namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
@@ -92,16 +91,16 @@ namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
             if (parentNode.Parent == null) break;
           }
 
-          CatalogueProvider.AllocState state = CatalogueProvider.GetAllocState(m_Object, parentIed, otherIsCatalog);
+          CatalogueProvider.AllocState state = CatalogueProvider.GetAllocState(m_Object, parentIed, otherIsCatalog, null, false);
           switch (state)
           {
-            case CatalogueProvider.AllocState.Different:
+            case CatalogueProvider.AllocState.Available:
               m_Node.Effect = TreeListViewNodeEffects.Warning;
               break;
-            case CatalogueProvider.AllocState.Unchanged:
+            case CatalogueProvider.AllocState.FitToSelection:
               m_Node.Effect = TreeListViewNodeEffects.Ok;
               break;
-            // Every state other than Different or Unchanged clears the highlight back to Normal.
+            // Every state other than Available or FitToSelection clears the highlight back to Normal.
             default:
               m_Node.Effect = TreeListViewNodeEffects.Normal;
               break;

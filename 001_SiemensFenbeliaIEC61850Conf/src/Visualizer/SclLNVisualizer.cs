@@ -2,7 +2,6 @@ using Siemens.Siprotec.SclNET;
 using Siemens.PTD.Controls;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects.SyskonTreeNodes;
 using System.Windows.Forms;
-using Siemens.PTD.Taldeto.Logic;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 
 namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
@@ -95,15 +94,15 @@ namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
             if (parentNode.Parent == null) break;
           }
 
-          CatalogueProvider.AllocState state = CatalogueProvider.GetAllocState(m_Object, parentIed, otherIsCatalog);
-          // Different gives Warning and Unchanged gives Ok; any other state resets to Normal, so
+          CatalogueProvider.AllocState state = CatalogueProvider.GetAllocState(m_Object, parentIed, otherIsCatalog, null, false);
+          // Available gives Warning and FitToSelection gives Ok; any other state resets to Normal, so
           // an earlier highlight never lingers.
           switch (state)
           {
-            case CatalogueProvider.AllocState.Different:
+            case CatalogueProvider.AllocState.Available:
               m_Node.Effect = TreeListViewNodeEffects.Warning;
               break;
-            case CatalogueProvider.AllocState.Unchanged:
+            case CatalogueProvider.AllocState.FitToSelection:
               m_Node.Effect = TreeListViewNodeEffects.Ok;
               break;
             default:

@@ -3,7 +3,6 @@ using Siemens.Siprotec.SclNET;
 using Siemens.PTD.Controls;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects.SyskonTreeNodes;
 using System.Windows.Forms;
-using Siemens.PTD.Taldeto.Logic;
 using Siemens.Fenbelia.IEC61850Msg;
 
 namespace Siemens.Fenbelia.IEC61850Conf.Visualizer

@@ -2,7 +2,6 @@ using Siemens.Siprotec.SclNET;
 using Siemens.PTD.Controls;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects.SyskonTreeNodes;
 using System.Windows.Forms;
-using Siemens.PTD.Taldeto.Logic;
 
 namespace Siemens.Fenbelia.IEC61850Conf.Visualizer
 {

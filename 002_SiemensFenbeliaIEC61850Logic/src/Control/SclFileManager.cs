@@ -344,8 +344,6 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 			Trace.WriteLineIf(s_traceSwitch.TraceVerbose,
 				"Die SCD-Datei: "+ProjectFile.IEC61850StationInfo.Path+"wurde gelöscht.",
 				"SclFileManager.OverwriteScd");
-			// CreateScdFile saves through SaveScl, which opens with FileMode.Truncate. Whether
-			// this works on the path that was just deleted depends on that open.
 			return CreateScdFile();
 		}
 
@@ -542,10 +540,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 				// maybe another process has locked the file
 				// this code will raise an exception then
 				fileInfo=new FileInfo(path);
-				// FileMode.Truncate opens the existing file exclusively and empties it at once, so
-				// a file locked by another process fails here before any writing. A file that does
-				// not exist also fails here, so this method never creates a new file.
-				fileStream=fileInfo.Open(FileMode.Truncate,FileAccess.ReadWrite,FileShare.None);
+				// FileMode.Create opens the file exclusively and empties it at once (or creates it), so
+				// a file locked by another process fails here before any writing.
+				fileStream=fileInfo.Open(FileMode.Create,FileAccess.ReadWrite,FileShare.None);
 			}
 			catch(Exception exc)
 			{
