@@ -431,7 +431,7 @@ namespace Siemens.Energy.Printing
                     else
                     {
                         FileInfo info = new FileInfo(GetType().Assembly.Location);
-                        m_Image = new Bitmap(info.Directory.FullName + "\\pics\\dummy.gif");
+                        m_Image = new Bitmap(info.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "dummy.gif");
                     }
                 }
                 return m_Image;

@@ -859,11 +859,11 @@ namespace Siemens.Energy.Printing
 				{
 					// An der Basisbreite orientieren
 					Bitmap resizedImage = new Bitmap(image.Clone() as System.Drawing.Imaging.Metafile, ImageWidthInFile, (int)((long) image.Size.Height * ImageWidthInFile / image.Size.Width));
-					resizedImage.Save(CurrentTargetPath + "\\" + fileName, System.Drawing.Imaging.ImageFormat.Png);
+					resizedImage.Save(CurrentTargetPath + Path.DirectorySeparatorChar + fileName, System.Drawing.Imaging.ImageFormat.Png);
 				}
 				else
 				{
-					image.Save(CurrentTargetPath + "\\" + fileName, System.Drawing.Imaging.ImageFormat.Png);
+					image.Save(CurrentTargetPath + Path.DirectorySeparatorChar + fileName, System.Drawing.Imaging.ImageFormat.Png);
 				}
 				ImageFileNames[image] = fileName;
 				return fileName;
@@ -1408,7 +1408,7 @@ namespace Siemens.Energy.Printing
 				}
 			}
 			string fileID = m_HTMStyleManager.MakeID(GetChapterNumber(pageNumber));
-			XmlTextWriter file = new XmlTextWriter(CurrentTargetPath + "\\header" + fileID + ".HTML", Encoding.Unicode);
+			XmlTextWriter file = new XmlTextWriter(CurrentTargetPath + Path.DirectorySeparatorChar + "header" + fileID + ".HTML", Encoding.Unicode);
 			file.WriteStartDocument();
 			file.WriteStartElement("HTML");
 			file.WriteStartElement("HEAD");
@@ -1502,7 +1502,7 @@ namespace Siemens.Energy.Printing
 				{
 					if(HeadingArray.Count > 0)
 					{
-						file = new XmlTextWriter(CurrentTargetPath + "\\index.HTML", Encoding.Unicode);
+						file = new XmlTextWriter(CurrentTargetPath + Path.DirectorySeparatorChar + "index.HTML", Encoding.Unicode);
 						file.WriteStartDocument();
 						file.WriteStartElement("HTML");
 						file.WriteStartElement("HEAD");
@@ -1537,7 +1537,7 @@ namespace Siemens.Energy.Printing
 		void PrintBodyToFile(int pageNumber, ref int position)
 		{
 			string fileID = m_HTMStyleManager.MakeID(GetChapterNumber(pageNumber));
-			XmlTextWriter file = new XmlTextWriter(CurrentTargetPath + "\\body" + fileID + ".HTML", Encoding.Unicode);
+			XmlTextWriter file = new XmlTextWriter(CurrentTargetPath + Path.DirectorySeparatorChar + "body" + fileID + ".HTML", Encoding.Unicode);
 			file.WriteStartDocument();
 			file.WriteStartElement("HTML");
 			file.WriteStartElement("HEAD");
@@ -1625,7 +1625,7 @@ namespace Siemens.Energy.Printing
 		void PrintBreadCrumpToFile(int pageNumber)
 		{
 			string fileID = m_HTMStyleManager.MakeID(GetChapterNumber(pageNumber));
-			XmlTextWriter file = new XmlTextWriter(CurrentTargetPath + "\\breadcrump" + fileID + ".HTML", Encoding.Unicode);
+			XmlTextWriter file = new XmlTextWriter(CurrentTargetPath + Path.DirectorySeparatorChar + "breadcrump" + fileID + ".HTML", Encoding.Unicode);
 			file.WriteStartDocument();
 			file.WriteStartElement("HTML");
 			file.WriteStartElement("HEAD");
@@ -1747,9 +1747,9 @@ namespace Siemens.Energy.Printing
 		{
 			// Preview always writes to the same file under the local application data TEMP folder,
 			// replacing the previous preview.
-			string TempFolder=System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\TEMP";
+			string TempFolder=System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + Path.DirectorySeparatorChar + "TEMP";
 			if(!Directory.Exists(TempFolder))Directory.CreateDirectory(TempFolder);
-			string fileName=TempFolder + "\\Preview.HTML";
+			string fileName=TempFolder + Path.DirectorySeparatorChar + "Preview.HTML";
 			PrintToFile(fileName, documentData);
 			object missing = null;
 			if(m_parentControl == null)
@@ -1844,10 +1844,10 @@ namespace Siemens.Energy.Printing
 			Reset();
 			DocumentData = documentData as Document;
 			m_FormatterHelper = new FormatterHelper(DocumentData);
-			// Splits into directory and bare name; a path with neither '\\' nor ':' falls back to
+			// Splits into directory and bare name; a path with neither a directory separator nor ':' falls back to
 			// the current directory. A leading drive like "C:x.html" yields pos 2 and the
 			// directory "C:".
-			int pos = fileName.LastIndexOf('\\');
+			int pos = fileName.LastIndexOf(Path.DirectorySeparatorChar);
 			if(pos < 0)
 			{
 				pos = fileName.IndexOf(':') + 1;
@@ -1875,15 +1875,15 @@ namespace Siemens.Energy.Printing
 			{
 				fileName = fileName.Substring(0, pos1);
 			}
-			CurrentTargetPath = CurrentTargetPath + "\\" + fileName;
+			CurrentTargetPath = CurrentTargetPath + Path.DirectorySeparatorChar + fileName;
 			// Dummy.GIF marks a folder already filled with the support files; the copy is skipped
 			// if it is present.
-			if(!File.Exists(CurrentTargetPath + "\\Dummy.GIF"))
+			if(!File.Exists(CurrentTargetPath + Path.DirectorySeparatorChar + "Dummy.GIF"))
 			{
 				Directory.CreateDirectory(CurrentTargetPath);
 				string name = this.GetType().Assembly.Location;
 				string classPath = "";
-				pos = name.LastIndexOf('\\');
+				pos = name.LastIndexOf(Path.DirectorySeparatorChar);
 				if(pos < 0)
 				{
 					pos = name.IndexOf(':') + 1;
@@ -1892,16 +1892,16 @@ namespace Siemens.Energy.Printing
 				{
 					classPath = name.Substring(0, pos);
 				}
-				if(Directory.Exists(classPath + "\\pics"))
+				if(Directory.Exists(classPath + Path.DirectorySeparatorChar + "pics"))
 				{
-					string [] gifFiles = Directory.GetFiles(classPath + "\\pics","*.gif");
+					string [] gifFiles = Directory.GetFiles(classPath + Path.DirectorySeparatorChar + "pics","*.gif");
 					foreach(string sourceFileName in gifFiles)
 					{
-						string destinationFileName = sourceFileName.Substring(sourceFileName.LastIndexOf('\\') + 1);
-						File.Copy(sourceFileName, CurrentTargetPath + "\\" + destinationFileName, true);
+						string destinationFileName = sourceFileName.Substring(sourceFileName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
+						File.Copy(sourceFileName, CurrentTargetPath + Path.DirectorySeparatorChar + destinationFileName, true);
 					}
-					File.Copy(classPath + "\\pics\\" + m_HTMStyleManager.StyleSheetFileName, CurrentTargetPath + "\\" + m_HTMStyleManager.StyleSheetFileName, true);
-					File.Copy(classPath + "\\pics\\" + m_HTMStyleManager.SiemensLogoFileName, CurrentTargetPath + "\\" + m_HTMStyleManager.SiemensLogoFileName, true);
+					File.Copy(classPath + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + m_HTMStyleManager.StyleSheetFileName, CurrentTargetPath + Path.DirectorySeparatorChar + m_HTMStyleManager.StyleSheetFileName, true);
+					File.Copy(classPath + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + m_HTMStyleManager.SiemensLogoFileName, CurrentTargetPath + Path.DirectorySeparatorChar + m_HTMStyleManager.SiemensLogoFileName, true);
 				}
 				else
 				{

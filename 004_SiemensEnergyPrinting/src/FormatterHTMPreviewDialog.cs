@@ -7,7 +7,6 @@ using System.Text;
 using System.Xml.Serialization;
 using Siemens.Energy.UI.Controls;
 using Siemens.Energy.UI.Forms;
-using Siemens.Energy.Utils;
 
 namespace Siemens.Energy.Printing {
   /// <summary>

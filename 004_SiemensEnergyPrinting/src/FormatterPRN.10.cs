@@ -571,7 +571,7 @@ namespace Siemens.Energy.Printing
 				if (separatorIndex != -1)
 				{
 					tempPath = i.ToString();
-					string tempfname = newPath + "\\tempFile" + tempPath + ".pdf";
+					string tempfname = Path.Combine(newPath, "tempFile" + tempPath + ".pdf");
 					renderToPDF.Save(tempfname);
 					Filenames.Add(tempfname);
 					// Keeps the message loop running between pages, so UI events can run during

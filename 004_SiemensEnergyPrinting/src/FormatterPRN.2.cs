@@ -6,7 +6,6 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.Xml.XPath;
-using Siemens.Energy.Printing.Formatting;
 using Siemens.Energy.Printing.Properties;
 
 namespace Siemens.Energy.Printing

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
-using Siemens.Energy.Printing.DotNetPress;
 
 namespace Siemens.Energy.Printing
 {

@@ -9,12 +9,7 @@ using System.Diagnostics;
 using System.Drawing.Text;
 using System.Drawing.Drawing2D;
 
-using NESTDataSetDevelopers.CodeGeneration;
 
-using AdobeFormat;
-using Exceptions;
-using PDFHelperCS;
-using CustomFileFilters;
 
 using Form = System.Windows.Forms.Form;
 using Rectangle = System.Drawing.Rectangle;

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.Text;
 
 using Siemens.Energy.UI.Controls;
-using Siemens.Energy.Logging;
 
 
 namespace Siemens.Energy.Printing
@@ -105,7 +104,7 @@ namespace Siemens.Energy.Printing
             // Images are added in a fixed order and the buttons' ImageIndex values from resources
             // point into that order. Fourteen 1x1 placeholders keep the count equal to the
             // fourteen icons below, so every index stays in range.
-            if (!File.Exists(myModuleInfo.Directory.FullName + "\\pics\\" + "Zoom_Out.PNG"))
+            if (!File.Exists(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "Zoom_Out.PNG"))
             {
                 MessageBox.Show("Missing installation " + "'" + myModuleInfo.Directory.FullName + "\\pics\\" + "*.png'");
                 Bitmap missingPicture = new Bitmap(1, 1);
@@ -126,21 +125,21 @@ namespace Siemens.Energy.Printing
             }
             else
             {
-                Icon Zoom_In = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_ZoomIn.ico");
-                Icon Zoom_Out = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_ZoomOut.ico");
-                Icon print_page = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_PrintPage.ico");
-                Icon print_pages = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_PrintPages.ico");
-                Icon print_pages_overlap = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_PrintPages.ico");
-                Icon print_pages_fit_one_page = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_PrintPages.ico");
-                Icon print = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_PRINT.ico");
-                Icon page_setup = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_PrintLayout.ico");
-                Icon next_page = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_Next.ico");
-                Icon last_page = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_Previous.ico");
+                Icon Zoom_In = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_ZoomIn.ico");
+                Icon Zoom_Out = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_ZoomOut.ico");
+                Icon print_page = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_PrintPage.ico");
+                Icon print_pages = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_PrintPages.ico");
+                Icon print_pages_overlap = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_PrintPages.ico");
+                Icon print_pages_fit_one_page = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_PrintPages.ico");
+                Icon print = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_PRINT.ico");
+                Icon page_setup = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_PrintLayout.ico");
+                Icon next_page = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_Next.ico");
+                Icon last_page = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_Previous.ico");
 
-                Icon scale_in = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_ScaleIn.ico");
-                Icon scale_out = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_ScaleOut.ico");
-                Icon scale_min = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_Scale.ico");
-                Icon scale_fit = new Icon(myModuleInfo.Directory.FullName + "\\pics\\" + "FunctionToolbar_ScaleFit.ico");
+                Icon scale_in = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_ScaleIn.ico");
+                Icon scale_out = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_ScaleOut.ico");
+                Icon scale_min = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_Scale.ico");
+                Icon scale_fit = new Icon(myModuleInfo.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "FunctionToolbar_ScaleFit.ico");
 
                 // The order of these Adds defines the image indices; inserting or reordering
                 // shifts every button's image.

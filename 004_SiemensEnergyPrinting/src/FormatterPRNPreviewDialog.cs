@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Threading;
 using Siemens.Energy.UI.Controls;
 using Siemens.Energy.UI.Forms;
-using Siemens.Energy.Printing.Formatter.Base;
 namespace Siemens.Energy.Printing
 {
 	/// <summary>
@@ -71,7 +70,7 @@ namespace Siemens.Energy.Printing
 
 			ApplicationName = formatter.Document.ProductName;
 		
-			ViewAdd(panelPreviewControl,"Preview panel");
+			ViewAdd(panelPreviewControl,"Preview panel", 0, null, 0);
 
 			SetSideBarVisible(Side.Right,false);
 			SetSideBarVisible(Side.Left,false);

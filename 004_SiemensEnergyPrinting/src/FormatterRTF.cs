@@ -473,7 +473,7 @@ namespace Siemens.Energy.Printing
 			string path;
 			// For example, "C:\out\report.txt" splits into the path "C:\out" and the name
 			// "report.txt", and the file is written as "C:\out\report.rtf".
-			int indexOfPathEnd = fileName.LastIndexOf('\\');
+			int indexOfPathEnd = fileName.LastIndexOf(Path.DirectorySeparatorChar);
 
 			// no path only name
 			if (indexOfPathEnd < 0)
@@ -498,11 +498,11 @@ namespace Siemens.Energy.Printing
 			// Any extension the caller gives is dropped, and FileExtension is always appended.
 			if (fileName.LastIndexOf('.') >= 0)
 			{
-				m_FilePath = path + "\\" + fileName.Substring(0,fileName.LastIndexOf('.'));
+				m_FilePath = path + Path.DirectorySeparatorChar + fileName.Substring(0,fileName.LastIndexOf('.'));
 			}
 			else
 			{
-				m_FilePath = path + "\\" + fileName;
+				m_FilePath = path + Path.DirectorySeparatorChar + fileName;
 			}
 			// The Rtf text produced by RichTextBox encodes non-ASCII characters as escapes, so
 			// ASCII encoding is enough. An existing file is overwritten.

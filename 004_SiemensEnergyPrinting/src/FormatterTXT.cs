@@ -559,14 +559,14 @@ namespace Siemens.Energy.Printing
         public string FileExtension { get { return ".txt"; } }
 
         /// <summary>
-        /// Splits the path only at the last backslash. With no backslash and no colon, the file
+        /// Splits the path only at the last directory separator. With none and no colon, the file
         /// goes to the current directory. Any extension is replaced by .txt, e.g. "a.b.c" becomes
         /// "a.b.txt".
         /// </summary>
         public void PrintToFile(string fileName, IDocument documentData)
         {
             string directoryName;
-            int nBackslash = fileName.LastIndexOf('\\');
+            int nBackslash = fileName.LastIndexOf(Path.DirectorySeparatorChar);
             if (nBackslash < 0)
                 nBackslash = (fileName.IndexOf(':') + 1);
 
@@ -584,9 +584,9 @@ namespace Siemens.Energy.Printing
                 Directory.CreateDirectory(directoryName);
 
             if (fileName.LastIndexOf('.') >= 0)
-                m_FilePath = directoryName + "\\" + fileName.Substring(0, fileName.LastIndexOf('.'));
+                m_FilePath = directoryName + Path.DirectorySeparatorChar + fileName.Substring(0, fileName.LastIndexOf('.'));
             else
-                m_FilePath = directoryName + "\\" + fileName;
+                m_FilePath = directoryName + Path.DirectorySeparatorChar + fileName;
 
             string[] allLines = GetAllLines(documentData as Document);
 

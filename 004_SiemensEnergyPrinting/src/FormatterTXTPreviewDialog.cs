@@ -29,8 +29,8 @@ namespace Siemens.Energy.Printing
             this.InitializeComponent();
             this.ApplicationName = documentData.ProductName;
             this.ViewAdd(this.viewPanel, "View panel", 0, null, 0);
-            this.SetSideBarVisible(Side.Top, false);
-            this.SetSideBarVisible(Side.Bottom, false);
+            this.SetSideBarVisible(Side.Left, false);
+            this.SetSideBarVisible(Side.Right, false);
             this.ShowStatusBar = false;
             this.Text = documentData.Title + " - " + this.Text;
             this.MinimizeBox = false;

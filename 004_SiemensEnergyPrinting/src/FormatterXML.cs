@@ -226,11 +226,11 @@ namespace Siemens.Energy.Printing
 					// its extension. For example, output "C:\out\report.xml" gives m_FilePath
 					// "C:\out\report", and stylesheet "D:\x\s.xsl" is copied to
 					// "C:\out\report\s.xsl".
-					String absStyleSheetFileName = m_FilePath + XSLTransformationFileName.Substring(XSLTransformationFileName.LastIndexOf("\\"));
+					String absStyleSheetFileName = m_FilePath + XSLTransformationFileName.Substring(XSLTransformationFileName.LastIndexOf(Path.DirectorySeparatorChar));
 					File.Copy(XSLTransformationFileName, absStyleSheetFileName, true);
 					// This builds the href relative to the XML file's folder. In the example above
 					// it becomes "report\s.xsl".
-					String relStyleSheetFileName = absStyleSheetFileName.Substring(m_FilePath.LastIndexOf("\\") + 1);
+					String relStyleSheetFileName = absStyleSheetFileName.Substring(m_FilePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 					file.WriteProcessingInstruction("xml-stylesheet", "type='text/xsl' href='" + relStyleSheetFileName + "'");
 				}
 			}
@@ -837,7 +837,7 @@ namespace Siemens.Energy.Printing
 			}
 			catch
 			{
-				DataTypeImage  notFoundObj  = new DataTypeImage(null, HorizontalAlignment.Center, 
+				DataTypeImage  notFoundObj  = new DataTypeImage((string)null, HorizontalAlignment.Center, 
 					Zoom.ClipOnPage, null);
 				return notFoundObj.Image;
 			}
@@ -856,7 +856,7 @@ namespace Siemens.Energy.Printing
 			}
 			catch
 			{
-				DataTypeImage  notFoundObj  = new DataTypeImage(null, HorizontalAlignment.Center, 
+				DataTypeImage  notFoundObj  = new DataTypeImage((string)null, HorizontalAlignment.Center, 
 					Zoom.ClipOnPage, null);
 				// If the placeholder itself fails to convert, this recursion never ends.
 				return EncodeImageBmp(notFoundObj.Image);
@@ -877,7 +877,7 @@ namespace Siemens.Energy.Printing
 			}
 			catch
 			{
-				DataTypeImage notFoundObj = new DataTypeImage(null, HorizontalAlignment.Center,
+				DataTypeImage notFoundObj = new DataTypeImage((string)null, HorizontalAlignment.Center,
 					Zoom.ClipOnPage, null);
 				return EncodeImageBmp(notFoundObj.Image);
 			}
@@ -1214,12 +1214,12 @@ namespace Siemens.Energy.Printing
 		/// </summary>
 		public  void Preview(IDocument documentData, IWin32Window owner)
 		{
-			string tempPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\TEMP";
+			string tempPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + Path.DirectorySeparatorChar + "TEMP";
 			if (!Directory.Exists(tempPath))		// Wenn die Dateien nicht im TEMP-Verzeichnis vorliegen, TEMP-Verzeichnis anlegen.
 			{
 				Directory.CreateDirectory(tempPath);
 			}
-			string fileName = tempPath + "\\Preview.XML";
+			string fileName = tempPath + Path.DirectorySeparatorChar + "Preview.XML";
 			PrintToFile(fileName, documentData);
 			if (m_parentControl == null)
 			{

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Text;
 using Siemens.Energy.UI.Forms;
 using Siemens.Energy.UI.Controls;
-using Siemens.Energy.UI.Windows;
 
 namespace Siemens.Energy.Printing
 {

@@ -16,11 +16,11 @@ namespace Siemens.Energy.Printing {
     /// </summary>
     internal HTMStyleManager() {
       System.IO.FileInfo fi = new System.IO.FileInfo(this.GetType().Assembly.Location);
-      if (! System.IO.File.Exists(fi.Directory.FullName+"\\pics\\"+this.SiemensLogoFileName)) {
+      if (! System.IO.File.Exists(fi.Directory.FullName+Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar+this.SiemensLogoFileName)) {
         Bitmap dummybmp = new Bitmap(1,1);
         m_SiemensLogo = dummybmp;
       } else {
-        m_SiemensLogo = new Bitmap(fi.Directory.FullName+"\\pics\\"+this.SiemensLogoFileName);
+        m_SiemensLogo = new Bitmap(fi.Directory.FullName+Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar+this.SiemensLogoFileName);
       }
     }
 

@@ -406,7 +406,7 @@ namespace Siemens.Energy.Printing
         {
             this.FontFamily = fontFamily;
             FileInfo fi = new FileInfo(this.GetType().Assembly.Location);
-            if (!File.Exists(fi.Directory.FullName + "\\pics\\Logo_siemens.png"))
+            if (!File.Exists(fi.Directory.FullName + Path.DirectorySeparatorChar + "pics" + Path.DirectorySeparatorChar + "Logo_siemens.png"))
             {
                 Bitmap tempBitmap = new Bitmap(1, 1);
                 m_SiemensLogo = PrintManager.Logo_siemens;

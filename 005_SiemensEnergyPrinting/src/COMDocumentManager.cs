@@ -1,7 +1,6 @@
 namespace Siemens.Energy.Printing {
 	using System.Collections;
 	using System.Runtime.InteropServices;
-	using Siemens.Energy.Printing.Documents;
 
 	[ComVisible(false)]
 	public sealed class COMDocumentManager {

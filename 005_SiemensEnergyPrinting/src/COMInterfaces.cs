@@ -2,10 +2,6 @@ namespace Siemens.Energy.Printing {
 	using System;
 	using System.Drawing.Text;
 	using System.Runtime.InteropServices;
-	using Siemens.Energy.Printing.Data;
-	using Siemens.Energy.Printing.Documents;
-	using Siemens.Energy.Printing.Formatters;
-	using Siemens.Energy.Printing.Configuration;
 
 	#region PrintManager COM interface
 	/// <summary>

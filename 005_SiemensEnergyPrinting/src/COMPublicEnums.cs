@@ -1,10 +1,6 @@
 namespace Siemens.Energy.Printing {
 	using System;
 	using System.Runtime.InteropServices;
-	using Siemens.Energy.Printing.Configuration;
-	using Siemens.Energy.Printing.Data;
-	using Siemens.Energy.Printing.Documents;
-	using Siemens.Energy.Printing.Formatters;
 
 	#region Simple Enums
 

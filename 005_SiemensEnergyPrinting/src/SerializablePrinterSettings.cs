@@ -1,7 +1,6 @@
 namespace Siemens.Energy.Printing {
     using System;
     using System.Runtime.InteropServices;
-    using Siemens.Energy.Printing.Formatters;
 
     /// <summary>
     /// Settings held as plain names and numbers, so the object can be serialized without printer

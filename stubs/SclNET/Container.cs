@@ -188,6 +188,9 @@ namespace Siemens.Siprotec.SclNET
     public SclContainer CreateSclContainer(SclClassIdNet classId, int index)
     {
       if (RefKind != SclClassIdNet.None && (classId == RefKind || classId == SclClassIdNet.Ref)) return RefNode;
+      if (classId == ClassId) // its own class: the default child of the station tree
+        classId = classId == SclClassIdNet.SCL ? SclClassIdNet.Substation : classId == SclClassIdNet.Substation ? SclClassIdNet.VoltageLevel
+          : classId == SclClassIdNet.VoltageLevel ? SclClassIdNet.Bay : classId;
       if (classId == SclClassIdNet.ProcessingInstruction && N is XmlDocument)
       {
         XmlDeclaration d = Doc.FirstChild as XmlDeclaration;

@@ -4,21 +4,22 @@ namespace Siemens.Siprotec.SclNET
   /// <summary>Receives parser texts in pieces; an empty string ends one message.</summary>
   public delegate void TextEventHandler(string text);
 
-  /// <summary>Class ids: element kinds (in the order of SclClasses.Names), pseudo nodes and groups; the other names are aliases.</summary>
+  /// <summary>Class ids: element kinds (IED = 61 and SubNetwork = 101, as the code casts them), pseudo nodes and groups; the other names are aliases.</summary>
   public enum SclClassIdNet
   {
     None, SCL, Header, History, Hitem, Text, Private, Substation, VoltageLevel, Voltage, Bay, PowerTransformer,
     TransformerWinding, TapChanger, ConductingEquipment, SubEquipment, GeneralEquipment, ConnectivityNode, Terminal,
-    Function, SubFunction, LNode, Communication, SubNetwork, BitRate, ConnectedAP, Address, P, GSE, SMV, MinTime, MaxTime,
-    IED, Services, AccessPoint, Server, LDevice, LN0, LN, DataSet, FCDA, GSEControl, IEDName, ReportControl, TrgOps,
-    OptFields, RptEnabled, ClientLN, LogControl, SampledValueControl, Inputs, ExtRef, DOI, SDI, DAI, Val, SAddr, ConfLNs,
-    DataTypeTemplates, LNodeType, DO, DOType, SDO, DA, DAType, BDA, EnumType, EnumVal, LNRef,
+    Function, SubFunction, LNode, Communication, BitRate, ConnectedAP, Address, P, GSE, SMV, MinTime, MaxTime,
     // not elements
     File, ProcessingInstruction, Value, Ref, RefConnectedAP, RefExtRefLN, RefControlBlock,
     // groups, tested with IsClass only
     LNBase, ControlBlock, Equipment, Unique, AnyContent,
     // kinds no node of this model has
     LNSET, DigSIlatch, LogControlType, ReportControlType, ProcessLink, SubscriberGSE, ConnectedAPPrivate, PReference,
+    IED = 61, Services, AccessPoint, Server, LDevice, LN0, LN, DataSet, FCDA, GSEControl, IEDName, ReportControl, TrgOps,
+    OptFields, RptEnabled, ClientLN, LogControl, SampledValueControl, Inputs, ExtRef, DOI, SDI, DAI, Val, SAddr, ConfLNs,
+    DataTypeTemplates, LNodeType, DO, DOType, SDO, DA, DAType, BDA, EnumType, EnumVal, LNRef,
+    SubNetwork = 101,
 
     NONE = None, SCL_None = None,
     SclSCL = SCL, SCLSCL = SCL, SCLSCLClassId = SCL, SclRoot = SCL, SCL_CLASS_ROOT = SCL,
@@ -39,7 +40,7 @@ namespace Siemens.Siprotec.SclNET
     SclLNode = LNode, LNODE = LNode, Lnode = LNode, CLASS_SCLLNODE = LNode,
     SclCommunication = Communication,
     SUBNETWORK = SubNetwork, sclSubNetwork = SubNetwork, SclSubNetwork = SubNetwork, SCL_SUBNETWORK = SubNetwork, eType_SubNetwork = SubNetwork,
-    SclConnectedAP = ConnectedAP, scl_SclConnectedAP = ConnectedAP, CID_SCL_CONNECTEDAP = ConnectedAP, eType_ConnectedAP = ConnectedAP, Connected = ConnectedAP,
+    SclConnectedAP = ConnectedAP, scl_SclConnectedAP = RefConnectedAP, CID_SCL_CONNECTEDAP = ConnectedAP, eType_ConnectedAP = ConnectedAP, Connected = ConnectedAP,
     SclAddress = Address, eType_P = P, scl_SclP = P,
     Gse = GSE, SclGSE = GSE, CID_SCL_GSE = GSE, eType_GSE = GSE, eType_ItemMinTime = MinTime,
     SclIED = IED, sclIED = IED, SCL_IED = IED, CID_SCL_IED = IED, SCLIEDClassId = IED,

@@ -251,16 +251,16 @@ namespace Siemens.Siprotec.SclNET
     /// <summary>Which elements may refer to an element of a name (for RefList).</summary>
     internal static readonly Dictionary<string, string[]> Referrers = new Dictionary<string, string[]>();
     static readonly Dictionary<string, int> s_ids = new Dictionary<string, int>();
-    static readonly List<string> s_names = new List<string>(Names);
+    static readonly Dictionary<int, string> s_names = new Dictionary<int, string>();
     static readonly Dictionary<string, int> s_nameIds = new Dictionary<string, int>();
-    static readonly List<string> s_nameIdNames = new List<string>(NameIds);
+    static readonly Dictionary<int, string> s_nameIdNames = new Dictionary<int, string>();
     static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
     const int Dynamic = 1000;
 
     static SclClasses()
     {
-      for (int i = 1; i < Names.Length; i++) s_ids[Names[i]] = i;
-      for (int i = 1; i < NameIds.Length; i++) s_nameIds[NameIds[i]] = i;
+      for (int i = 1; i < Names.Length; i++) s_names[s_ids[Names[i]] = (int)Enum.Parse(typeof(SclClassIdNet), Names[i])] = Names[i];
+      for (int i = 1; i < NameIds.Length; i++) s_nameIdNames[s_nameIds[NameIds[i]] = i] = NameIds[i];
       ParentOrder["AccessPoint"] = "Text Private Server LN ServerAt Services".Split(' ');
       ParentOrder["SubFunction"] = "Text Private LNode GeneralEquipment ConductingEquipment SubFunction".Split(' ');
       string[] lns = { "ExtRef", "ClientLN", "FCDA", "LNode" }, cbs = { "GSEControl", "ReportControl", "LogControl", "SampledValueControl" };
@@ -273,29 +273,25 @@ namespace Siemens.Siprotec.SclNET
       foreach (string service in new string[] { "ConfDataSet", "ConfReportControl", "GOOSE" }) s_types[service] = typeof(SclServiceItem);
     }
 
-    static int Lookup(Dictionary<string, int> ids, List<string> names, string name)
+    static int Lookup(Dictionary<string, int> ids, Dictionary<int, string> names, string name)
     {
       lock (ids)
       {
         int id;
-        if (!ids.TryGetValue(name, out id)) { id = Dynamic + names.Count; ids[name] = id; names.Add(name); }
+        if (!ids.TryGetValue(name, out id)) { id = Dynamic + names.Count; ids[name] = id; names[id] = name; }
         return id;
       }
     }
-    static string Reverse(List<string> names, int fixedCount, int id)
+    static string Reverse(Dictionary<string, int> ids, Dictionary<int, string> names, int id)
     {
-      lock (names)
-      {
-        if (id >= Dynamic) id -= Dynamic;
-        else if (id >= fixedCount) return null;
-        return id > 0 && id < names.Count ? names[id] : null;
-      }
+      string name;
+      lock (ids) return names.TryGetValue(id, out name) ? name : null;
     }
 
     internal static int IdOf(string element) { return Lookup(s_ids, s_names, element); }
-    internal static string ElementOf(SclClassIdNet id) { return Reverse(s_names, Names.Length, (int)id); }
+    internal static string ElementOf(SclClassIdNet id) { return Reverse(s_ids, s_names, (int)id); }
     internal static int NameIdOf(string name) { return Lookup(s_nameIds, s_nameIdNames, name); }
-    internal static string NameOf(SclNameIdNet id) { return Reverse(s_nameIdNames, NameIds.Length, (int)id); }
+    internal static string NameOf(SclNameIdNet id) { return Reverse(s_nameIds, s_nameIdNames, (int)id); }
 
     internal static Scl New(string element)
     {

@@ -53,7 +53,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			}
 
 			AddSclItem addSCL = new AddSclItem();
-			addSCL.Initialize(SclObjectFinder.ScdScl, SclClassIdNet.SCL);
+			addSCL.Initialize(SclObjectFinder.ScdScl, SclClassIdNet.Substation);
 			if (!addSCL.Execute())
 			{
 				return false;
@@ -64,9 +64,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			}
 
 			AddSclItem addStation = new AddSclItem();
-			// This needs at least one substation, and in the next step at least one voltage level,
-			// already present in ScdScl; otherwise the indexer throws.
-			addStation.Initialize(SclObjectFinder.ScdScl.Substations[0], SclClassIdNet.Substation);
+			// The substation, and in the next step its voltage level, are the ones the step before
+			// created.
+			addStation.Initialize(SclObjectFinder.ScdScl.Substations[0], SclClassIdNet.VoltageLevel);
 			if (!addStation.Execute())
 			{
 				return false;
@@ -77,7 +77,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			}
 
 			AddSclItem addVoltageLevel = new AddSclItem();
-			addVoltageLevel.Initialize(SclObjectFinder.ScdScl.Substations[0].VoltageLevels[0], SclClassIdNet.VoltageLevel);
+			addVoltageLevel.Initialize(SclObjectFinder.ScdScl.Substations[0].VoltageLevels[0], SclClassIdNet.Bay);
 			if (!addVoltageLevel.Execute())
 			{
 				return false;

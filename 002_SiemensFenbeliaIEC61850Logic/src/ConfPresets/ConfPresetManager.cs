@@ -23,9 +23,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.ConfPresets
 
         private ConfPresetManager()
         {
-            // The file is expected next to the executable. A missing or unreadable file is not an
-            // error for callers; they get the built-in defaults.
-            m_path = Application.StartupPath + @"\ConfPresets.xml";
+            // The file is expected in the program folder (the application base directory). A missing
+            // or unreadable file is not an error for callers; they get the built-in defaults.
+            m_path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ConfPresets.xml");
 
             Siemens.PTD.Trace.WriteLineIf(s_traceSwitch.TraceInfo,
                                           "Einzige Instanz von ConfigurationPresetManager angelegt.",

@@ -590,7 +590,7 @@ namespace Siemens.Energy.Printing.CompareDocuments
             this.textBoxRight.ReadOnly = true;
             this.textBoxRight.Size = new System.Drawing.Size(281, 13);
             this.textBoxRight.TabIndex = 0;
-            this.textBoxRight.TextAlign = HorizontalAlignment.Right;
+            this.textBoxRight.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
             // splitterVertical
             // 

@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Drawing.Printing;
+using System.IO;
 
 using PdfSharp.Drawing;
 using PdfSharp.Drawing.Layout;
@@ -29,6 +31,7 @@ namespace Siemens.Energy.Printing.PDF
 
 		public RenderToPDF2(PaperSize paperSize)
 		{
+			FileFontResolver.Register();
 			m_PaperSize = paperSize;
 			m_format.Alignment = XStringAlignment.Near;
 			m_format.LineAlignment = XLineAlignment.Near;
@@ -91,40 +94,44 @@ namespace Siemens.Energy.Printing.PDF
 
 		public void AddBox(RectangleF rect, int lineWidth, Color color)
 		{
-			XPen xPen = new XPen(color, lineWidth);
+			XPen xPen = new XPen(XColor.FromArgb(color.ToArgb()), lineWidth);
 			m_currentGfx.DrawRectangle(xPen,XBrushes.Transparent,rect.X,rect.Y, rect.Width, rect.Height );
 		}
 
 		public void AddBox(Color colorFill, RectangleF rect, int lineWidth, Color color)
 		{
-			XPen xPen = new XPen(color, lineWidth);
-			XBrush xBrush = new XSolidBrush(colorFill);
+			XPen xPen = new XPen(XColor.FromArgb(color.ToArgb()), lineWidth);
+			XBrush xBrush = new XSolidBrush(XColor.FromArgb(colorFill.ToArgb()));
 			m_currentGfx.DrawRectangle(xPen, xBrush, rect.X, rect.Y, rect.Width, rect.Height);
 		}
 
 		public void AddLine(PointF pointFrom, PointF pointTo, int lineWidth, Color color)
 		{
-			XPen xPen = new XPen(color, lineWidth);
+			XPen xPen = new XPen(XColor.FromArgb(color.ToArgb()), lineWidth);
 			m_currentGfx.DrawLine(xPen,pointFrom.X,pointFrom.Y,pointTo.X,pointTo.Y);
 		}
 
 		public void AddText(string text, RectangleF rect, Font font,StringAlignment align)
 		{
-			// The cast relies on FontStyle and XFontStyle sharing flag values.
-			XFontStyle f = (XFontStyle)font.Style;
+			// The cast relies on FontStyle and XFontStyleEx sharing flag values.
+			XFontStyleEx f = (XFontStyleEx)font.Style;
 			// The point size is scaled by 1.375, so a 8 pt font is drawn at 11 pt.
 			XFont f1 = new PdfSharp.Drawing.XFont(font.FontFamily.Name, font.Size*1.375, f,
 				new XPdfFontOptions(PdfSharp.Pdf.PdfFontEncoding.WinAnsi, PdfSharp.Pdf.PdfFontEmbedding.Default) );
 			// StringAlignment Near, Center and Far (0 to 2) map one step up onto
 			// XParagraphAlignment Left, Center and Right, skipping Default.
 			m_currentTextFormatter.Alignment = (PdfSharp.Drawing.Layout.XParagraphAlignment)align + 1;
-			m_currentTextFormatter.DrawString(text,f1,XBrushes.Black,rect,m_format);
+			m_currentTextFormatter.DrawString(text,f1,XBrushes.Black,new XRect(rect.X,rect.Y,rect.Width,rect.Height),m_format);
 
 		}
 
 		public void AddImage(Bitmap bitmap, RectangleF rect)
 		{
-			m_currentGfx.DrawImage( bitmap, rect.X, rect.Y, rect.Width, rect.Height); 
+			// PDFsharp takes images as XImage, read here from the bitmap saved as PNG.
+			MemoryStream stream = new MemoryStream();
+			bitmap.Save(stream, ImageFormat.Png);
+			stream.Position = 0;
+			m_currentGfx.DrawImage( XImage.FromStream(stream), rect.X, rect.Y, rect.Width, rect.Height); 
 		}
 
         #endregion

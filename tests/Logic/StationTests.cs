@@ -1,0 +1,145 @@
+using System.Collections;
+using System.Collections.Specialized;
+using System.IO;
+using Siemens.Fenbelia.IEC61850Logic.Commands;
+using Siemens.Fenbelia.IEC61850Logic.Control;
+using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
+using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
+using Siemens.PTD.CommandHandling;
+using Siemens.Siprotec.SclNET;
+using Xunit;
+
+namespace Tests.Logic
+{
+  /// <summary>The jobs of the logic library, each on a fresh copy of the sample station.</summary>
+  [Collection("Logic")]
+  public class StationTests
+  {
+    static SclLNBase Ln(string ied, string ln)
+    {
+      return IEDTools.GetIEDByName(ied).AccessPoints[0].Server.get_LDevice("CTRL").get_LN(ln);
+    }
+
+    static SclConnectedAP ConnectedAP(string ied)
+    {
+      foreach (SclConnectedAP ap in SubnetworkTools.GetAllSubnetworks()[0].ConnectedAPs)
+        if (ap.iedName == ied)
+          return ap;
+      return null;
+    }
+
+    [Fact]
+    public void OpeningTheSampleStationCreatesTheScdFromTheIcdFiles()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        Assert.True(station.Open());
+        Assert.Equal(3, SclFileManager.Instance.ScdRoot.IEDCount);
+        Assert.True(File.Exists(station.Kpf + ".kpb"));
+        SclSubNetwork[] subnets = SubnetworkTools.GetAllSubnetworks();
+        Assert.Single(subnets);
+        Assert.Equal("172.16.0.1", AccessPointTools.GetIPAddress(ConnectedAP("Q01")));
+        Assert.Equal("172.16.0.3", AccessPointTools.GetIPAddress(ConnectedAP("Q03")));
+      }
+    }
+
+    [Fact]
+    public void SavedStationReadsBackWithItsDevicesAndAddresses()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        Assert.True(station.Open());
+        Assert.True(new ThreadedSclSaver().Execute(station.Scd, null, false));
+
+        Assert.True(SclFileManager.Instance.LoadScd(station.Scd, false));
+        Assert.Equal(3, SclFileManager.Instance.ScdRoot.IEDCount);
+        Assert.Equal("172.16.0.2", AccessPointTools.GetIPAddress(ConnectedAP("Q02")));
+      }
+    }
+
+    [Fact]
+    public void AddedSubnetworkGoesAwayOnUndoAndComesBackOnRedo()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        Assert.True(station.Open());
+        AddSubNetwork add = new AddSubNetwork();
+        Assert.True(add.Initialize());
+        Assert.True(CommandManager.Instance.Execute(add));
+        Assert.Equal(2, SubnetworkTools.GetAllSubnetworks().Length);
+
+        Assert.True(CommandManager.Instance.Undo());
+        Assert.Single(SubnetworkTools.GetAllSubnetworks());
+        Assert.True(CommandManager.Instance.Redo());
+        Assert.Equal(2, SubnetworkTools.GetAllSubnetworks().Length);
+      }
+    }
+
+    [Fact]
+    public void AutomaticAddressingGivesTheSubnetworkItsAddressesAgain()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        Assert.True(station.Open());
+        SclSubNetwork subnet = SubnetworkTools.GetAllSubnetworks()[0];
+        ChangeConnectedAPAddress change = new ChangeConnectedAPAddress();
+        Assert.True(change.Initialize(ConnectedAP("Q02").Address, "10.0.0.5", "IP"));
+        Assert.True(CommandManager.Instance.Execute(change));
+        Assert.Equal("10.0.0.5", AccessPointTools.GetIPAddress(ConnectedAP("Q02")));
+
+        DoAutoAddress auto = new DoAutoAddress();
+        Assert.True(auto.Initialize(subnet));
+        Assert.True(CommandManager.Instance.Execute(auto));
+        Assert.Equal("172.16.0.2", AccessPointTools.GetIPAddress(ConnectedAP("Q02")));
+      }
+    }
+
+    [Fact]
+    public void GooseAllocationLinksTheSourceDataObjectToTheDestination()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        Assert.True(station.Open());
+        ApplicationBase app = (ApplicationBase)GooseApplicationBase.GetApplications(SubnetworkTools.GetAllSubnetworks()[0])[0];
+        SclLNBase xcbr = Ln("Q01", "XCBR1"), cswi = Ln("Q02", "CSWI1");
+
+        CreateAllocationSources sources = new CreateAllocationSources();
+        Assert.True(sources.Initialize(new ArrayList { new CreateAllocationSources.InitializerSet(
+          app, null, xcbr, SclObjectFinder.GetDoByFullName(xcbr.RefLNodeType, "Pos"), string.Empty) }));
+        Assert.True(CommandManager.Instance.Execute(sources));
+        Allocation source = app.Allocations[0];
+        Assert.Same(xcbr, source.SourceLNBase);
+
+        CreateAllocationDestinations destinations = new CreateAllocationDestinations();
+        Assert.True(destinations.Initialize(new ArrayList { new CreateAllocationDestinations.InitializerSet(
+          app, source, cswi, SclObjectFinder.GetDoByFullName(cswi.RefLNodeType, "Pos")) }));
+        Assert.True(CommandManager.Instance.Execute(destinations));
+
+        Allocation allocation = app.Allocations[0];
+        Assert.Same(cswi, allocation.DestinationLNBase);
+        Assert.Equal("Pos", allocation.SourceDOName);
+        Assert.Equal("Q01", cswi.Inputs.ExtRefs[0].iedName);
+        Assert.NotEmpty(ConnectedAP("Q01").GSEs);
+      }
+    }
+
+    [Fact]
+    public void CidExportWritesTheDeviceWithItsCommunication()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        Assert.True(station.Open());
+        string cid = Path.Combine(station.Folder, "Q01.cid");
+        SclFile file = CIDExtractor.CreateCID(IEDTools.GetIEDByName("Q01"), false);
+        Assert.NotNull(file);
+        Assert.True(SclFileManager.Instance.SaveAnyScl(cid, file, true));
+
+        SclFile read = SclFileManager.Instance.LoadScl(cid, false, true);
+        SclSCL scl = (SclSCL)read.ChildByInstanceIndex(SclClassIdNet.SCL, 0);
+        Assert.Equal("Q01", scl.IEDs[0].name);
+        Assert.NotNull(scl.Communication);
+        Assert.NotNull(scl.DataTypeTemplates);
+      }
+    }
+  }
+}
