@@ -122,7 +122,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                     break;
 
                 case MemoryMode.Unknown:
-                    result = MessageTable.GetText( "MemoryMode.Unknown" );
+                    result = MessageTable.GetText( "MemoryMode.UserDefined" );
                     break;
             }
 

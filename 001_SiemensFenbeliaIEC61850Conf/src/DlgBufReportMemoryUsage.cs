@@ -72,6 +72,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
             help.SetBounds(436, 298, 75, 23);
             m_ButtonOK.Click += new EventHandler(On_OK_Click);
             cancel.DialogResult = DialogResult.Cancel;
+            cancel.CausesValidation = false;
             help.Click += new EventHandler(On_Help_Click);
             AcceptButton = m_ButtonOK;
             CancelButton = cancel;

@@ -51,7 +51,7 @@ namespace Siemens.Siprotec.SclNET
     static void Groups(string value, string fc, string cdcs)
     {
       string[] groups = { value + ",q", value + ",q,t" };
-      s_valueFc[value] = s_valueFc["q"] = s_valueFc["t"] = fc;
+      s_valueFc[value] = fc;
       foreach (string cdc in cdcs.Split(' ')) s_groups[cdc] = groups;
     }
 
@@ -88,8 +88,9 @@ namespace Siemens.Siprotec.SclNET
       string[] groups;
       if (s_groups.TryGetValue(g, out groups)) g = groups[1];
       List<SclDALinkNet> l = new List<SclDALinkNet>();
-      foreach (string da in g.Split(','))
-        if (s_valueFc.ContainsKey(da)) l.Add(new SclDALinkNet(da, s_valueFc[da]));
+      string[] das = g.Split(',');
+      string fc; // quality and time go with the FC of the group's value
+      if (s_valueFc.TryGetValue(das[0], out fc)) foreach (string da in das) l.Add(new SclDALinkNet(da, fc));
       return l.ToArray();
     }
 

@@ -172,6 +172,12 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 
     void Sync()
     {
+      // Bar items are no controls: callers may change them from a worker thread, so the views follow on their own thread.
+      foreach (ToolStripItem v in views.Keys)
+      {
+        ToolStrip o = v.Owner;
+        if (o != null && o.IsHandleCreated && o.InvokeRequired) { o.BeginInvoke(new MethodInvoker(Sync)); return; }
+      }
       foreach (KeyValuePair<ToolStripItem, ImageList> p in new List<KeyValuePair<ToolStripItem, ImageList>>(views))
         Apply(p.Key, p.Value);
     }
