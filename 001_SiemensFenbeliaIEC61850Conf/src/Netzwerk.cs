@@ -1613,7 +1613,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 			Siemens.Siprotec.SclNET.SclSubNetwork  network;
 			switch (eargs.ChildType)
 			{
-				case SclToolkit.ChildCountChangedEventType.SclConnectedAP:
+				case SclToolkit.ChildCountChangedEventType.SclSubNetwork:
 					m_TLV.BeginUpdate();	// refresh safe
 
 					// Baum sichern... nice 2 have:
@@ -1657,7 +1657,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 					m_TLV.SelectedNodes = new Siemens.PTD.Controls.TreeListViewNode[] { newItem };
 
 					break;
-				case SclToolkit.ChildCountChangedEventType.SclSubNetwork:
+				case SclToolkit.ChildCountChangedEventType.SclConnectedAP:
 					if (m_TLV.Nodes.Count <= 0)
 						return;
 					station = m_TLV.Nodes[0];

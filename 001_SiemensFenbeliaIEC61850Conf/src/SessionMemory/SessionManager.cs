@@ -478,6 +478,9 @@ namespace Siemens.Fenbelia.IEC61850Conf.SessionMemory
             if (usr)
             {   // User session memory in *User Data* Dir
                 currentPath = FenbeliaRegReader.Instance.SysKonPath;
+                // Without the installation's registry value: the program's own folder.
+                if (currentPath.Length == 0)
+                    currentPath = Application.ExecutablePath;
             }
             else if (!SclFileManager.Instance.ProjectFile.IsValid) 
             {   // no project selected => Project memory will be in *Application Environment* Dir
