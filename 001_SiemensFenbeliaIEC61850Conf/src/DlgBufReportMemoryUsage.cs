@@ -143,7 +143,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
             // A cell still being edited is validated (and saved) before the dialog closes.
             if (!Validate())
                 return;
-            m_Grid.EndEdit(null, CurrentCellRow, false);
+            m_Grid.EndEdit(m_Grid.TableStyles[0].GridColumnStyles[m_Grid.CurrentCell.ColumnNumber], CurrentCellRow, false);
             if (m_Data.FreeMemory < 0 || !m_Data.IsValid)
                 return;
             DialogResult = DialogResult.OK;

@@ -115,6 +115,8 @@ namespace Siemens.Energy.Printing
                     // instead.
                     PrinterSettings printerSettings = new PrinterSettings();
                     bool plotter = printerSettings.IsPlotter;
+                    // Under Mono IsPlotter does not throw without a printer; reading the paper size does.
+                    PaperSize paperSize = printerSettings.DefaultPageSettings.PaperSize;
                     Formatters[formatter.Name] = formatter;
                 }
                 catch (InvalidPrinterException)

@@ -5,7 +5,7 @@ namespace Siemens.Energy.Printing
 	/// <summary>
 	/// Embedded HTML preview: the browser control shows the written file.
 	/// </summary>
-	internal class FormatterHTMPreviewControl : UserControl
+	internal class FormatterHTMPreviewControl : FormatterPreviewControl
 	{
 		public AxSHDocVw.AxWebBrowser WebBrowser = new AxSHDocVw.AxWebBrowser();
 
@@ -15,22 +15,6 @@ namespace Siemens.Energy.Printing
 			this.Controls.Add(WebBrowser);
 			this.Name = "FormatterHTMPreviewControl";
 			this.Size = new System.Drawing.Size(464, 440);
-		}
-
-		/// <summary>
-		/// Add the control to the given parent and follow the parent's size.
-		/// </summary>
-		public void AddToParent(Control parentControl)
-		{
-			parentControl_Resize(parentControl, null);
-			parentControl.Controls.Add(this);
-			parentControl.Resize += new System.EventHandler(parentControl_Resize);
-		}
-
-		private void parentControl_Resize(object sender, System.EventArgs e)
-		{
-			Control parentControl = (Control)sender;
-			this.Size = new System.Drawing.Size(parentControl.Size.Width - 1, parentControl.Size.Height - 1);
 		}
 	}
 }

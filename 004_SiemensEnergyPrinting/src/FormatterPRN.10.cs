@@ -501,7 +501,8 @@ namespace Siemens.Energy.Printing
 				// Layout is measured on the printer's graphics so text metrics match the printer.
 				grfx = PrinterSettings.CreateMeasurementGraphics();
 			}
-			catch (InvalidPrinterException) // we don't have a default printer installed
+			// Mono has no CreateMeasurementGraphics (NotImplementedException): measured as without a printer.
+			catch (Exception e) when (e is InvalidPrinterException || e is NotImplementedException) // we don't have a default printer installed
 			{
 				//page setup
 				// Margins are in 100 franctions of inch.

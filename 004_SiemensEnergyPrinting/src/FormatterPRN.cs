@@ -252,14 +252,15 @@ namespace Siemens.Energy.Printing
                 // The right margin is whatever lies between the printable area's right edge and
                 // the paper width. Example: paper width 827 and PrintableArea.Right 810 give 17,
                 // which is below 39.37, so the minimum is kept.
-                if (m_PageSettingsPaperSize.Width - m_PageSettings.PrintableArea.Right > pmRight)
+                // Mono leaves PrintableArea empty; its Right and Bottom of 0 then set no margin.
+                if (m_PageSettings.PrintableArea.Right > 0 && m_PageSettingsPaperSize.Width - m_PageSettings.PrintableArea.Right > pmRight)
                     pmRight = (m_PageSettingsPaperSize.Width - m_PageSettings.PrintableArea.Right);
 
                 // Top and bottom follow the same rule as left and right: the larger of the minimum
                 // and the printer's unprintable border wins.
                 if (m_PageSettings.PrintableArea.Top > Inch_in_Mil)
                     pmTop = m_PageSettings.PrintableArea.Top;
-                if (m_PageSettingsPaperSize.Height - m_PageSettings.PrintableArea.Bottom > Inch_in_Mil)
+                if (m_PageSettings.PrintableArea.Bottom > 0 && m_PageSettingsPaperSize.Height - m_PageSettings.PrintableArea.Bottom > Inch_in_Mil)
                     pmBottom = (m_PageSettingsPaperSize.Height - m_PageSettings.PrintableArea.Bottom);
 
                 // The float margins are truncated to int, so 39.37 becomes 39, not 40.

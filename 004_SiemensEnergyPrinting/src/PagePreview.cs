@@ -848,7 +848,19 @@ namespace Siemens.Energy.Printing
 
 		public override Graphics OnStartPage(PrintDocument document, PrintPageEventArgs e)
 		{
-			Graphics graphics = document.PrinterSettings.CreateMeasurementGraphics();
+			Graphics graphics;
+			try
+			{
+				graphics = document.PrinterSettings.CreateMeasurementGraphics();
+			}
+			catch (NotImplementedException)
+			{
+				// Mono has no printer measurement graphics: measure on a 100 dpi bitmap, whose
+				// pixels are the hundredths of an inch the printer's graphics use.
+				Bitmap bitmap = new Bitmap(1, 1);
+				bitmap.SetResolution(100, 100);
+				graphics = Graphics.FromImage(bitmap);
+			}
 			return graphics;
 		}
 

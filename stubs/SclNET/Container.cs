@@ -34,15 +34,39 @@ namespace Siemens.Siprotec.SclNET
       return a == null ? null : a.Value;
     }
 
-    protected void A(string name, string value)
+    /// <summary>Sets or (null) removes an attribute; on a rename the references into this element follow it.</summary>
+    protected internal void A(string name, string value)
     {
       if (E == null) return;
       XmlAttribute a = E.GetAttributeNode(name);
-      if (value == null) { if (a != null) E.Attributes.Remove(a); ClearRefs(); return; }
-      if (a == null) a = (XmlAttribute)E.Attributes.Append(NewAttribute(name));
-      a.Value = value;
+      List<KeyValuePair<SclContainer, SclContainer>> refs = name == "name" && a != null && a.Value.Length > 0 && a.Value != value ? RefsInto() : null;
+      if (value == null) { if (a != null) E.Attributes.Remove(a); }
+      else
+      {
+        if (a == null) a = (XmlAttribute)E.Attributes.Append(NewAttribute(name));
+        a.Value = value;
+      }
       ClearRefs();
+      if (refs != null) foreach (KeyValuePair<SclContainer, SclContainer> r in refs) if (r.Key.Resolve() != r.Value) r.Key.SetRef(r.Value);
     }
+
+    /// <summary>The elements of the file whose references point at this element or below it, with their targets.</summary>
+    List<KeyValuePair<SclContainer, SclContainer>> RefsInto()
+    {
+      List<KeyValuePair<SclContainer, SclContainer>> l = new List<KeyValuePair<SclContainer, SclContainer>>();
+      foreach (string tag in SclClasses.ReferrerTags)
+        foreach (XmlNode e in Doc.GetElementsByTagName(tag, SclClasses.Ns))
+        {
+          SclContainer c = (SclContainer)Wrap(e), t = c.GetRef<SclContainer>();
+          XmlNode n = t == null ? null : t.N;
+          while (n != null && n != N) n = n.ParentNode;
+          if (n != null) l.Add(new KeyValuePair<SclContainer, SclContainer>(c, t));
+        }
+      return l;
+    }
+
+    /// <summary>The attribute or element name of a name id here: iedName of an IED is its name.</summary>
+    string NameOf(SclNameIdNet nameId) { return nameId == SclNameIdNet.iedName && this is SclIED ? "name" : SclClasses.NameOf(nameId); }
 
     XmlAttribute NewAttribute(string name)
     {
@@ -227,7 +251,7 @@ namespace Siemens.Siprotec.SclNET
       return (SclContainer)Wrap(e);
     }
 
-    public SclValue CreateSclValue(SclNameIdNet nameId, int index) { return CreateSclValue(SclClasses.NameOf(nameId), index); }
+    public SclValue CreateSclValue(SclNameIdNet nameId, int index) { return CreateSclValue(NameOf(nameId), index); }
 
     public SclValue CreateSclValue(string name, int index)
     {
@@ -259,14 +283,14 @@ namespace Siemens.Siprotec.SclNET
 
     public Scl ChildByInstanceIndex(SclClassIdNet classId, int index) { return get_ChildByInstanceIndex(classId, index); }
 
-    /// <summary>The attribute or child element of a name id; REQ_TYPE gives the reference.</summary>
+    /// <summary>The attribute or child element of a name id; REQ_TYPE gives the reference, Text the text of the Text child.</summary>
     public Scl get_ChildByNameId(SclNameIdNet nameId)
     {
       if (nameId == SclNameIdNet.REQ_TYPE) return RefKind != SclClassIdNet.None ? RefNode : null;
-      string name = SclClasses.NameOf(nameId);
+      string name = NameOf(nameId);
       if (name == null) return null;
       if (E != null && E.GetAttributeNode(name) != null) return Wrap(E.GetAttributeNode(name));
-      foreach (XmlNode c in N.ChildNodes) if (c is XmlElement && c.LocalName == name) return Wrap(c);
+      foreach (XmlNode c in N.ChildNodes) if (c is XmlElement && c.LocalName == name) return nameId == SclNameIdNet.Text ? WrapText(c) : Wrap(c);
       return null;
     }
 
@@ -286,7 +310,7 @@ namespace Siemens.Siprotec.SclNET
       XmlDeclaration d = N as XmlDeclaration;
       if (d != null) { if (nameId == SclNameIdNet.encoding) d.Encoding = value; return; }
       if (nameId == SclNameIdNet.sclNIDPrivateContent) { Txt = value; return; }
-      string name = SclClasses.NameOf(nameId);
+      string name = NameOf(nameId);
       if (name == null) return;
       SclContainer c = get_ChildByNameId(nameId) as SclContainer;
       if (c == null && (nameId < SclNameIdNet.SCL || nameId > SclNameIdNet.Voltage)) { A(name, value); return; }

@@ -552,6 +552,7 @@ namespace Siemens.Siprotec.SclNET
     public SclIED RefIED { get { return GetRef<SclIED>(); } }
     internal override SclClassIdNet RefKind { get { return SclClassIdNet.Ref; } }
     internal override SclContainer Resolve() { return FindIED(Txt); }
+    internal override void WriteRef(SclContainer target) { if (target is SclIED) Txt = target.Id; }
   }
 
   public class SclDOI : SclNamedElement

@@ -15,7 +15,7 @@ namespace Siemens.Siprotec.SclNET
     // groups, tested with IsClass only
     LNBase, ControlBlock, Equipment, Unique, AnyContent,
     // kinds no node of this model has
-    LNSET, DigSIlatch, LogControlType, ReportControlType, ProcessLink, SubscriberGSE, ConnectedAPPrivate, PReference,
+    LNSET, DigSIlatch, LogControlType, ReportControlType, ProcessLink, SubscriberGSE, ConnectedAPPrivate, PReference, ItemMinTime,
     IED = 61, Services, AccessPoint, Server, LDevice, LN0, LN, DataSet, FCDA, GSEControl, IEDName, ReportControl, TrgOps,
     OptFields, RptEnabled, ClientLN, LogControl, SampledValueControl, Inputs, ExtRef, DOI, SDI, DAI, Val, SAddr, ConfLNs,
     DataTypeTemplates, LNodeType, DO, DOType, SDO, DA, DAType, BDA, EnumType, EnumVal, LNRef,
@@ -42,7 +42,7 @@ namespace Siemens.Siprotec.SclNET
     SUBNETWORK = SubNetwork, sclSubNetwork = SubNetwork, SclSubNetwork = SubNetwork, SCL_SUBNETWORK = SubNetwork, eType_SubNetwork = SubNetwork,
     SclConnectedAP = ConnectedAP, scl_SclConnectedAP = RefConnectedAP, CID_SCL_CONNECTEDAP = ConnectedAP, eType_ConnectedAP = ConnectedAP, Connected = ConnectedAP,
     SclAddress = Address, eType_P = P, scl_SclP = P,
-    Gse = GSE, SclGSE = GSE, CID_SCL_GSE = GSE, eType_GSE = GSE, eType_ItemMinTime = MinTime,
+    Gse = GSE, SclGSE = GSE, CID_SCL_GSE = GSE, eType_GSE = GSE, eType_ItemMinTime = ItemMinTime,
     SclIED = IED, sclIED = IED, SCL_IED = IED, CID_SCL_IED = IED, SCLIEDClassId = IED,
     sclAccessPoint = AccessPoint, SclAccessPoint = AccessPoint, CID_SCL_ACCESSPOINT = AccessPoint, SCL_CLASS_ACCESS_POINT = AccessPoint,
     CLASSID_AccessPoint = AccessPoint, SCLAccessPointClassId = AccessPoint,
@@ -73,8 +73,8 @@ namespace Siemens.Siprotec.SclNET
     NONE, name, desc, type, appID, buffered, confRev, rptID, iedName, ldInst, prefix, lnClass, lnInst, doName, daName, intAddr,
     phase, substationName, version, encoding, Xsitype, XMLNameSpaceDefScd, XMLINameSpaceInstanceScd, XMLINameSpaceInstanceLocationScd,
     SCL, Text, Server, SclLN0, SclLNRef, BitRate, MinTime, MaxTime, Voltage,
-    // the text content of the element itself, and its reference
-    sclNIDPrivateContent, REQ_TYPE,
+    // the text content of the element itself, and its reference; a name no node of this model has
+    sclNIDPrivateContent, REQ_TYPE, ItemMinTime,
 
     Name = name, NAME = name, ID_NAME = name, ValueName = name, Id = name,
     Desc = desc, DESC = desc, Description = desc, ID_DESC = desc, Type = type, AttributeType = type,
@@ -85,7 +85,7 @@ namespace Siemens.Siprotec.SclNET
     eNameId_Xsitype = Xsitype, scl_LNID_P_tP_APPID = Xsitype, scl_LNID_P_tP_MAC_Address = Xsitype,
     scl_LNID_P_tP_VLAN_ID = Xsitype, scl_LNID_P_tP_VLAN_PRIORITY = Xsitype,
     TEXT = Text, SclSclText = Text, TEXT_ITEM = Text, ValueText = Text, ACCESSPOINT = Text,
-    ElementBitRate = BitRate, eNameId_BitRate = BitRate, eNameId_MinTime = MinTime, eNameId_ItemMinTime = MinTime,
+    ElementBitRate = BitRate, eNameId_BitRate = BitRate, eNameId_MinTime = MinTime, eNameId_ItemMinTime = ItemMinTime,
     eNameId_MaxTime = MaxTime, eNameId_Voltage = Voltage, RefLNBase = REQ_TYPE, Reference = REQ_TYPE
   }
 

@@ -33,12 +33,19 @@ namespace Siemens.Siprotec.SclNET
     static Scl Make(XmlNode n)
     {
       Scl s;
-      if (n is XmlAttribute) s = new SclValue();
+      if (n is XmlAttribute || n is XmlText) s = new SclValue();
       else if (n is XmlDocument) s = new SclFile(true);
       else if (n is XmlElement && n.NamespaceURI == SclClasses.Ns) s = SclClasses.New(n.LocalName);
       else s = new SclContainer();
       s.N = n;
       return s;
+    }
+    /// <summary>The text of an element as a value (made empty when it has none).</summary>
+    internal static Scl WrapText(XmlNode e)
+    {
+      XmlNode t = null;
+      foreach (XmlNode c in e.ChildNodes) if (c is XmlText) { t = c; break; }
+      return s_map.GetValue(t ?? e.AppendChild(e.OwnerDocument.CreateTextNode(string.Empty)), Make);
     }
     internal static Scl Peek(XmlNode n) { Scl s; return s_map.TryGetValue(n, out s) ? s : null; }
     internal static void Bind(XmlNode n, Scl s) { s_map.Remove(n); s_map.Add(n, s); s.N = n; }
@@ -53,7 +60,7 @@ namespace Siemens.Siprotec.SclNET
     {
       get
       {
-        if (N is XmlAttribute) return SclClassIdNet.Value;
+        if (N is XmlAttribute || N is XmlText) return SclClassIdNet.Value;
         if (N is XmlDocument) return SclClassIdNet.File;
         if (N is XmlDeclaration) return SclClassIdNet.ProcessingInstruction;
         return (SclClassIdNet)SclClasses.IdOf(N.LocalName);
@@ -87,6 +94,7 @@ namespace Siemens.Siprotec.SclNET
       {
         XmlAttribute a = N as XmlAttribute;
         if (a == null) { N.InnerText = value; return; }
+        if (a.Name == "name" && a.OwnerElement != null && value != null) { ((SclContainer)Wrap(a.OwnerElement)).A("name", value); return; }
         a.Value = value;
         SclContainer owner = a.OwnerElement == null ? null : Peek(a.OwnerElement) as SclContainer;
         if (owner != null) owner.ClearRefs();
@@ -250,6 +258,7 @@ namespace Siemens.Siprotec.SclNET
       SclClassIdNet.TapChanger, SclClassIdNet.GeneralEquipment, SclClassIdNet.SubEquipment };
     /// <summary>Which elements may refer to an element of a name (for RefList).</summary>
     internal static readonly Dictionary<string, string[]> Referrers = new Dictionary<string, string[]>();
+    internal static readonly List<string> ReferrerTags = new List<string>();
     static readonly Dictionary<string, int> s_ids = new Dictionary<string, int>();
     static readonly Dictionary<int, string> s_names = new Dictionary<int, string>();
     static readonly Dictionary<string, int> s_nameIds = new Dictionary<string, int>();
@@ -263,13 +272,14 @@ namespace Siemens.Siprotec.SclNET
       for (int i = 1; i < NameIds.Length; i++) s_nameIdNames[s_nameIds[NameIds[i]] = i] = NameIds[i];
       ParentOrder["AccessPoint"] = "Text Private Server LN ServerAt Services".Split(' ');
       ParentOrder["SubFunction"] = "Text Private LNode GeneralEquipment ConductingEquipment SubFunction".Split(' ');
-      string[] lns = { "ExtRef", "ClientLN", "FCDA", "LNode" }, cbs = { "GSEControl", "ReportControl", "LogControl", "SampledValueControl" };
+      string[] lns = { "ExtRef", "ClientLN", "FCDA", "LNode", "LNRef" }, cbs = { "GSEControl", "ReportControl", "LogControl", "SampledValueControl" };
       Referrers["AccessPoint"] = new string[] { "ConnectedAP" };
       Referrers["LN"] = lns; Referrers["LN0"] = lns; Referrers["DataSet"] = cbs;
       Referrers["GSEControl"] = new string[] { "GSE" }; Referrers["SampledValueControl"] = new string[] { "SMV" };
       Referrers["IED"] = new string[] { "IEDName" }; Referrers["LNodeType"] = new string[] { "LN", "LN0" };
       Referrers["DOType"] = new string[] { "DO", "SDO" }; Referrers["DAType"] = new string[] { "DA", "BDA" };
       Referrers["EnumType"] = Referrers["DAType"]; Referrers["ConnectivityNode"] = new string[] { "Terminal" };
+      foreach (string[] tags in Referrers.Values) foreach (string tag in tags) if (!ReferrerTags.Contains(tag)) ReferrerTags.Add(tag);
       foreach (string service in new string[] { "ConfDataSet", "ConfReportControl", "GOOSE" }) s_types[service] = typeof(SclServiceItem);
     }
 

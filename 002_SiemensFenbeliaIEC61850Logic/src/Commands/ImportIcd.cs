@@ -132,6 +132,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             PTD.Trace.WriteLineIf(s_traceSwitch.TraceVerbose, "Der IED-Abschnitt für aus der Datei: "+m_icdPath+" wurde aus der Projektdatei "+
                 "mit dem Namen "+m_iedName+" versehen", "Commands.ImportIcd.Execute"); 
 
+            // The project file entry is added only for imports the user starts directly. Batch and
+            // update imports are expected to maintain the entry themselves.
+            if( m_userAction )
+                SclFileManager.Instance.ProjectFile.AddIedToCurrentProject(m_iedName, m_iedName /*as old name*/, m_icdPath);
+
             // Without an IedInfo entry for m_iedName in the project file, the import stops here
             // after the IED has already been added.
             if (!SetIedIdPrivate(newIEDInScd))
@@ -141,11 +146,6 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             if (!ConnectAccessPoints(newIEDInScd)) return false;
 
             m_newIEDSection = newIEDInScd;
-
-            // The project file entry is added only for imports the user starts directly. Batch and
-            // update imports are expected to maintain the entry themselves.
-            if( m_userAction )
-                SclFileManager.Instance.ProjectFile.AddIedToCurrentProject(m_iedName, m_iedName /*as old name*/, m_icdPath);
 
             PTD.Trace.WriteLineIf(s_traceSwitch.TraceVerbose, "Rest der Methode ausgeführt in: "+(DateTime.Now - beforeImport)); 
             // The import date is always set from the file's last write time, for user-started,

@@ -104,12 +104,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
         ImportIcd _importer = new ImportIcd();
         _importer.Initialize(m_path, newApName, true, true, false);
         // The project file entry is added only after the import command succeeded.
+        // The importer, started by the user, adds the project file entry itself.
         m_success = CommandManager.Instance.Execute(_importer);
 
-        // create and save projectfile entry       
-        if (m_success)
-          SclFileManager.Instance.ProjectFile.AddIedToCurrentProject(newApName, newApName, m_path);
-        else
+        if (!m_success)
           m_errormsgs = SclFileManager.Instance.ErrorMessage;
         }
     #endregion
@@ -133,10 +131,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 
       // worker
       string _progressMsg = MessageTable.GetTitle("ThreadedIcdImport");
-      // The exception handler of the progress dialog is never attached here, so the Abort branch
-      // always throws with unknown reason.
       Siemens.Fenbelia.IEC61850Progress.Progress_Bar progressBar =
         new Siemens.Fenbelia.IEC61850Progress.Progress_Bar(_progressMsg, this);
+      progressBar.OnExceptionInThread += new Siemens.Fenbelia.IEC61850Progress.ExceptionEventHandler(OnExceptionInThread);
 
       // execute
       DialogResult _result = progressBar.ShowDialog(this.m_parentForm);

@@ -98,6 +98,8 @@ namespace Siemens.PTD.Controls
     internal virtual GridRangeInfo SelectionRange(int row) { return GridRangeInfo.Cells(row, 1, row, m_columns.Count); }
     internal virtual bool SetColumn(string column) { return false; }
     internal virtual bool Press(int row, int col, Point at) { return false; }
+    // What a drop below the entries lands on.
+    internal virtual object[] OffRows() { return ToArray(new object[0]); }
 
     internal void Changed()
     {
@@ -319,7 +321,7 @@ namespace Siemens.PTD.Controls
       args.TargetContainer = this;
       args.DragStartColumn = data.Column;
       args.DragEndColumn = string.Empty;
-      args.TargetParents = ToArray(new object[0]);
+      args.TargetParents = OffRows();
       int row, col;
       if (m_grid.PointToRowCol(m_grid.PointToClient(new Point(e.X, e.Y)), out row, out col) && row >= 1 && row <= m_rows.Count)
       {

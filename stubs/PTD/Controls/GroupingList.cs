@@ -26,16 +26,26 @@ namespace Siemens.PTD.Controls
 
     public GroupingList(GridControl grid, Form form) : base(grid, form)
     {
+      // A click below the entries selects the empty row.
+      grid.MouseDown += delegate(object sender, MouseEventArgs e)
+      {
+        int row, col;
+        if (e.Button == MouseButtons.Left && !grid.PointToRowCol(e.Location, out row, out col) && row < 0)
+          SelectedNodes = new GroupingListNode[] { null };
+      };
     }
 
     public GroupingListNode[] Rows { get { return m_all.ToArray(); } }
     public GroupingListNode[] VisibleRows { get { return m_rows.Cast<GroupingListNode>().ToArray(); } }
     public int VisibleRowCount { get { return m_rows.Count; } }
 
+    // The empty row below the entries, where new entries are made, reads as a null node.
+    private bool m_emptyRow;
+
     public GroupingListNode[] SelectedNodes
     {
-      get { return (GroupingListNode[])Selection; }
-      set { Select(value ?? new GroupingListNode[0], true); }
+      get { return m_emptyRow && m_selected.Count == 0 ? new GroupingListNode[] { null } : (GroupingListNode[])Selection; }
+      set { m_emptyRow = value != null && Array.IndexOf(value, null) >= 0; Select(value ?? new GroupingListNode[0], true); }
     }
 
     // The column the selection was made in; empty for whole rows.
@@ -163,6 +173,11 @@ namespace Siemens.PTD.Controls
       return changed;
     }
 
+    internal override object[] OffRows()
+    {
+      return new GroupingListNode[] { null };
+    }
+
     internal override object[] ToArray(IList<object> rows)
     {
       return rows.Cast<GroupingListNode>().ToArray();
@@ -170,8 +185,10 @@ namespace Siemens.PTD.Controls
 
     internal override void RaiseSelected(object[] nodes)
     {
+      if (m_selected.Count > 0)
+        m_emptyRow = false;
       if (SelectedNodesEvent != null)
-        SelectedNodesEvent(this, (GroupingListNode[])nodes);
+        SelectedNodesEvent(this, SelectedNodes);
     }
 
     internal override ArrayList[] ContextMenuItems()

@@ -39,9 +39,11 @@ namespace Siemens.PTD.Controls
     ArrayList GL_ContextMenuGroups(GroupingList gl);
   }
 
+  // Normal and Ok mark nothing: the views reset a node with either of them or None alike, and publishing from a
+  // catalogue reads a node without a mark as one that fits the selected connection.
   public enum TreeListViewNodeEffects
   {
-    None, Normal, Ok, Selected, Transparent, Inactive, Disabled, Warning, DependencyFailure, MissingPrecondition
+    None, Normal = None, Ok = None, Selected = 3, Transparent, Inactive, Disabled, Warning, DependencyFailure, MissingPrecondition
   }
 
   [Flags]
