@@ -89,15 +89,20 @@ namespace Siemens.PTD
           continue;
         GridStyleInfo style = m_grid.GetViewStyleInfo(row, c);
         float w = m_grid.ColWidths[c] * scale, indent = style.TextIndent * scale;
-        RectangleF cell = new RectangleF(x + indent, y + 2, Math.Max(0, w - indent - 2), line);
-        using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
-        {
-          format.Trimming = StringTrimming.EllipsisCharacter;
-          g.DrawString(style.Text, font, Brushes.Black, cell, format);
-        }
+        g.DrawString(Fit(g, style.Text, font, w - indent - 2), font, Brushes.Black, x + indent, y + 2);
         x += w;
       }
       return y + line;
+    }
+
+    // Mono's printer graphics draw no text into a layout rectangle: the text is cut to the cell and drawn at a point.
+    private static string Fit(Graphics g, string text, Font font, float width)
+    {
+      if (text == null || g.MeasureString(text, font).Width <= width)
+        return text;
+      while (text.Length > 0 && g.MeasureString(text + "\u2026", font).Width > width)
+        text = text.Substring(0, text.Length - 1);
+      return text + "\u2026";
     }
   }
 }
