@@ -115,6 +115,18 @@ namespace Siemens.Siprotec.SclNET
   public class SclPrivate : SclTextElement
   {
     public string type { get { return A("type"); } set { A("type", value); } }
+
+    /// <summary>The attributes and elements, then the text as a value (name id sclNIDPrivateContent).</summary>
+    public override Scl[] Children
+    {
+      get
+      {
+        Scl[] l = base.Children;
+        foreach (XmlNode c in N.ChildNodes)
+          if (c is XmlText) { System.Array.Resize(ref l, l.Length + 1); l[l.Length - 1] = WrapText(N); break; }
+        return l;
+      }
+    }
   }
 
   /// <summary>Values with unit and multiplier.</summary>

@@ -85,7 +85,7 @@ namespace Siemens.Siprotec.SclNET
 
     public virtual string SclName { get { return N.Name; } }
 
-    public SclNameIdNet NameId { get { return (SclNameIdNet)SclClasses.NameIdOf(N is XmlElement ? N.LocalName : N.Name); } }
+    public SclNameIdNet NameId { get { return N is XmlText ? SclNameIdNet.sclNIDPrivateContent : (SclNameIdNet)SclClasses.NameIdOf(N is XmlElement ? N.LocalName : N.Name); } }
 
     public virtual string Value
     {
