@@ -45,6 +45,13 @@ namespace Tests.Program
       MessageBox.Report = true;
       m_Ui = new Thread(delegate()
       {
+        // As Main does: an exception on the UI thread goes to a handler instead of ending the program.
+        Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e)
+        {
+          if (m_Error == null)
+            m_Error = e.Exception;
+          m_Started.Set();
+        };
         try
         {
           ConstructorInfo ctor = typeof(MainFrame).GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null,
@@ -53,7 +60,7 @@ namespace Tests.Program
           Frame.Shown += delegate
           {
             // Without a window manager nothing activates the new window: do what it would do.
-            if (Frame.Tag == null)
+            if (Frame.Tag == null && m_Error == null)
               Call(Frame, "OnActivated", EventArgs.Empty);
             m_Started.Set();
           };
@@ -77,6 +84,8 @@ namespace Tests.Program
     {
       T result = (T)Frame.Invoke(action);
       Frame.Invoke(new MethodInvoker(Application.DoEvents));
+      if (m_Error != null)
+        throw new InvalidOperationException("the program failed", m_Error);
       return result;
     }
 

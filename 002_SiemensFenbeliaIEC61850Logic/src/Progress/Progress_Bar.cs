@@ -19,9 +19,11 @@ namespace Siemens.Fenbelia.IEC61850Progress
 	public delegate void ExceptionEventHandler(object sender, Exception e);
 
 	/// <summary>
-	/// Modal progress dialog: runs the IRunThread of its arguments in a worker thread and closes
-	/// with OK when it ends, Cancel after the user cancelled, Abort when the worker threw.
-	/// The worker calls the delegate fields through Invoke.
+	/// Modal progress dialog: runs the IRunThread of its arguments once it is shown and closes
+	/// with OK when it ends, Cancel after the user cancelled, Abort when the work threw.
+	/// The work calls the delegate fields through Invoke. It runs on the dialog's own thread, as
+	/// the views that its changes reach own their windows there; each step lets the dialog's
+	/// messages run, so that it paints and its Cancel button sets the stop event.
 	/// </summary>
 	public class Progress_Bar : Form
 	{
@@ -62,9 +64,7 @@ namespace Siemens.Fenbelia.IEC61850Progress
 		protected override void OnShown(EventArgs e)
 		{
 			base.OnShown(e);
-			Thread worker = new Thread(new ThreadStart(Work));
-			worker.IsBackground = true;
-			worker.Start();
+			BeginInvoke(new MethodInvoker(Work));
 		}
 
 		private void Work()
@@ -96,6 +96,7 @@ namespace Siemens.Fenbelia.IEC61850Progress
 			m_label.Text = text;
 			if (step && m_bar.Value < m_bar.Maximum)
 				m_bar.Value++;
+			Application.DoEvents();
 		}
 
 		private void OnDisableCancel(bool disable)

@@ -54,10 +54,12 @@ namespace Siemens.Fenbelia.IEC61850SharedReporterPage
       Controls.Add(m_tree);
     }
 
+    // The tree's window belongs to the thread that shows it (the UI thread, on ShowPage): work on
+    // it runs there. Before that the tree has no window and any thread may fill it.
     private void Run(MethodInvoker work)
     {
-      if (InvokeRequired)
-        Invoke(work);
+      if (m_tree.IsHandleCreated && m_tree.InvokeRequired)
+        m_tree.Invoke(work);
       else
         work();
     }
@@ -118,8 +120,13 @@ namespace Siemens.Fenbelia.IEC61850SharedReporterPage
         if (page.m_section != null)
         {
           page.m_section.ForeColor = ColorOf(type);
-          page.m_section.Expand();
-          page.m_section.EnsureVisible();
+          // Expanding and scrolling create the tree's window on this thread: a tree not shown
+          // yet expands its sections when ShowPage shows it.
+          if (page.m_tree.IsHandleCreated)
+          {
+            page.m_section.Expand();
+            page.m_section.EnsureVisible();
+          }
         }
         page.m_section = null;
       });
@@ -176,6 +183,7 @@ namespace Siemens.Fenbelia.IEC61850SharedReporterPage
             page.m_window = null;
           };
           page.m_window.Show(Siemens.Fenbelia.IEC61850Msg.MessageBox.ParentForm);
+          page.m_tree.ExpandAll();
         }
         page.m_window.Activate();
       });
