@@ -18,6 +18,15 @@ namespace Siemens.Siprotec.SclNET
 
     internal XmlDocument Doc { get { return N as XmlDocument ?? N.OwnerDocument; } }
     XmlElement E { get { return N as XmlElement; } }
+    /// <summary>The node that holds the child elements: the hidden holder for a file without an SCL root.</summary>
+    XmlNode Box
+    {
+      get
+      {
+        XmlElement r = N is XmlDocument ? Doc.DocumentElement : null;
+        return r != null && r.NamespaceURI == SclClasses.HolderNs ? r : N;
+      }
+    }
 
     #region attributes and typed children, for the element classes
 
@@ -78,7 +87,7 @@ namespace Siemens.Siprotec.SclNET
     protected T[] L<T>() where T : Scl
     {
       List<T> l = new List<T>();
-      foreach (XmlNode c in N.ChildNodes)
+      foreach (XmlNode c in Box.ChildNodes)
       {
         T t = Wrap(c) as T;
         if (t != null) l.Add(t);
@@ -181,7 +190,7 @@ namespace Siemens.Siprotec.SclNET
         List<Scl> l = new List<Scl>();
         if (E != null) foreach (XmlAttribute a in E.Attributes) l.Add(Wrap(a));
         if (RefKind != SclClassIdNet.None) l.Add(RefNode);
-        foreach (XmlNode c in N.ChildNodes)
+        foreach (XmlNode c in Box.ChildNodes)
         {
           Scl s = Wrap(c);
           if (s != null) l.Add(s);
@@ -228,9 +237,11 @@ namespace Siemens.Siprotec.SclNET
     SclContainer Create(string name, int index)
     {
       if (!(N is XmlElement || N is XmlDocument)) return null;
+      if (N is XmlDocument && Doc.DocumentElement == null && name != "SCL") Doc.AppendChild(Doc.CreateElement("Top", SclClasses.HolderNs));
+      XmlNode box = Box;
       XmlElement e = Doc.CreateElement(name, SclClasses.Ns);
       List<XmlNode> elems = new List<XmlNode>();
-      foreach (XmlNode c in N.ChildNodes) if (c is XmlElement) elems.Add(c);
+      foreach (XmlNode c in box.ChildNodes) if (c is XmlElement) elems.Add(c);
       int at = elems.Count;
       if (index >= 0)
         at = Math.Max(0, Math.Min(at, index - (E == null ? 0 : E.Attributes.Count) - (RefKind != SclClassIdNet.None ? 1 : 0)));
@@ -246,8 +257,8 @@ namespace Siemens.Siprotec.SclNET
             at = last + 1;
           }
       }
-      if (at < elems.Count) N.InsertBefore(e, elems[at]);
-      else N.AppendChild(e);
+      if (at < elems.Count) box.InsertBefore(e, elems[at]);
+      else box.AppendChild(e);
       return (SclContainer)Wrap(e);
     }
 
@@ -265,7 +276,7 @@ namespace Siemens.Siprotec.SclNET
       if (child == null || child is SclRef) return SclErrorNet.Error;
       XmlAttribute a = child.N as XmlAttribute;
       if (a != null && a.OwnerElement == N) { E.Attributes.Remove(a); return SclErrorNet.Success; }
-      if (a == null && child.N.ParentNode == N) { N.RemoveChild(child.N); return SclErrorNet.Success; }
+      if (a == null && child.N.ParentNode == Box) { Box.RemoveChild(child.N); return SclErrorNet.Success; }
       return SclErrorNet.Error;
     }
 

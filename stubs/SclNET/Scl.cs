@@ -71,7 +71,8 @@ namespace Siemens.Siprotec.SclNET
     internal virtual SclContainer ParentContainer()
     {
       XmlAttribute a = N as XmlAttribute;
-      return Wrap(a != null ? a.OwnerElement : N.ParentNode) as SclContainer;
+      XmlNode p = a != null ? a.OwnerElement : N.ParentNode;
+      return Wrap(p != null && p.NamespaceURI == SclClasses.HolderNs ? p.ParentNode : p) as SclContainer;
     }
 
     public SclContainer get_Parent(SclClassIdNet classId)
@@ -239,6 +240,8 @@ namespace Siemens.Siprotec.SclNET
   {
     internal const string Ns = "http://www.iec.ch/61850/2003/SCL";
     internal const string XsiNs = "http://www.w3.org/2001/XMLSchema-instance";
+    /// <summary>The hidden element under which a file without an SCL root keeps its top-level elements.</summary>
+    internal const string HolderNs = "urn:sclnet:file";
     static readonly string[] Names = ("- SCL Header History Hitem Text Private Substation VoltageLevel Voltage Bay PowerTransformer TransformerWinding " +
       "TapChanger ConductingEquipment SubEquipment GeneralEquipment ConnectivityNode Terminal Function SubFunction LNode Communication SubNetwork " +
       "BitRate ConnectedAP Address P GSE SMV MinTime MaxTime IED Services AccessPoint Server LDevice LN0 LN DataSet FCDA GSEControl IEDName " +

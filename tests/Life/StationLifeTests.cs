@@ -51,7 +51,9 @@ namespace Tests.Life
 
     static void EditProject(SampleStation station, string pattern, string replacement)
     {
-      File.WriteAllText(station.Kpf, Regex.Replace(File.ReadAllText(station.Kpf), pattern, replacement, RegexOptions.Singleline));
+      string text = File.ReadAllText(station.Kpf);
+      Assert.Matches(new Regex(pattern, RegexOptions.Singleline), text);
+      File.WriteAllText(station.Kpf, Regex.Replace(text, pattern, replacement, RegexOptions.Singleline));
     }
 
     static string[] ScdIeds()
@@ -107,17 +109,21 @@ namespace Tests.Life
       {
         Assert.True(station.Open());
         SaveAndClose(station);
-        // Q04 added, Q02 renamed to Q12.
+        // Q04 added, Q02 renamed to Q12, Q03 deleted, Q01 marked for re-import.
         EditProject(station, "<GracefullyShutdown", "<IED xmlns=\"\"><Name>Q04</Name><IedId>1004</IedId><ObjectType>SIPROTECDevice</ObjectType><Path>" +
           Path.Combine(station.Folder, "Q02.icd") + "</Path></IED><GracefullyShutdown");
         EditProject(station, "<Name>Q02</Name>", "<Name>Q12</Name>");
+        EditProject(station, "<IED[^>]*>\\s*<Name>Q03</Name>.*?</IED>", "");
+        EditProject(station, "(<Name>Q01</Name>.*?<NeedReimport>)false", "$1true");
 
         Assert.True(station.Open());
-        Assert.Equal(new[] { "Q01", "Q03", "Q04", "Q12" }, ScdIeds());
+        Assert.Equal(new[] { "Q01" }, Names(ProjectFileManager.Instance.UpdatedIedNames));
+        Assert.Equal(new[] { "Q03" }, Names(ProjectFileManager.Instance.DeletedIedNames));
+        Assert.Equal(new[] { "Q01", "Q04", "Q12" }, ScdIeds());
         List<string> connected = new List<string>();
         foreach (SclConnectedAP ap in SubnetworkTools.GetAllSubnetworks()[0].ConnectedAPs)
           connected.Add(ap.iedName);
-        Assert.Equal(new[] { "Q01", "Q12", "Q03" }, connected.ToArray());
+        Assert.Equal(new[] { "Q01", "Q12" }, connected.ToArray());
       }
     }
 
