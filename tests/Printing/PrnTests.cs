@@ -123,7 +123,8 @@ namespace Tests.Printing
       Assert.Contains("172.16.0.11", text);
     }
 
-    static string PdfText(string file)
+    /// <summary>The text of a PDF file, as pdftotext reads it.</summary>
+    internal static string PdfText(string file)
     {
       ProcessStartInfo start = new ProcessStartInfo("pdftotext", "\"" + file + "\" -");
       start.UseShellExecute = false;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
@@ -243,19 +242,6 @@ namespace Tests.Station
 
     PrintDocument Printing { get { return (PrintDocument)ProgramFixture.Field(Frame, "m_PrintDocument"); } }
 
-    static string PdfText(string file)
-    {
-      ProcessStartInfo start = new ProcessStartInfo("pdftotext", "\"" + file + "\" -");
-      start.UseShellExecute = false;
-      start.RedirectStandardOutput = true;
-      using (Process process = Process.Start(start))
-      {
-        string text = process.StandardOutput.ReadToEnd();
-        process.WaitForExit();
-        return text;
-      }
-    }
-
     // The machine's printer is the cups-pdf printer of stubs/Printer/setup.sh, writing to /tmp/cups-pdf.
     [Fact]
     public void PrintPrintsTheNetworkGridAndPreviewAndSetupShowTheirDialogs()
@@ -276,7 +262,7 @@ namespace Tests.Station
         Thread.Sleep(500);
         foreach (FileInfo file in new DirectoryInfo("/tmp/cups-pdf").GetFiles("*.pdf"))
           if (file.LastWriteTime >= started)
-            text += PdfText(file.FullName);
+            text += Tests.Printing.PrnTests.PdfText(file.FullName);
       }
       Assert.Contains(names[0], text);
 
