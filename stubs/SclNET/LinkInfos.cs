@@ -28,7 +28,8 @@ namespace Siemens.Siprotec.SclNET
     public SclValueIdNet DA { get; private set; }
   }
 
-  /// <summary>The catalogue: a status or measured value is allocated as a group of its value, quality (and time).</summary>
+  /// <summary>The catalogue: a status or measured value is allocated as a group of its value, quality (and time);
+  /// a SIPROTEC 4 device's data object that receives a group has that group as its class.</summary>
   public static class SclLinkInfos
   {
     static readonly List<string> s_values = new List<string>(new string[] { string.Empty, "SYS", "MV", "SAV", "WYE", "DEL", "SAV_CRV" });
@@ -94,10 +95,12 @@ namespace Siemens.Siprotec.SclNET
       return l.ToArray();
     }
 
+    /// <summary>The target DAs a destination of a class receives: those of its largest group, or, for a class
+    /// without groups, of the class itself where it is a DA group (the target class of a group's source, see GetTargetCDC).</summary>
     public static SclFCDANet[] GetMaxTargetFCDA(SclValueIdNet cdc)
     {
       List<SclFCDANet> l = new List<SclFCDANet>();
-      if (HasDAGroups(cdc)) foreach (SclDALinkNet link in GetDALinks(cdc)) l.Add(new SclFCDANet(link.TargetDA));
+      foreach (SclDALinkNet link in GetDALinks(cdc)) l.Add(new SclFCDANet(link.TargetDA));
       return l.ToArray();
     }
 

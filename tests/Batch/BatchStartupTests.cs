@@ -236,7 +236,7 @@ namespace Tests.Batch
         ExportStartup startup = ExportScd(Path.Combine(station.Folder, "export.scd"));
         Assert.True(Run(startup));
         Assert.Equal(File.ReadAllText(station.Scd), File.ReadAllText(startup.ExportSCD));
-        Assert.Equal(3, Select(Read(startup.ExportSCD), "/s:SCL/s:IED").Count);
+        Assert.Equal(4, Select(Read(startup.ExportSCD), "/s:SCL/s:IED").Count);
       }
     }
 
@@ -278,7 +278,7 @@ namespace Tests.Batch
         Assert.Equal(StartupError.Success, startup.ErrorFlags);
         Assert.Equal("10.0.0.33", IpOf(Read(station.Scd), "Q03"));
         XmlNodeList flags = Read(station.Kpf).SelectNodes("//IED/NeedUpdate");
-        Assert.Equal(3, flags.Count);
+        Assert.Equal(4, flags.Count);
         foreach (XmlNode flag in flags)
           Assert.Equal("true", flag.InnerText);
       }
@@ -314,7 +314,7 @@ namespace Tests.Batch
         Assert.Equal(before, File.ReadAllText(station.Scd));
 
         Assert.True(Run(ImportScd(import, true)));
-        Assert.Equal(4, Select(Read(station.Scd), "/s:SCL/s:IED").Count);
+        Assert.Equal(5, Select(Read(station.Scd), "/s:SCL/s:IED").Count);
       }
     }
 

@@ -119,11 +119,11 @@ namespace Tests.Life
         Assert.True(station.Open());
         Assert.Equal(new[] { "Q01" }, Names(ProjectFileManager.Instance.UpdatedIedNames));
         Assert.Equal(new[] { "Q03" }, Names(ProjectFileManager.Instance.DeletedIedNames));
-        Assert.Equal(new[] { "Q01", "Q04", "Q12" }, ScdIeds());
+        Assert.Equal(new[] { "Q01", "Q04", "Q05", "Q12" }, ScdIeds());
         List<string> connected = new List<string>();
         foreach (SclConnectedAP ap in SubnetworkTools.GetAllSubnetworks()[0].ConnectedAPs)
           connected.Add(ap.iedName);
-        Assert.Equal(new[] { "Q01", "Q12" }, connected.ToArray());
+        Assert.Equal(new[] { "Q01", "Q12", "Q05" }, connected.ToArray());
       }
     }
 

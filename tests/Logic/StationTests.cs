@@ -34,7 +34,7 @@ namespace Tests.Logic
       using (SampleStation station = new SampleStation())
       {
         Assert.True(station.Open());
-        Assert.Equal(3, SclFileManager.Instance.ScdRoot.IEDCount);
+        Assert.Equal(4, SclFileManager.Instance.ScdRoot.IEDCount);
         Assert.True(File.Exists(station.Kpf + ".kpb"));
         SclSubNetwork[] subnets = SubnetworkTools.GetAllSubnetworks();
         Assert.Single(subnets);
@@ -52,7 +52,7 @@ namespace Tests.Logic
         Assert.True(new ThreadedSclSaver().Execute(station.Scd, null, false));
 
         Assert.True(SclFileManager.Instance.LoadScd(station.Scd, false));
-        Assert.Equal(3, SclFileManager.Instance.ScdRoot.IEDCount);
+        Assert.Equal(4, SclFileManager.Instance.ScdRoot.IEDCount);
         Assert.Equal("172.16.0.2", AccessPointTools.GetIPAddress(ConnectedAP("Q02")));
       }
     }

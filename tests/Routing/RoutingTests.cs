@@ -181,15 +181,21 @@ namespace Tests.Routing
       return null;
     }
 
-    // The empty row of the application's connection list, then the catalogues' publish buttons.
+    // A source published as below, then the target catalogue's publish button.
     void Connect(ApplicationBase app, string source, string target)
+    {
+      Publish(app, source);
+      Pick("m_TargetCatalog", target);
+      Item("m_barItem_Target_Plazieren").PerformClick();
+    }
+
+    // The empty row of the application's connection list, then the source catalogue's publish button.
+    void Publish(ApplicationBase app, string source)
     {
       Select(app);
       List.SelectedNodes = new GroupingListNode[] { null };
       Pick("m_SourceCatalog", source);
       Item("m_barItem_Source_Plazieren").PerformClick();
-      Pick("m_TargetCatalog", target);
-      Item("m_barItem_Target_Plazieren").PerformClick();
     }
 
     // A click into the connection list gives it the focus, which joins the edit items to it.
@@ -241,6 +247,8 @@ namespace Tests.Routing
     }
 
     const string XcbrPos = "Q01/CTRL/XCBR1/Pos/stVal,q", Ind1 = "Q01/CTRL/GGIO1/Ind1/stVal,q", PtocOp = "Q01/CTRL/PTOC1/Op/general,q";
+    // Q05's inputs (SIPROTEC 4) name these without an internal address: published, each has Q05 as destination without its data attribute.
+    const string XcbrLoc = "Q01/CTRL/XCBR1/Loc/stVal,q", PtocStr = "Q01/CTRL/PTOC1/Str/general,q";
 
     #endregion
 
@@ -396,7 +404,7 @@ namespace Tests.Routing
     {
       Run(delegate
       {
-        // The sample station's devices are no SIPROTEC 4 devices, whose inputs may need completing.
+        // Q02 is no SIPROTEC 4 device, whose inputs may need completing.
         GooseApplicationBase app = NewGooseApplication();
         Connect(app, XcbrPos, "Q02/CTRL/CSWI1");
         Select(app);
@@ -408,6 +416,50 @@ namespace Tests.Routing
         ProgramFixture.Call(m_View, "On_Complete_Click", complete, EventArgs.Empty);
         Assert.Equal(messages + 1, ReportedMessages);
         Assert.True(Has(app, XcbrPos, "Q02/CTRL/CSWI1"));
+      });
+    }
+
+    [Fact]
+    public void CompleteGivesAnIncompleteSiprotec4DestinationTheChosenDataObject()
+    {
+      Run(delegate
+      {
+        GooseApplicationBase app = NewGooseApplication();
+        Publish(app, XcbrLoc);
+        Assert.True(Has(app, XcbrLoc, "Q05/CTRL/GGIO1"));
+        FocusConnections(Row(XcbrLoc), "Ziel");
+        Assert.True(Item("m_BarItem_Complete").Enabled);
+        // In the dialog the user takes the data object whose class receives stVal,q, and OK where it is enabled.
+        m_View.BeginInvoke(new MethodInvoker(delegate
+        {
+          Form dialog = Array.Find(new ArrayList(Application.OpenForms).ToArray(), f => f is CompleteDialog) as Form;
+          TreeListView tlv = (TreeListView)ProgramFixture.Field(dialog, "m_CompleteCatalog");
+          tlv.SelectedNodes = Array.FindAll(tlv.Nodes[0].Nodes.ToArray(), n => n.Text == "ExtSP1");
+          Button ok = (Button)ProgramFixture.Field(dialog, "m_Button_OK");
+          dialog.DialogResult = ok.Enabled ? ok.DialogResult : DialogResult.Cancel;
+        }));
+        Item("m_BarItem_Complete").PerformClick();
+        Assert.True(Has(app, XcbrLoc, "Q05/CTRL/GGIO1/ExtSP1"));
+        string scd = SavedScd();
+        Assert.Contains("doName=\"Loc\" intAddr=\"CTRL/GGIO1/ST/ExtSP1/stVal\"", scd);
+        Assert.Contains("doName=\"Loc\" intAddr=\"CTRL/GGIO1/ST/ExtSP1/q\"", scd);
+      });
+    }
+
+    [Fact]
+    public void CompleteIsImpossibleWhereNoDataObjectReceivesTheSource()
+    {
+      Run(delegate
+      {
+        // No data object of Q05's GGIO1 has the class general,q.
+        GooseApplicationBase app = NewGooseApplication();
+        Publish(app, PtocStr);
+        FocusConnections(Row(PtocStr), "Ziel");
+        Assert.True(Item("m_BarItem_Complete").Enabled);
+        int messages = ReportedMessages;
+        Item("m_BarItem_Complete").PerformClick();
+        Assert.Equal(messages + 1, ReportedMessages);
+        Assert.True(Has(app, PtocStr, "Q05/CTRL/GGIO1"));
       });
     }
 
