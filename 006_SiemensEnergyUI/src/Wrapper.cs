@@ -363,8 +363,8 @@ namespace Siemens.Energy.UI
         }
 
         /// <summary>
-        /// Returns null, and caches nothing, when the face name is not one of the embedded
-        /// families. Found fonts are shared and must not be disposed.
+        /// A face name that is not one of the embedded families is taken from the installed fonts.
+        /// Found fonts are shared and must not be disposed.
         /// </summary>
         public static Font GetFont(int nFontID)
         {
@@ -388,6 +388,8 @@ namespace Siemens.Energy.UI
                         }
                     }
                 }
+                if (fnt == null)
+                    fnt = new FontFamily(LogFont.lfFaceName);
                 if (fnt != null)
                 {
 

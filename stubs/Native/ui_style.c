@@ -18,10 +18,8 @@ typedef intptr_t (*WndProc)(intptr_t hWnd, int msg, intptr_t wParam, intptr_t lP
    which libgdiplus needs anyway) is required, not its headers. */
 typedef struct _FcPattern FcPattern;
 typedef unsigned char FcChar8;
-enum { FcMatchPattern = 0, FcResultMatch = 0, FC_WEIGHT_REGULAR = 80, FC_WEIGHT_BOLD = 200, FC_SLANT_ROMAN = 0 };
+enum { FcMatchPattern = 0, FcResultMatch = 0, FC_WEIGHT_REGULAR = 80, FC_SLANT_ROMAN = 0 };
 FcPattern *FcNameParse(const FcChar8 *name);
-FcPattern *FcPatternCreate(void);
-int FcPatternAddString(FcPattern *p, const char *object, const FcChar8 *s);
 int FcPatternAddInteger(FcPattern *p, const char *object, int i);
 int FcConfigSubstitute(void *config, FcPattern *p, int kind);
 void FcDefaultSubstitute(FcPattern *pattern);
@@ -101,38 +99,30 @@ int GetFontId(const char *fontName)
   return -1;
 }
 
-/* The face: family name and the files of its regular and bold styles. */
+/* The face: its family name. */
 static char s_Family[64];
-static char s_Files[2][1024];
 
 static void FindFace(void)
 {
   static int s_Done;
-  int bold;
+  int res;
+  FcChar8 *str;
+  FcPattern *pat, *match;
   if (s_Done)
     return;
   s_Done = 1;
-  for (bold = 0; bold < 2; bold++) {
-    int res;
-    FcChar8 *str;
-    FcPattern *pat = bold ? FcPatternCreate() : FcNameParse((const FcChar8 *)"sans-serif");
-    FcPattern *match;
-    if (bold)
-      FcPatternAddString(pat, "family", (const FcChar8 *)s_Family);
-    FcPatternAddInteger(pat, "weight", bold ? FC_WEIGHT_BOLD : FC_WEIGHT_REGULAR);
-    FcPatternAddInteger(pat, "slant", FC_SLANT_ROMAN);
-    FcConfigSubstitute(NULL, pat, FcMatchPattern);
-    FcDefaultSubstitute(pat);
-    match = FcFontMatch(NULL, pat, &res);
-    if (match != NULL) {
-      if (!bold && FcPatternGetString(match, "family", 0, &str) == FcResultMatch)
-        snprintf(s_Family, sizeof(s_Family), "%s", (const char *)str);
-      if (FcPatternGetString(match, "file", 0, &str) == FcResultMatch)
-        snprintf(s_Files[bold], sizeof(s_Files[bold]), "%s", (const char *)str);
-      FcPatternDestroy(match);
-    }
-    FcPatternDestroy(pat);
+  pat = FcNameParse((const FcChar8 *)"sans-serif");
+  FcPatternAddInteger(pat, "weight", FC_WEIGHT_REGULAR);
+  FcPatternAddInteger(pat, "slant", FC_SLANT_ROMAN);
+  FcConfigSubstitute(NULL, pat, FcMatchPattern);
+  FcDefaultSubstitute(pat);
+  match = FcFontMatch(NULL, pat, &res);
+  if (match != NULL) {
+    if (FcPatternGetString(match, "family", 0, &str) == FcResultMatch)
+      snprintf(s_Family, sizeof(s_Family), "%s", (const char *)str);
+    FcPatternDestroy(match);
   }
+  FcPatternDestroy(pat);
 }
 
 /* Fills the font's description; bDotInch asks for the height in points (96 dpi) instead of pixels. */
@@ -149,29 +139,12 @@ void GetFontDesc(int fontId, LOGFONTW *lf, int bDotInch)
     lf->lfFaceName[i] = (unsigned char)s_Family[i];
 }
 
-/* Font file number nIndex (0 regular, 1 bold) as a malloc'ed buffer; NULL past the last one. */
+/* The font files the library embeds: none here, as the face GetFontDesc names is installed and
+   006 takes it from the installed fonts (libgdiplus measures and draws private fonts wrongly). */
 void *CreateFontResource(int nIndex, int32_t *lSize)
 {
-  FILE *f;
-  long size;
-  void *data = NULL;
   *lSize = 0;
-  FindFace();
-  if (nIndex < 0 || nIndex >= COUNT(s_Files) || s_Files[nIndex][0] == 0)
-    return NULL;
-  if ((f = fopen(s_Files[nIndex], "rb")) == NULL)
-    return NULL;
-  if (fseek(f, 0, SEEK_END) == 0 && (size = ftell(f)) > 0 && fseek(f, 0, SEEK_SET) == 0
-      && (data = malloc(size)) != NULL) {
-    if (fread(data, 1, size, f) == (size_t)size) {
-      *lSize = (int32_t)size;
-    } else {
-      free(data);
-      data = NULL;
-    }
-  }
-  fclose(f);
-  return data;
+  return NULL;
 }
 
 void CleanFontResource(void *ip)

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Windows.Forms;
 using Siemens.Energy.UI.Controls;
 using Siemens.Energy.UI.Forms;
@@ -79,6 +80,26 @@ namespace Tests.UI
         Assert.Equal("High", changed.Select(Definitions.RowName + "='Level'")[0][Definitions.RowValue]);
         Assert.True(rows[1].IsModified);
         Assert.Equal("Low", table.Select(Definitions.RowName + "='Level'")[0][Definitions.RowValue]);
+      }
+    }
+
+    [Fact]
+    public void CommittedEditSetsAStatusTextTheStripMeasuresInTheInstalledFace()
+    {
+      DataTable table = EAPropertyGrid.CreateBlankTable();
+      AddRow(table, "Bay", 1, "Level", "PGComboBox", "Low", "N", "Y", "Low;High");
+      using (EAFormApp frame = new EAFormApp())
+      {
+        EAPropertyGrid grid = new EAPropertyGrid();
+        grid.DataSource = table;
+        grid.PropertyChanged += delegate(EAPropertyGrid sender, DataTable data) { frame.StatusBarText = "Changed: Level = High"; };
+        frame.ViewAdd(grid, "Properties", 0, null, -1);
+        ((ComboBox)Rows(grid)[0].RowValueCtrl.Controls[0]).SelectedIndex = 1;
+
+        Assert.Equal("Changed: Level = High", frame.StatusBar.Items[0].Text);
+        Font font = frame.StatusBar.Font;
+        using (Font installed = new Font(font.Name, font.Size, font.Style, font.Unit))
+          Assert.Equal(TextRenderer.MeasureText(frame.StatusBarText, installed), TextRenderer.MeasureText(frame.StatusBarText, font));
       }
     }
 

@@ -65,8 +65,7 @@ namespace Siemens.Energy.UI.Controls {
 
       this.Visible = !(string.IsNullOrEmpty(title) || string.IsNullOrEmpty(text));
 
-      // Only decides whether the description needs a vertical scroll bar. Reading Handle creates
-      // the window handle if it does not exist yet.
+      // Only decides whether the description needs a vertical scroll bar.
       RecalcHeight();
     }
 
@@ -148,7 +147,7 @@ namespace Siemens.Energy.UI.Controls {
     /// For example, a measured 57.5 px gives 60.5, which exceeds a 60 px box, so the bar appears.
     /// </summary>
     private void RecalcHeight() {
-      Graphics g = Graphics.FromHwnd(this.Handle);
+      Graphics g = Graphics.FromHwnd(IntPtr.Zero);
       if (g != null) {
         SizeF size = g.MeasureString(m_TextBox.Text, m_TextBox.Font, m_TextBox.Width, s_Format);
         m_TextBox.ScrollBars = size.Height + 3 > m_TextBox.Height ? ScrollBars.Vertical : ScrollBars.None;
