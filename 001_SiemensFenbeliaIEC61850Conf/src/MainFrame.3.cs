@@ -514,11 +514,9 @@ namespace Siemens.Fenbelia.IEC61850Conf
 			//loop through all existing menu items for recording the attribute "Visible" for the corresponding dock window
 			foreach ( BarItem barItem in popup.Items )
 				{
-				// An item without a Tag ends the update for all remaining items, not just this
-				// one.
 				if ( null == barItem || null == barItem.Tag  )
 					{
-					return;
+					continue;
 					}
 				//
                 //	+ Ein 'Bar'-Container muss einem entsprechendem Menueintrag zugeordnet sein

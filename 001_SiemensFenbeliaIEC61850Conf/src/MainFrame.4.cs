@@ -210,6 +210,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
             {
                 if (this.m_saveFileDialog_Record.ShowDialog(this) == DialogResult.OK)
                 {
+                    CommandManager.Instance.SerializationStateChanged += On_CM_SerializationStateChanged;
                     CommandManager.Instance.StartSerializing(SclFileManager.Instance, m_saveFileDialog_Record.FileName);
                 }
             }
@@ -240,6 +241,9 @@ namespace Siemens.Fenbelia.IEC61850Conf
             m_barItem_Record_Stop.Enabled = e.Serializing;
             m_barItem_Record_Play.Enabled = !e.Serializing;
             m_barItem_Record_Start.Enabled = !e.Serializing;
+            // The recording ends here; the crash journal that runs outside one is not followed.
+            if (!e.Serializing)
+                CommandManager.Instance.SerializationStateChanged -= On_CM_SerializationStateChanged;
         }
         #endregion Event Handler
 

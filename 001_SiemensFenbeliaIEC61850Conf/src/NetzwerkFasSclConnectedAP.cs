@@ -791,7 +791,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
         /// <returns>UI-ServiceID</returns>
         private static ChangeClockmaster.ServiceId ConvertUITextToServiceId(string uitext)
         {
-            // NONE is returned for any text that matches no label, and the setter treats it as
+            // Invalid is returned for any text that matches no label, and the setter treats it as
             // "leave unchanged".
             ChangeClockmaster.ServiceId id = ChangeClockmaster.ServiceId.Invalid;
 

@@ -167,9 +167,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 string subnetmask = (m_Subnet == null) ? string.Empty :
                     SubnetworkTools.GetDefaultSubnetMask(m_Subnet);
                 Helpers.IPErrorCode error = Helpers.IPControlling.ValidateIP( value, subnetmask, out result );
-                // An unchanged address is still accepted and written, so only real validation
-                // failures reach the error box.
-                if( ( error == Helpers.IPErrorCode.None ) || ( error == Helpers.IPErrorCode.None) )
+                if( error == Helpers.IPErrorCode.None )
                 {
                     ExecuteCommandPrivate( m_Subnet, result, "Siemens-Start-Address" );
                 }
@@ -284,8 +282,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                         SubnetworkTools.GetDefaultSubnetMask(m_Subnet);
                     Helpers.IPErrorCode error =
                         Helpers.IPControlling.ValidateIP( value, subnetmask, out gatewayresult );
-                    // Unlike the start address, Success_Nothing_changed is treated as an error
-                    // here.
+                    // As for the start address, any code other than None is treated as an error.
                     if( error != Helpers.IPErrorCode.None )
                     {
                         string errormsg = "IPErrorCode." + error.ToString();

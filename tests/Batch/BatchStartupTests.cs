@@ -190,6 +190,7 @@ namespace Tests.Batch
         Assert.Equal("Q02", Select(cid, "/s:SCL/s:IED[s:Private/@type='Siemens-CID-MainIED']/@name")[0].Value);
         Assert.Equal(2, Select(cid, "/s:SCL/s:IED").Count);
         Assert.Equal(IpOf(Read(station.Scd), "Q02"), IpOf(cid, "Q02"));
+        Assert.Single(Select(cid, "/s:SCL/s:DataTypeTemplates"));
       }
     }
 

@@ -122,24 +122,5 @@ namespace Tests.Logic
         Assert.NotEmpty(ConnectedAP("Q01").GSEs);
       }
     }
-
-    [Fact]
-    public void CidExportWritesTheDeviceWithItsCommunication()
-    {
-      using (SampleStation station = new SampleStation())
-      {
-        Assert.True(station.Open());
-        string cid = Path.Combine(station.Folder, "Q01.cid");
-        SclFile file = CIDExtractor.CreateCID(IEDTools.GetIEDByName("Q01"), false);
-        Assert.NotNull(file);
-        Assert.True(SclFileManager.Instance.SaveAnyScl(cid, file, true));
-
-        SclFile read = SclFileManager.Instance.LoadScl(cid, false, true);
-        SclSCL scl = (SclSCL)read.ChildByInstanceIndex(SclClassIdNet.SCL, 0);
-        Assert.Equal("Q01", scl.IEDs[0].name);
-        Assert.NotNull(scl.Communication);
-        Assert.NotNull(scl.DataTypeTemplates);
-      }
-    }
   }
 }

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using Siemens.Fenbelia.IEC61850Logic.SclCheck;
 using Siemens.Fenbelia.IEC61850Msg;
 using Siemens.Fenbelia.IEC61850SharedReporterPage;
 using Xunit;
@@ -37,9 +38,11 @@ namespace Tests.Msg
     }
 
     [Fact]
-    public void DoNotShowAgainSuppressesTheSecondShowing()
+    public void DoNotShowAgainSuppressesTheSecondShowingOfTheMulticastRepairQuestion()
     {
-      const string key = "SclExpert.MulticastAddrNotUnique";
+      // The question the program asks on closing (MainFrame), under the multicast check's key.
+      MulticastCheck check = new MulticastCheck();
+      string key = check.RepairQuestionRessourceKey;
       int shown = 0;
       Timer timer = new Timer();
       timer.Interval = 50;
@@ -68,8 +71,8 @@ namespace Tests.Msg
       timer.Start();
       try
       {
-        Assert.Equal(DialogResult.No, MessageBox.Show(key, MessageBoxButtons.YesNo, MessageBoxIcon.Question));
-        Assert.Equal(DialogResult.No, MessageBox.Show(key, MessageBoxButtons.YesNo, MessageBoxIcon.Question));
+        Assert.Equal(DialogResult.No, MessageBox.Show(key, check.RepairQuestionMessageBoxButtons, check.RepairQuestionMessageBoxIcon));
+        Assert.Equal(DialogResult.No, MessageBox.Show(key, check.RepairQuestionMessageBoxButtons, check.RepairQuestionMessageBoxIcon));
       }
       finally
       {

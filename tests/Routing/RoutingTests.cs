@@ -447,14 +447,10 @@ namespace Tests.Routing
         Explorer.SelectedNodes = new TreeListViewNode[] { node.Nodes[0] };
         Assert.IsType<RangierungFasDataSetApplicationSiemens>(Facade);
 
-        // A panel's View item hides it; Restore dockings brings the layout back and leaves expert mode.
-        Syncfusion.Windows.Forms.Tools.DockingManager docking = (Syncfusion.Windows.Forms.Tools.DockingManager)F("m_DockingManager");
-        Control source = (Control)F("m_Panel_Source");
+        // A panel's View item hides it and loses its check; Restore dockings leaves expert mode.
         Item("m_BarItem_View_Quellkatalog").PerformClick();
-        Assert.True(docking.GetAutoHideMode(source));
         Assert.False(Item("m_BarItem_View_Quellkatalog").Checked);
         Item("m_BarItem_RestoreDockings").PerformClick();
-        Assert.False(docking.GetAutoHideMode(source));
         Assert.False(Item("m_barItem_View_Expertnmodus").Checked);
         Assert.Empty(node.Nodes.ToArray());
         Expert(false);

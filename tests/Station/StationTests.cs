@@ -212,8 +212,11 @@ namespace Tests.Station
     }
 
     [Fact]
-    public void ImportSubstationSectionReplacesTheStationsSection()
+    public void ImportSubstationSectionReplacesTheStationsSectionAfterABrokenFileFailed()
     {
+      File.WriteAllText(InFolder("Broken.scd"), "<SCL");
+      Run(delegate { Item("m_barItem_Station_Import_SubstationSection").PerformClick(); }, FileName(InFolder("Broken.scd")));
+      Assert.Equal(MessageTable.GetText("Network.AddSubstationSectionErr"), LastReport().Nodes[0].Text);
       ImportSection("Section.scd", "B7", "Q01", "m_barItem_Station_Import_SubstationSection");
       Assert.Equal(MessageTable.GetTitle("Network.AddSubstationSection"), LastReport().Text);
       SclSubstation[] substations = m_Fixture.Invoke(() => SclFileManager.Instance.ScdRoot.Substations);
@@ -359,6 +362,22 @@ namespace Tests.Station
       });
     }
 
+    [Fact]
+    public void OpeningTheViewMenuChecksTheBarsAsTheyAre()
+    {
+      m_Fixture.Invoke(delegate
+      {
+        CommandBarManager bars = ((MainFrameBarManager)ProgramFixture.Field(Frame, "m_MainFrameBarManager")).GetCommandBarManager();
+        Bar toolbar = (Bar)Item("m_barItem_View_Toolbar").Tag;
+        bars.SetBarVisibility(toolbar, false);
+        ProgramFixture.Call(Item("m_parentBarItem_View"), "RaiseBeforePopup");
+        Assert.False(Item("m_barItem_View_Toolbar").Checked);
+        bars.SetBarVisibility(toolbar, true);
+        ProgramFixture.Call(Item("m_parentBarItem_View"), "RaiseBeforePopup");
+        Assert.True(Item("m_barItem_View_Toolbar").Checked);
+      });
+    }
+
     // Mono's help without a viewer for the host's help file says so in a box of its own.
     static bool CloseHelpBox(Form form)
     {
@@ -411,10 +430,14 @@ namespace Tests.Station
     {
       string journal = InFolder("Record.kpc");
       MessageBox.Dialog = true;
+      Func<bool[]> items = () => m_Fixture.Invoke(() => new bool[] { Item("m_barItem_Record_Start").Enabled, Item("m_barItem_Record_Play").Enabled, Item("m_barItem_Record_Stop").Enabled });
       try
       {
+        // The crash journal runs from the start; only a recording disables Start and Play.
+        Assert.Equal(new bool[] { true, true, false }, items());
         Run(delegate { Item("m_barItem_Record_Start").PerformClick(); }, Press(DialogResult.Yes), FileName(journal));
         Assert.True(File.Exists(journal) && File.Exists(journal + ".kpd"));
+        Assert.Equal(new bool[] { false, false, true }, items());
         int before = m_Fixture.Invoke(() => Subnetworks());
         m_Fixture.Invoke(delegate
         {
@@ -425,9 +448,13 @@ namespace Tests.Station
           Item("m_barItem_Record_Stop").PerformClick();
           Item("m_barItem_Edit_Undo").PerformClick();
         });
+        Assert.Equal(new bool[] { true, true, false }, items());
         Assert.Equal(before, m_Fixture.Invoke(() => Subnetworks()));
         Run(delegate { Item("m_barItem_Record_Play").PerformClick(); }, Press(DialogResult.Yes), FileName(journal));
         Assert.Equal(before + 1, m_Fixture.Invoke(() => Subnetworks()));
+        // The network view shows the replayed station, not the one the replay replaced.
+        TreeListView shown = (TreeListView)ProgramFixture.Field(ProgramFixture.Field(Frame, "m_Netzwerk"), "m_TLV");
+        Assert.Same(SclObjectFinder.GetSubstation(), m_Fixture.Invoke(() => shown.Nodes[0].Tag));
       }
       finally
       {

@@ -656,6 +656,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 		{
 			// existiert die Datei überhaupt
 			m_validationErrorOccured=false;
+			m_userRelevantErrorMessage=String.Empty;
 			FileInfo fileInfo=null;
 			FileStream fileStream=null;
 			try
@@ -718,8 +719,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 						m_validationErrorOccured=true;
 						m_validationErrors=Siemens.Fenbelia.IEC61850Logic.Helpers.SclValidator.ValidationErrs;
 					}
-					// The validator messages are appended to ErrorMessage, not written over it, so
-					// earlier text stays in front of them.
+					// The validator messages are appended to ErrorMessage, which this load cleared.
 					foreach(string multiMessages in Siemens.Fenbelia.IEC61850Logic.Helpers.SclValidator.LastErrorMessages)
 						ErrorMessage+=multiMessages;
 					return null;
@@ -817,7 +817,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 		public bool LoadDataState(string path)
 		{
 			if(LoadScd(path, false))
+			{
+				RaiseScdRootChanged();
 				return true;
+			}
 			else
 				return false;
 		}

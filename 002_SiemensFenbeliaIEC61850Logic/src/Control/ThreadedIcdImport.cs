@@ -103,7 +103,6 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 
         ImportIcd _importer = new ImportIcd();
         _importer.Initialize(m_path, newApName, true, true, false);
-        // The project file entry is added only after the import command succeeded.
         // The importer, started by the user, adds the project file entry itself.
         m_success = CommandManager.Instance.Execute(_importer);
 

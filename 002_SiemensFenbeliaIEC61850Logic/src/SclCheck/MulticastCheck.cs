@@ -172,7 +172,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck
 		/// </summary>
 		public string RepairQuestionRessourceKey
 		{
-			get {return("MulticastCheck.MulticastAddrNotUnique"); }
+			get {return("SclExpert.MulticastAddrNotUnique"); }
 		}
 
 		/// <summary>
