@@ -486,7 +486,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 			if (gl == this.m_ConnectionList)
 			{
 				GroupingListNode[] selnodes = gl.SelectedNodes;
-				// For groups, Delete is always offered regardless of its enabled state.
+				// Delete begins a group whether or not it is offered.
 				bis.Add(m_BarItem_Delete);
 				if (selnodes != null && selnodes.Length == 1 && selnodes[0] != null
 					&& (selnodes[0].GetEffect(string.Empty) & GroupingListEffect.NoTargetAttribute) == GroupingListEffect.NoTargetAttribute)

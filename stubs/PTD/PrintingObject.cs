@@ -28,9 +28,13 @@ namespace Siemens.PTD
       finally { document.PrintPage -= new PrintPageEventHandler(OnPrintPage); }
     }
 
+    // Mono's preview keeps a status-dialog controller it finds on the document (the printer setup's) and leaves its
+    // own there: the preview starts without one and the document gets its controller back.
     public void PrintPreview(PrintDocument document, string documentName)
     {
       Attach(document, documentName);
+      PrintController controller = document.PrintController;
+      document.PrintController = null;
       try
       {
         using (PrintPreviewDialog dialog = new PrintPreviewDialog())
@@ -39,7 +43,11 @@ namespace Siemens.PTD
           dialog.ShowDialog();
         }
       }
-      finally { document.PrintPage -= new PrintPageEventHandler(OnPrintPage); }
+      finally
+      {
+        document.PrintPage -= new PrintPageEventHandler(OnPrintPage);
+        document.PrintController = controller;
+      }
     }
 
     private void Attach(PrintDocument document, string documentName)

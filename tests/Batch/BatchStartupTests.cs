@@ -186,9 +186,9 @@ namespace Tests.Batch
         CIDExportStartup startup = ExportCid("Q02", Path.Combine(station.Folder, "Q02.cid"));
         Assert.True(Run(startup));
         XmlDocument cid = Read(startup.CidPath);
-        // Q02 with Q01, whose data it receives (ExtRef), trimmed to what Q02 references.
+        // Q02 alone: it receives no data of another device.
         Assert.Equal("Q02", Select(cid, "/s:SCL/s:IED[s:Private/@type='Siemens-CID-MainIED']/@name")[0].Value);
-        Assert.Equal(2, Select(cid, "/s:SCL/s:IED").Count);
+        Assert.Equal(1, Select(cid, "/s:SCL/s:IED").Count);
         Assert.Equal(IpOf(Read(station.Scd), "Q02"), IpOf(cid, "Q02"));
       }
     }

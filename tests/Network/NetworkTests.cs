@@ -501,6 +501,10 @@ namespace Tests.Network
         try
         {
           string dynamic = MessageTable.GetText("MemoryMode.StaticDynamic");
+          // Without memory privates the mode can't be set: the program says so.
+          Select(ConnectedAP("Q01"));
+          Set("B_SIPROTECBufReportMemUsage", dynamic);
+          Assert.Contains(MessageTable.GetText("Network.ChangeValueErr"), Reported());
           // The memory shares of its buffered report control block, as an import gives them.
           ArrayList shares = new ArrayList();
           SclReportControl brcb = ied.AccessPoints[0].Server.LDevices[0].LN0.ReportControls[0];

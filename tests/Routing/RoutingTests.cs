@@ -540,6 +540,8 @@ namespace Tests.Routing
         Pick("m_SourceCatalog", "Q01/CTRL/XCBR1/Pos");
         Item("m_barItem_Source_Plazieren").PerformClick();
         Assert.NotEmpty(app.Allocations);
+        // A new application has no client until one is given.
+        Assert.All(app.Allocations, a => Assert.Equal(string.Empty, a.DestinationName));
         Assert.IsType<RangierungFasReportApplicationSiemens>(Facade);
         string yes = Siemens.Fenbelia.IEC61850Msg.MessageTable.GetText(BufferedFlagConverter.FlagStateTrue);
         // The control block is made again with the new setting.

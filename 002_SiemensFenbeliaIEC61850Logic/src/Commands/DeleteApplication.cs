@@ -240,9 +240,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 return;
             }
             
-            // A ConnectedAP private parent marks a report application; a subnetwork parent marks a
+            // A substation parent marks a report application; a subnetwork parent marks a
             // GOOSE application. Other parents raise nothing.
-            if (parentElement.ClassId == Siprotec.SclNET.SclClassIdNet.ConnectedAPPrivate) //report app
+            if (parentElement.ClassId == Siprotec.SclNET.SclClassIdNet.Substation) //report app
             {
                 SclTools.BasicTools.RaiseChildCountChangedEvent(new SclTools.ChildCountChangedEventArgs(parentElement, Siemens.Fenbelia.IEC61850Logic.SyskonObjects.ApplicationType.ReportSiemensApplication, isDeleted));
             }

@@ -7,7 +7,8 @@ namespace Siemens.PTD.CommandHandling
   [Serializable]
   public class CompositeCommand : Command
   {
-    // m_commands: the queued sub-commands; m_commandStack: the executed ones, undone top first.
+    // m_commands: the queued sub-commands; m_commandStack: the executed ones, undone top first (after a failure the
+    // failed one on top).
     protected ArrayList m_commands = new ArrayList();
     protected Stack m_commandStack = new Stack();
     private bool m_ExecutionPermission = true;
@@ -32,9 +33,9 @@ namespace Siemens.PTD.CommandHandling
         CompositeCommand composite = command as CompositeCommand;
         if (composite != null && !composite.ExecutionPermission)
           continue;
+        m_commandStack.Push(command);
         if (!command.Execute())
           return false;
-        m_commandStack.Push(command);
       }
       m_IsExecuted = true;
       return true;

@@ -279,28 +279,22 @@ namespace Siemens.PTD.Controls
     private void ShowContextMenu(Point at)
     {
       ArrayList[] lists = ContextMenuItems();
-      if (lists == null)
+      if (lists == null || lists[0] == null)
         return;
       ContextMenuStrip menu = new ContextMenuStrip();
-      foreach (ArrayList items in lists)
+      foreach (object o in lists[0])
       {
-        if (items == null)
+        BarItem bi = o as BarItem;
+        if (bi == null || !bi.Visible)
           continue;
-        int count = menu.Items.Count;
-        foreach (object o in items)
-        {
-          BarItem bi = o as BarItem;
-          if (bi == null || !bi.Visible)
-            continue;
-          if (count > 0 && count == menu.Items.Count)
-            menu.Items.Add(new ToolStripSeparator());
-          ToolStripMenuItem mi = new ToolStripMenuItem(bi.Text);
-          mi.Enabled = bi.Enabled;
-          if (bi.ImageList != null && bi.ImageIndex >= 0 && bi.ImageIndex < bi.ImageList.Images.Count)
-            mi.Image = bi.ImageList.Images[bi.ImageIndex];
-          mi.Click += delegate { bi.PerformClick(); };
-          menu.Items.Add(mi);
-        }
+        if (menu.Items.Count > 0 && lists[1] != null && lists[1].Contains(bi))
+          menu.Items.Add(new ToolStripSeparator());
+        ToolStripMenuItem mi = new ToolStripMenuItem(bi.Text);
+        mi.Enabled = bi.Enabled;
+        if (bi.ImageList != null && bi.ImageIndex >= 0 && bi.ImageIndex < bi.ImageList.Images.Count)
+          mi.Image = bi.ImageList.Images[bi.ImageIndex];
+        mi.Click += delegate { bi.PerformClick(); };
+        menu.Items.Add(mi);
       }
       if (menu.Items.Count > 0)
         menu.Show(m_grid, at);

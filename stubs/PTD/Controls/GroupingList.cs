@@ -1,6 +1,6 @@
 // Stand-in for the outside Siemens.PTD library: a row list shown in a GridControl. Consecutive rows with the
 // same text in the lead column of a column group share one cell; rows can be filtered by empty / non-empty
-// cells and by white lists of cell texts; each row and column cell carries effect flags.
+// cells, a row with a cell text on a white list passing that filter; each row and column cell carries effect flags.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -83,7 +83,8 @@ namespace Siemens.PTD.Controls
       Changed();
     }
 
-    // Shows only the rows whose cell in columns[i] is one of lists[i]; (null, null) removes all white lists.
+    // Shows the rows whose cell in columns[i] is one of lists[i] whatever the row filter; (null, null) removes all
+    // white lists.
     public void FilterWhiteList(string[] columns, StringCollection[] lists)
     {
       if (columns == null || lists == null)
@@ -104,15 +105,15 @@ namespace Siemens.PTD.Controls
 
     private bool Passes(GroupingListNode node)
     {
+      foreach (KeyValuePair<string, StringCollection> white in m_whiteLists)
+        if (white.Value != null && white.Value.Contains(node.Cell(white.Key)))
+          return true;
       for (int i = 0; i < m_filterColumns.Length && i < m_filterConditions.Length; i++)
       {
         bool empty = node.Cell(m_filterColumns[i]).Length == 0;
         if ((m_filterConditions[i] == FilterConditions.Empty && !empty) || (m_filterConditions[i] == FilterConditions.Not_Empty && empty))
           return false;
       }
-      foreach (KeyValuePair<string, StringCollection> white in m_whiteLists)
-        if (white.Value != null && !white.Value.Contains(node.Cell(white.Key)))
-          return false;
       return true;
     }
 

@@ -25,8 +25,8 @@ namespace Siemens.PTD.Controls
     string GetCellValue(string colname);
   }
 
-  // Implemented by the form of a TreeListView (GroupingList) that shows a context menu: its bar items,
-  // then, after a separator, the items of the second group.
+  // Implemented by the form of a TreeListView (GroupingList) that shows a context menu: its bar items; those of
+  // them in the second list begin a group, with a separator before them.
   public interface ISupportTLVContextMenu
   {
     ArrayList TLV_ContextMenu(TreeListView tlv);
