@@ -819,7 +819,13 @@ namespace Siemens.Energy.Printing
 
             public override void Print(System.Drawing.Graphics grfx)
             {
-                grfx.DrawString(this.Text, this.Font, System.Drawing.Brushes.Black, this.Rectangle, this.Format);
+                // The box was measured at the layout's scale; drawn at another (the preview's zoom),
+                // libgdiplus may need more width for it. A box measured as one line keeps its text on
+                // one line, as measured, instead of wrapping words out of the box.
+                System.Drawing.StringFormat format = (System.Drawing.StringFormat)this.Format.Clone();
+                if (this.Rectangle.Height < 1.5f * this.Font.GetHeight(grfx))
+                    format.FormatFlags |= System.Drawing.StringFormatFlags.NoWrap;
+                grfx.DrawString(this.Text, this.Font, System.Drawing.Brushes.Black, this.Rectangle, format);
             }
 
             /// <summary>

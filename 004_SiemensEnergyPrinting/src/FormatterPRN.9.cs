@@ -613,9 +613,9 @@ namespace Siemens.Energy.Printing
 				if (this.CustomerLogo != null) this.CustomerLogo.Print(grfx);
 				if (this.DocumentTitle != null) this.DocumentTitle.Print(grfx);
 				if (this.HeaderTitle != null) this.HeaderTitle.Print(grfx);
-				// On screen the date/time elements are drawn only when HeaderTextLeft itself is
-				// null. A non-null but empty text still hides them.
-				if (this.HeaderTextLeft != null)
+				// An empty (or no) left text lets the date/time elements take its slot, as on the
+				// PDF path.
+				if (!string.IsNullOrEmpty(this.HeaderTextLeft?.Text))
 				{
 					this.HeaderTextLeft.Print(grfx);
 				}
@@ -630,7 +630,7 @@ namespace Siemens.Energy.Printing
 					}
 				}
 				if(this.HeaderTextCenter!=null) this.HeaderTextCenter.Print(grfx);
-				if (this.HeaderTextRight != null)
+				if (!string.IsNullOrEmpty(this.HeaderTextRight?.Text))
 				{
 					this.HeaderTextRight.Print(grfx);
 				}

@@ -44,6 +44,9 @@ namespace PrintingExample
                 IFormatterToFile formatter = (IFormatterToFile)formatters.SelectFormatter(name);
                 string file = Path.Combine(folder, "report" + formatter.FileExtension);
                 document.PrintToFile(file, formatter);
+                // The HTML formatter writes its frame set as "<name>.HTML" beside the folder "<name>" of its pages.
+                if (!File.Exists(file))
+                    file = Path.ChangeExtension(file, ".HTML") + " (pages in " + Path.ChangeExtension(file, null) + ")";
                 Console.WriteLine("written: " + file);
             }
 

@@ -108,6 +108,15 @@ namespace Tests.Printing
     }
 
     [Fact]
+    public void PdfHoldsTheWholeTreeNodeText()
+    {
+      // The layout measures each node's box with the font it draws in the PDF.
+      IDocument document = new DocumentFactory().CreateDocument("Tree");
+      document.AddTreeNode(document.AddTreeNode(null, null, "Station node", true), null, "Child node Bay1", true);
+      Assert.Contains("Child node Bay1", PrnTests.PdfText(Print(document, "PDF file")));
+    }
+
+    [Fact]
     public void TableWiderThanThePageContinuesOnMorePdfPages()
     {
       IDocument document = new DocumentFactory().CreateDocument("Wide");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
@@ -96,6 +97,57 @@ namespace Tests.Printing
       Assert.Equal(m_HasPrinter ? "FormatterPRNPreviewDialog" : "FormatterHTMPreviewDialog", shown);
       if (m_HasPrinter)
         Assert.True(darkPixels > 50, "text drawn on the previewed page: " + darkPixels);
+    }
+
+    [Fact]
+    public void PagePreviewDrawsEachTextWhole()
+    {
+      // A text in the box measured for it, and the same text centred in a box as wide as the page.
+      IDocument document = new DocumentFactory().CreateDocument("");
+      document.AddText("Child node Bay1");
+      document.BeginBox(0, Siemens.Energy.Printing.HorizontalAlignment.Center, VerticalAlignment.Next);
+      document.AddText("Child node Bay1");
+      document.EndBox();
+      IFormatterToPreview formatter = (IFormatterToPreview)new FormatterFactory().SelectFormatter("PDF file");
+      WhenShown(delegate(Form dialog)
+      {
+        Control preview = Find(dialog, "PagePreviewControl");
+        if (m_HasPrinter && preview == null)
+          return false;
+        // The preview's size sets the scale it draws the page at; the texts were measured at another.
+        for (int size = 600; preview != null && size <= 1300; size += 100)
+        {
+          dialog.Size = new Size(size, size);
+          using (Bitmap bitmap = new Bitmap(preview.Width, preview.Height))
+          {
+            preview.DrawToBitmap(bitmap, new Rectangle(Point.Empty, preview.Size));
+            // The widths of the runs of rows holding text: the header's date and "Page 1 of 1", then both texts.
+            List<int> widths = new List<int>();
+            int left = int.MaxValue, right = -1;
+            for (int y = 0; y < bitmap.Height; y++)
+            {
+              int rowRight = -1;
+              for (int x = 0; x < bitmap.Width; x++)
+                if (bitmap.GetPixel(x, y).GetBrightness() < 0.5)
+                {
+                  left = Math.Min(left, x);
+                  rowRight = right = Math.Max(right, x);
+                }
+              if (rowRight < 0 && right - left > 2)
+                widths.Add(right - left);
+              if (rowRight < 0)
+              {
+                left = int.MaxValue;
+                right = -1;
+              }
+            }
+            Assert.Equal(3, widths.Count);
+            Assert.Equal(widths[2], widths[1]);
+          }
+        }
+        dialog.Close();
+        return true;
+      }, delegate { document.Preview(formatter); });
     }
 
     [Fact]

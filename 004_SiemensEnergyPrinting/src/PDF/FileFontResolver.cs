@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 
 using PdfSharp.Fonts;
@@ -6,7 +7,8 @@ using PdfSharp.Fonts;
 namespace Siemens.Energy.Printing.PDF
 {
 	/// <summary>
-	/// Gives PDFsharp the font files of a Linux machine: a family is looked up by its file name
+	/// Gives PDFsharp the font files of a Linux machine: the file fontconfig matches to a face;
+	/// without fc-match a family is looked up by its file name
 	/// (spaces left out, "Arial Bold" = Arial-Bold.ttf); a family that is not installed is drawn
 	/// with DejaVu Sans or Liberation Sans, or else with the first font file found.
 	/// </summary>
@@ -33,6 +35,9 @@ namespace Siemens.Energy.Printing.PDF
 
 		public FontResolverInfo ResolveTypeface(string familyName, bool isBold, bool isItalic)
 		{
+			string matched = MatchFace(familyName, isBold, isItalic);
+			if (matched != null)
+				return new FontResolverInfo(matched);
 			string[] families = { familyName.Replace(" ", ""), FallbackFamilies[0], FallbackFamilies[1] };
 			foreach (string family in families)
 			{
@@ -51,6 +56,30 @@ namespace Siemens.Energy.Printing.PDF
 		public byte[] GetFont(string faceName)
 		{
 			return File.ReadAllBytes(faceName);
+		}
+
+		/// <summary>
+		/// The file fontconfig matches to the face, as libgdiplus does where the layout measures
+		/// the text, so drawn text fits its measured box; null where fc-match can't be run.
+		/// </summary>
+		static string MatchFace(string family, bool isBold, bool isItalic)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("fc-match", "-f %{file} \"" + family + (isBold ? ":bold" : "") + (isItalic ? ":italic" : "") + "\"");
+			info.UseShellExecute = false;
+			info.RedirectStandardOutput = true;
+			try
+			{
+				using (Process process = Process.Start(info))
+				{
+					string file = process.StandardOutput.ReadToEnd();
+					process.WaitForExit();
+					return File.Exists(file) ? file : null;
+				}
+			}
+			catch (System.ComponentModel.Win32Exception)
+			{
+				return null;
+			}
 		}
 
 		static string FindFace(string family, bool isBold, bool isItalic)

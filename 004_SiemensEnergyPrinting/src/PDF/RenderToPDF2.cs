@@ -115,9 +115,19 @@ namespace Siemens.Energy.Printing.PDF
 		{
 			// The cast relies on FontStyle and XFontStyleEx sharing flag values.
 			XFontStyleEx f = (XFontStyleEx)font.Style;
-			// The point size is scaled by 1.375, so a 8 pt font is drawn at 11 pt.
-			XFont f1 = new PdfSharp.Drawing.XFont(font.FontFamily.Name, font.Size*1.375, f,
+			// The point size is scaled by 96/72, as the layout measured it on its bitmap (96 per
+			// inch; libgdiplus measures text so whatever the bitmap's resolution), so a 9 pt font is
+			// drawn at 12 pt.
+			XFont f1 = new PdfSharp.Drawing.XFont(font.FontFamily.Name, font.Size*96/72, f,
 				new XPdfFontOptions(PdfSharp.Pdf.PdfFontEncoding.WinAnsi, PdfSharp.Pdf.PdfFontEmbedding.Default) );
+			// A box measured as one line keeps its text on one line: drawn a little wider than the
+			// layout measured it, the formatter would wrap its last word out of the box.
+			if (rect.Height < 1.5 * f1.GetHeight())
+			{
+				m_currentGfx.DrawString(text, f1, XBrushes.Black, new XRect(rect.X, rect.Y, rect.Width, rect.Height),
+					new XStringFormat { Alignment = (XStringAlignment)align, LineAlignment = XLineAlignment.Near });
+				return;
+			}
 			// StringAlignment Near, Center and Far (0 to 2) map one step up onto
 			// XParagraphAlignment Left, Center and Right, skipping Default.
 			m_currentTextFormatter.Alignment = (PdfSharp.Drawing.Layout.XParagraphAlignment)align + 1;
