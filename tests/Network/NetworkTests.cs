@@ -387,6 +387,22 @@ namespace Tests.Network
     }
 
     [Fact]
+    public void DeleteWorksInTheFocusedTreeAfterTheMainWindowIsActivated()
+    {
+      m_Fixture.Invoke(delegate
+      {
+        SclSubNetwork empty = AddSubnet();
+        string name = empty.name;
+        ((Control)ProgramFixture.Field(m_View, "m_gridControlSubnetze")).Focus();
+        // The window manager activates the main window, as at the start: the grid of its view keeps the focus.
+        ProgramFixture.Call(m_Fixture.Frame, "WndProc", Message.Create(m_Fixture.Frame.Handle, 0x0006, (IntPtr)1, IntPtr.Zero));
+        Select(empty);
+        Item("m_BarItem_Delete").PerformClick();
+        Assert.Null(Subnet(name));
+      });
+    }
+
+    [Fact]
     public void AutomaticAddressingCountsFromTheStartAddressAndReportsNothingToDo()
     {
       m_Fixture.Invoke(delegate

@@ -22,7 +22,7 @@ namespace Syncfusion.Windows.Forms.Grid
     int rowCount, colCount, defaultColWidth = 64, defaultRowHeight = 20, topRow = 1, leftCol = 1;
     int currentRow = -1, currentCol = -1, anchorRow = -1, updating, resizeCol = -1, resizeStart;
     BorderStyle borderStyle = BorderStyle.None;
-    bool syncingBars;
+    bool syncingBars, entered;
 
     public GridControl()
     {
@@ -462,7 +462,11 @@ namespace Syncfusion.Windows.Forms.Grid
       base.OnMouseWheel(e);
     }
 
-    protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Invalidate(); }
+    // Enter comes with the focus and once until Leave, as on Windows: Mono's form activation raises Leave for the
+    // grid inside a hosted view form and gives it the focus back without Enter.
+    protected override void OnEnter(EventArgs e) { if (!entered) base.OnEnter(e); entered = true; }
+    protected override void OnLeave(EventArgs e) { entered = false; base.OnLeave(e); }
+    protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); OnEnter(e); Invalidate(); }
     protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); Invalidate(); }
 
     #endregion
