@@ -154,8 +154,8 @@ namespace Siemens.Fenbelia.IEC61850Conf
 		{
 			get
 			{
-				// Uses m_MemoryRest as last computed by FreeMemory, not a fresh sum, so read
-				// FreeMemory first.
+				// Recomputes m_MemoryRest from the saved values before checking.
+				CalcRestOfMemory();
 				CheckResults();
 				return m_IsInputOk;
 			}
