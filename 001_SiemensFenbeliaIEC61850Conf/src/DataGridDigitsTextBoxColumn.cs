@@ -127,12 +127,13 @@ namespace Siemens.Fenbelia.IEC61850Conf
 
             bool isValid = CheckCurrentValue(currentValue, ref valueAsInt);
 
-            // An invalid value cancels validation but does not return, so the zero check and the
-            // saving of the value below still run.
+            // An invalid value cancels validation and returns, so the zero check and the
+            // saving of the value below do not run.
             if (!isValid)
             {
                 e.Cancel = true;
                 SelectCellForCorrection();
+                return;
             }
 
             // The dialog does not accept 0 percent for a buffered report while buffered report
