@@ -218,7 +218,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                         }
 
                         // SetApplicationName runs after both arrays are filled, because it matches
-                        // by buffer name. Null names from failed parses reach s.Split there.
+                        // by buffer name. Null names from failed parses are skipped there.
                         i++;
                     }
                 }
@@ -306,10 +306,10 @@ namespace Siemens.Fenbelia.IEC61850Conf
                             = Siemens.Fenbelia.IEC61850Logic.SclToolkit.SclObjectFinder.GetFirstReferencingContainerByType(
                             item, Siemens.Siprotec.SclNET.SclClassIdNet.ReportControl) as Siemens.Siprotec.SclNET.SclReportControl;
 
-                        // Hashtable.Add throws if two data sets lead to the same report control,
-                        // and it also throws on a null key when no report control references the
-                        // data set.
-                        dicAppName2ReportCtrls.Add(ctrl, report.Name);
+                        // Only the first data set leading to a report control is kept, and data
+                        // sets that no report control references are skipped.
+                        if (ctrl != null && !dicAppName2ReportCtrls.ContainsKey(ctrl))
+                            dicAppName2ReportCtrls.Add(ctrl, report.Name);
                     }
                 }
             }
@@ -349,6 +349,8 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 // Buffer names are split at backslashes: part 0 is compared with the logical
                 // device inst and part 2 with the report control Id. A name with fewer than three
                 // parts throws on index 2.
+                if (s == null)
+                    continue;
                 string[] sBufRptName = s.Split(c, 10);
 
                 foreach (Siemens.Siprotec.SclNET.SclLDevice item in ldevices)
