@@ -29,7 +29,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
         public static string CheckString(string original)
         {
             // original must not be null. Both flags are taken from the text as typed, once, and
-            // the later steps reuse them instead of checking the text again.
+            // choose the warning; the length is checked again before the text is cut.
             bool _isMaxNumChars = original.Length > 1024;
             bool _isInvalidChar = original.IndexOf("|") != -1;
 
@@ -63,7 +63,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
             if (_isInvalidChar)
                 original = original.Replace("|", "");
 
-            if (_isMaxNumChars)
+            if (original.Length > 1024)
                 original = original.Substring(0, 1024);
 
             return original;
