@@ -182,10 +182,10 @@ namespace Siemens.Fenbelia.IEC61850Conf
 						{
 						if ( closeAllInstances )
 							{
-							// Loops until the running instance accepts the close request, polling
-							// once a second; if its main window never takes the message this
-							// blocks indefinitely.
-							while ( !proc.CloseMainWindow() ) //dont send a msg but close it nicely?
+							// Sends one close request to the running instance; if its main window
+							// does not take the message, the instance is left running and this
+							// process waits a second before going on.
+							if ( !proc.CloseMainWindow() ) //dont send a msg but close it nicely?
 								{
 								Thread.Sleep( 1000 );
 								}
