@@ -67,6 +67,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
             if (theIED == null)
             {
                 PTD.Trace.WriteLineIf(s_traceSwitch.TraceError, "Could not find IED internally, check code. Command execution for CID export was not initiated");
+                return;
             }
             m_saveFileDialog_Export_Device.FileName = (theIED.name + ".cid");
 
