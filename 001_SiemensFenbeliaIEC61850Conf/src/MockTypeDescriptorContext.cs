@@ -52,8 +52,8 @@ namespace Siemens.Fenbelia.IEC61850Conf
 		/// </summary>
 		public bool OnComponentChanging()
 		{
-			// Returning false tells a caller that the change may not go ahead.
-			return false;
+			// Returning true tells a caller that the change may go ahead.
+			return true;
 		}
 
 		/// <summary>
