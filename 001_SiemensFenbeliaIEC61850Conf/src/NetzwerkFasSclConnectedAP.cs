@@ -121,9 +121,8 @@ namespace Siemens.Fenbelia.IEC61850Conf
             }
 
             m_HelpProviderNamespace = helpProviderNamespace;
-            // This dereferences m_ConnectedAP without the null check used above, so the
-            // constructor expects a real SclConnectedAP.
-            m_StrategyForBufMemoryOption = new BufMemoryPropertyStrategy(m_ConnectedAP.RefAccessPoint, this);
+            // The strategy gets the linked access point, or null when there is none.
+            m_StrategyForBufMemoryOption = new BufMemoryPropertyStrategy(accPoint, this);
         }
 
         #endregion ctor...
