@@ -347,13 +347,12 @@ namespace Siemens.Fenbelia.IEC61850Conf
 			TreeListViewNode node = mi.Tag as TreeListViewNode;
 			if (node == null) return;
 
-			// The early returns below leave BeginUpdate without a matching EndUpdate when the tag
-			// is not a subnetwork.
+			// The early return below closes the update block when the tag is not a subnetwork.
 			m_StationExplorer.BeginUpdate();
 			node.Expand();
 
 			SclSubNetwork net = node.Tag as SclSubNetwork;
-			if (net == null) return;
+			if (net == null) { m_StationExplorer.EndUpdate(); return; }
 
 			Cursor oldCursor = this.Cursor;
 			this.Cursor = Cursors.WaitCursor;
@@ -385,7 +384,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 			node.Expand();
 
 			SclSubstation station = node.Tag as SclSubstation;
-			if (station == null) return;
+			if (station == null) { m_StationExplorer.EndUpdate(); return; }
 
 			Cursor oldCursor = this.Cursor;
 			this.Cursor = Cursors.WaitCursor;
