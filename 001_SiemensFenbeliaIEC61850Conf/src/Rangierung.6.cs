@@ -96,9 +96,9 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 }
                 else an = tlvn.Tag as SclContainer;
 
-                // Safe only because the entries share one source name; the first entry's name
+                // Safe only because the entries share one source name; that shared name
                 // stands for all of them.
-                sourceName = (allocs[0].Tag as Allocation).SourceName;
+                sourceName = sourceNames[0];
                 sourceDisplayText = (tlvn != null) ? TextHelper.CreateObjectPath(lnSource, an, ldInst) : "?";
                 DialogResult dr = DialogResult.No;
                 // The confirmation is skipped when the shared source name is empty, so dr stays No
@@ -540,9 +540,9 @@ namespace Siemens.Fenbelia.IEC61850Conf
                 object ident = o.Tag;
 
                 ApplicationBase selectedApplication = null;
-                // Assumes the station explorer has at least one selected node; unlike the publish
-                // methods, the count is not checked here.
-                if (m_StationExplorer.SelectedNodes[0] != null)
+                // Uses the first selected node of the station explorer, if any; unlike the publish
+                // methods, more than one selected node is accepted here.
+                if (m_StationExplorer.SelectedNodes != null && m_StationExplorer.SelectedNodes.Length > 0 && m_StationExplorer.SelectedNodes[0] != null)
                     selectedApplication = m_StationExplorer.SelectedNodes[0].Tag as ApplicationBase;
                 if (!CatalogueProvider.IsAllocatable(ident, m, selectedApplication)) { output = DragDropEffects.None; break; }
 
