@@ -387,6 +387,12 @@ namespace Siemens.Fenbelia.IEC61850Conf {
 			// form after the form is disposed.
 			SessionManager.Instance.RequestProjectSessionData -= new SessionManager.RequestSessionDataEventHandler(RequestProjectSessionData);
 			SessionManager.Instance.RestoreProjectSessionData -= new SessionManager.RestoreSessionDataEventHandler(RestoreProjectSessionData);
+
+			SclFileManager.Instance.ScdRootChanged -= new EventHandler(On_ScdRootChanged);
+			BasicTools.SclChildCountChanged -= new SclChildCountChangedHandler(On_SclChildCountChanged);
+			BasicTools.SclItemChanged -= new SclItemChangedHandler(On_SclItemChanged);
+			BasicTools.SclItemMoved -= new SclItemMovedHandler(On_SclItemMoved);
+			Siemens.Fenbelia.IEC61850Logic.SyskonObjects.Allocation.AllocationsChanged -= new AllocationsChangedHandler(On_AllocationsChanged);
 		}
 		base.Dispose( disposing );
 	}
