@@ -318,16 +318,15 @@ namespace Siemens.Fenbelia.IEC61850Conf
             {
                 profile.MinTime = valueTime;
                 profile.PropertyType = ProfilePropertyType.MinTime;
-                // The other values are taken from this object's getters, which are already in
-                // display form (decimal times and VLAN ID), matching how the lookup is called
-                // here.
-                profile.Name = CheckUserDefinedProfile(valueTime.ToString(CultureInfo.InvariantCulture), this.G_MaxTime, this.H_VLANId, this.I_VLANPriority);
+                // The other values are taken from this object's getters, in display form (decimal
+                // times); the VLAN ID goes back to the hex form the presets hold.
+                profile.Name = CheckUserDefinedProfile(valueTime.ToString(CultureInfo.InvariantCulture), this.G_MaxTime, ConvertVlanIdInHex(this.H_VLANId), this.I_VLANPriority);
             }
             else
             {
                 profile.MaxTime = valueTime;
                 profile.PropertyType = ProfilePropertyType.MaxTime;
-                profile.Name = CheckUserDefinedProfile(this.F_MinTime, valueTime.ToString(CultureInfo.InvariantCulture), this.H_VLANId, this.I_VLANPriority);
+                profile.Name = CheckUserDefinedProfile(this.F_MinTime, valueTime.ToString(CultureInfo.InvariantCulture), ConvertVlanIdInHex(this.H_VLANId), this.I_VLANPriority);
             }
             this.ExecuteCommand(profile);
         }
@@ -343,15 +342,15 @@ namespace Siemens.Fenbelia.IEC61850Conf
             {
                 profile.VLANPriority = valueVlan;
                 profile.PropertyType = ProfilePropertyType.VLANPriority;
-                profile.Name = CheckUserDefinedProfile(this.F_MinTime, this.G_MaxTime, this.H_VLANId, valueVlan);
+                profile.Name = CheckUserDefinedProfile(this.F_MinTime, this.G_MaxTime, ConvertVlanIdInHex(this.H_VLANId), valueVlan);
             }
             else
             {
                 // The VLAN ID is stored in hexadecimal form, as produced by ConvertVlanIdInHex.
                 profile.VLANId = valueVlan;
                 profile.PropertyType = ProfilePropertyType.VLANId;
-                // The lookup receives the hex VLAN ID here while the other callers pass the
-                // decimal form from the getter.
+                // The lookup receives the VLAN ID in hex, the form the presets hold, as in the
+                // other calls.
                 profile.Name = CheckUserDefinedProfile(this.F_MinTime, this.G_MaxTime, valueVlan, this.I_VLANPriority);
             }
             this.ExecuteCommand(profile);
