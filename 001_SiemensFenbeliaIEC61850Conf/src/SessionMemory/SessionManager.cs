@@ -161,6 +161,8 @@ namespace Siemens.Fenbelia.IEC61850Conf.SessionMemory
         {
             Trace.WriteLineIf(s_traceSwitch.TraceVerbose, "Fordere Sitzungsgedächtnis-Objekte von den Controls an...",
                 "SessionManager.SaveSessionMemory");
+            m_userSessionMementos.Clear();
+            m_projectSessionMementos.Clear();
             m_isCollectingMementos = true;
             RaiseRequestProjectSessionData();
             RaiseRequestUserSessionData();
@@ -592,7 +594,18 @@ namespace Siemens.Fenbelia.IEC61850Conf.SessionMemory
                     }
                     return false;
                 }
-                else {return true;}
+                else
+                {
+                    if (usr)
+                    {
+                        m_usrDir = di.FullName;
+                    }
+                    else
+                    {
+                        m_projDir = di.FullName;
+                    }
+                    return true;
+                }
             }
             else
             {
