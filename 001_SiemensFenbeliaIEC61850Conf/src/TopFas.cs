@@ -427,7 +427,8 @@ namespace Siemens.Fenbelia.IEC61850Conf
 				// Breaker (CBR)" sets C_Text to "Circuit Breaker". Type and text are written as
 				// two separate commands.
 				parseValue = (string) value;
-				C_Text = parseValue.Substring(0, index - 1);
+				if (index > 0)
+					C_Text = parseValue.Substring(0, index - 1);
 			}
 		}
 
@@ -843,7 +844,8 @@ namespace Siemens.Fenbelia.IEC61850Conf
 				// (CAB)" sets C_Text to "Power Cable". Type and text are written as two separate
 				// commands.
 				parseValue = (string) value;
-				C_Text = parseValue.Substring(0, index - 1);
+				if (index > 0)
+					C_Text = parseValue.Substring(0, index - 1);
 			}
 		}
 
