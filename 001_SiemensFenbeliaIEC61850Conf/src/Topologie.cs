@@ -1954,7 +1954,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
       // Drops follow the same containment rules as Paste.
       if (AllowDropPaste(src, targetnode))
       {
-        if ((e.KeyState & 4) == 4)
+        if ((e.KeyState & 8) == 8)
           e.Effect = DragDropEffects.Move;
         else
           e.Effect = DragDropEffects.Copy;
