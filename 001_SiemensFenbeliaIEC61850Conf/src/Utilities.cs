@@ -171,7 +171,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
 
                     // A literal backslash-n in the resource text becomes a Windows line break, so
                     // one resource entry can span several lines in the description pane.
-                    m_Description = ((sTranslate != null) && (sTranslate.Length > 0)) ? sTranslate.Replace("\\n", "\r\n") : sName;
+                    m_Description = ((sTranslate != null) && (sTranslate.Length > 0)) ? sTranslate.Replace("\\n", "\r\n") : m_BasePropertyDescriptor.Description;
                 }
                 return m_Description;
             }
