@@ -540,9 +540,17 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 				{
 					if (p.type != "APPID") { continue; }
 
-					// The content is parsed as hex without a guard, so a non-hex APPID throws
-					// here.
-					int convertedAppIdValue = System.Convert.ToInt32(p.Content, 16);
+					// The content is parsed as hex, and an empty, non-hex or too large APPID is
+					// taken as 0.
+					int convertedAppIdValue = 0;
+					try
+					{
+						convertedAppIdValue = System.Convert.ToInt32(p.Content, 16);
+					}
+					catch
+					{
+						convertedAppIdValue = 0;
+					}
 					
 					// In the second-correction mode, values of 9 or less fall through both
 					// branches and are ignored.
