@@ -95,8 +95,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			m_addElementCmd = new AddSclItem();
 			// The element is created already during Initialize; Execute only writes the stored
 			// values into it.
-			if( m_addElementCmd != null && m_addElementCmd.Initialize(parent, m_type) )
-				m_addElementCmd.Execute();
+			if( m_addElementCmd == null || !m_addElementCmd.Initialize(parent, m_type) || !m_addElementCmd.Execute()
+				|| m_addElementCmd.NewSclElement == null )
+				return false;
 
 			return true;
 		}
@@ -104,6 +105,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 		public override bool Execute()
 		{
 			SclContainer newElement = m_addElementCmd.NewSclElement as SclContainer;
+			if( newElement == null && m_addElementCmd.Execute() )
+				newElement = m_addElementCmd.NewSclElement as SclContainer;
+			if( newElement == null )
+				return false;
 
             foreach (SclNameIdNet nameId in m_newValues.Keys)
             {
