@@ -57,7 +57,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands {
             // Properties
             public ApplicationBase Application {
                 // Resolved again on every read; an application without a recorded subnet name,
-                // such as one that is not a GooseApplicationBase, always yields null here.
+                // such as one that is not a GooseApplicationBase, is looked up in the undefined
+                // subnetwork.
                 get {
                     if (m_subnetName != string.Empty) {
                         SclSubNetwork sub = SubnetworkTools.GetSubnetByName(m_subnetName);
@@ -65,13 +66,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands {
                             return ApplicationBase.GetApplicationByName(sub, m_applicationName);
                         }
                     }
-                    return null;
+                    return ApplicationBase.GetApplicationByName(null, m_applicationName);
                 }
                 set {
                     // A null value leaves the previously stored names in place.
                     if (value == null) return;
                     m_applicationName = value.Name;
-                    if (value is GooseApplicationBase) {
+                    if (value is GooseApplicationBase && (value as GooseApplicationBase).Subnetwork != null) {
                         m_subnetName = (value as GooseApplicationBase).Subnetwork.name;
                     }
                 }
@@ -191,17 +192,19 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands {
             CreateAllocationDestination.RaiseEventAllowed = false;
             // Old destinations are deleted before the new one is created; deleteSource false keeps
             // the source ends.
-            result = DeleteData(app, m_AllocationData, false, true);
+            bool deleted = DeleteData(app, m_AllocationData, false, true);
             // execute destinationcommand first
             Command destCmd = m_commands[0] as Command;
             if (destCmd.Execute()) {
                 m_commandStack.Push(destCmd);
                 CreateAllocationDestination cad = destCmd as CreateAllocationDestination;
                 if (cad.NewAllocation != null) newAllocationNames.Add(cad.NewAllocation.DestinationName);
-                // A successful create sets result to true even when a deletion in DeleteData
-                // failed.
-                result = true;
+                // A successful create keeps any failure reported by DeleteData.
+                result = deleted;
             }
+            else result = false;
+            // A failed change is taken back, as it does not reach the undo stack.
+            if (result == false) Undo();
             DeleteAllocation.RaiseEventAllowed = true;
             CreateAllocationDestination.RaiseEventAllowed = true;
             Allocation.RaiseAllocationsChanged(null, newAllocationNames);
