@@ -112,6 +112,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			// Siemens Application: Real Buffered Report Control used
 			if (app.IsSiemensApplication)
 			{
+				m_ReferencedClientLns = new ArrayList();
 				// first create the command to delete the report controls
 				foreach (SclReportControl reportCtrl in app.ReportControls)
 				{
@@ -124,6 +125,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 						if (!StoreClientLns(reportCtrl))
 							return false;
 					}
+					else
+						m_ReferencedClientLns.Add(new ArrayList());
 
 					// For a Siemens application each report control is replaced, never edited: a
 					// delete command followed by a create command with the new buffered setting.
@@ -349,13 +352,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 		/// <returns>True if successful</returns>
 		private bool StoreClientLns(SclReportControl rcb)
 		{
-			// Recreated on each call, so only the client lns of the last report control that had
-			// any are kept.
-			m_ReferencedClientLns = new ArrayList();
+			// One list per report control is kept, in the order of the report controls.
+			ArrayList clientLns = new ArrayList();
+			m_ReferencedClientLns.Add(clientLns);
 
 			foreach (SclClientLN clientLn in rcb.RptEnabled.ClientLNs)
 			{
-				m_ReferencedClientLns.Add(new ClientLnStorage(clientLn));
+				clientLns.Add(new ClientLnStorage(clientLn));
 
 				RecursiveRemoveSclItem recursiveRemove = new RecursiveRemoveSclItem();
 				if (!recursiveRemove.Initialize(clientLn))
@@ -372,14 +375,18 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 		/// </summary>
 		private void RecreateClientLns()
 		{
-			// Every stored client ln is added to every newly created report control that has an
-			// RptEnabled.
+			// The stored client lns of each report control are added to the report control
+			// created in its place, if that one has an RptEnabled.
+			int index = 0;
 			foreach (Command comd in m_commands)
 			{
 				CreateDataSetReportControl createCmd = comd as CreateDataSetReportControl;
-				if (createCmd != null && createCmd.CreatedCtrl != null && createCmd.CreatedCtrl.RptEnabled != null)
+				if (createCmd == null)
+					continue;
+				ArrayList clientLns = m_ReferencedClientLns[index++] as ArrayList;
+				if (createCmd.CreatedCtrl != null && createCmd.CreatedCtrl.RptEnabled != null)
 				{
-					foreach (ClientLnStorage client in m_ReferencedClientLns)
+					foreach (ClientLnStorage client in clientLns)
 						client.Recreate(createCmd.CreatedCtrl.RptEnabled);
 				}
 			}
