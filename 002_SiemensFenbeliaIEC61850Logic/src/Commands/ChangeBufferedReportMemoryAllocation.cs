@@ -157,9 +157,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 		public override bool Undo()
 		{
 			bool undoOk = base.Undo();
-			// Restores only this IED's flag; when NeedUpdatedFlagChange was off, the stored value
-			// is whatever m_previousUpdateFlag last held.
-			if (undoOk)
+			// Restores only this IED's flag, and only when NeedUpdatedFlagChange is on, so the
+			// flag is left untouched otherwise.
+			if (undoOk && NeedUpdatedFlagChange)
 			{
 				// restore the update flags of the ieds
 				ProjectFileManager.Instance.SetIedNeedUpdateFlag(m_iedName, m_previousUpdateFlag);
