@@ -163,8 +163,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 }
                 else
                 {
-                    // When no child value exists, the value is written as an attribute. Undo has
-                    // no matching branch, so the attribute stays.
+                    // When no child value exists, the value is written as an attribute. Undo
+                    // writes the previous attribute value back.
+                    m_oldValue = item.get_Value(m_PropertyNameId);
                     item.set_Value(m_PropertyNameId, m_newValue);
                 }
             }
@@ -248,6 +249,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 if (val != null)
                 {
                     val.Value = m_oldValue;
+                }
+                else
+                {
+                    item.set_Value(m_PropertyNameId, m_oldValue);
                 }
             }
 
