@@ -107,7 +107,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             bool retval;
             retval = base.Execute();
 
-            if (retval)
+            if (retval && item != null)
                 m_sclItemPath = ((Scl)item).IdStructArray;
 
             return retval;
@@ -125,8 +125,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 if (item != null)
                     UpdateHelper.HandleUpdateFlagsUndoIED(item, m_previousUpdateFlags);
 
-                // Also runs when item is null, which then dereferences null.
-                m_sclItemPath = ((Scl)item).IdStructArray;
+                // Only runs when item was resolved.
+                if (item != null)
+                    m_sclItemPath = ((Scl)item).IdStructArray;
             }
             
             return retval;
