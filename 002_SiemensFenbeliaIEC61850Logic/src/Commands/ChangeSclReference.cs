@@ -74,7 +74,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 case SclClassIdNet.SclLNode:
                     SclLNBase refLNBase = newReferenceTarget as SclLNBase;
                     SclLNode sclLNodeWithRef = item as SclLNode; 
-                    if (sclLNodeWithRef != null || refLNBase != null)
+                    if (sclLNodeWithRef != null && refLNBase != null)
                     {
                         // The current target is recorded before it is overwritten, so Undo can
                         // restore it.
