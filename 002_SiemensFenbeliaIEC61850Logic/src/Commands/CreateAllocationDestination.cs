@@ -253,7 +253,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // In the DO-only GOOSE case the source list is expanded from the whole DO, so the
             // source and destination counts need not equal the number of LConnections.
             if (IsDoOnlyGOOSEAllocation(app, sourceAlloc))
+            {
                 destAllocObjects = GetCorrespondingDestAllocObjects(sourceAlloc, destObjectDict, DAGroup, out sourceAllocObjects);
+                if (destAllocObjects == null)
+                    return null;
+            }
             else
             {
                 foreach (LConnection lc in sourceAlloc.LConnections)
