@@ -336,7 +336,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 Allocation alloc = AllocationData.FindAllocationByAllocationData(initSet.ExistingAllocationData, applicationList, true, true);
                 CreateAllocationDestination createAllocDestCommand = new CreateAllocationDestination();
                 if (!createAllocDestCommand.Initialize(initSet.Application, alloc, initSet.LNBase, initSet.SourceObject))
-                    break;
+                {
+                    // The destinations created so far are taken back; Undo also allows the events
+                    // again.
+                    Undo();
+                    return false;
+                }
 
                 // A failed execution does not stop the loop; only its client LN error is kept, and
                 // a later failure overwrites it.
