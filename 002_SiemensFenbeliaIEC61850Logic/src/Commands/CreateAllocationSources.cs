@@ -201,10 +201,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             ReportApplicationBase.ApplicationCacheMode = true;  //Cache IED-Links in Report-applications
 
             StringCollection createdObjectNames = null;
-            // On failure the event flag stays false and subcommands already pushed stay on the
-            // stack unreversed.
+            // On failure subcommands already pushed are reversed and the event flag is restored.
             if(!InitializeAndExecuteAllocationCreationCommands(m_initalizerList, allocationCache, out createdObjectNames, out m_sourceIEDNames))
             {
+                base.Undo();
+                CreateAllocationSource.RaiseEventAllowed = true;
                 ReportApplicationBase.ApplicationCacheMode = false;  
                 return false;
             }
