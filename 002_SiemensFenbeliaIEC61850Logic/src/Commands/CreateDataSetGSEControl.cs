@@ -77,22 +77,34 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 return false;
 
             // Steps run in order because each needs the previous object; a failed later step
-            // returns false and leaves earlier objects in the model.
+            // returns false and removes the objects created before it.
             SclDataSet dataSet = CreateDataSet(ln0);
             if (dataSet == null)
                 return false;
 
             SclGSEControl gseCtrl = CreateGSEControl(ln0, m_ApplicationName, dataSet);
             if (gseCtrl == null)
+            {
+                dataSet.Parent.DeleteChild(dataSet);
                 return false;
+            }
 
             SclGSE gse = SubnetworkTools.CreateGSE(ln0, m_ApplicationName, gseCtrl, false, out m_noUniqueMulticastAddrForAppId);
             if (gse == null)
+            {
+                gseCtrl.Parent.DeleteChild(gseCtrl);
+                dataSet.Parent.DeleteChild(dataSet);
                 return false;
+            }
 
             SclPrivate priv = CreatePrivateGSE(ln0, m_ApplicationName, gse.ldInst, gse.cbName);
             if (priv == null)
+            {
+                gse.Parent.DeleteChild(gse);
+                gseCtrl.Parent.DeleteChild(gseCtrl);
+                dataSet.Parent.DeleteChild(dataSet);
                 return false;
+            }
             
             // keep idstructs for undo
             m_DataSetPath = dataSet.IdStructArray;
