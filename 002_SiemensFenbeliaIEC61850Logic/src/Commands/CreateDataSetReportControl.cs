@@ -245,11 +245,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 		/// <returns>true, wenn ok</returns>
 		public override bool Undo()
 		{
-			// The control is found again from the data set instead of m_ReportControlPath, because
-			// m_CreatedCtrl is not serialized.
+			// The control is found again from m_ReportControlPath, because m_CreatedCtrl is not
+			// serialized.
 			SclDataSet dataSet = SclObjectFinder.ResolveIdStructArray(m_DataSetPath) as SclDataSet;
 
-			SclReportControl rptCtrl = DataSetTools.GetFirstConnectedReportControl(dataSet);
+			SclReportControl rptCtrl = SclObjectFinder.ResolveIdStructArray(m_ReportControlPath) as SclReportControl;
 
 			// delete dynamic association
 			SclPrivate privateApInstance = DeleteControlBlock.GetConnApPrivate(rptCtrl);
