@@ -79,7 +79,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
       private bool m_IsReport = false;
 
       /// <summary>
-      /// Stored by no method shown; Initialize receives createClientLns but never assigns it here.
+      /// Whether client LNs are created for a report application; set by Initialize.
       /// </summary>
       private bool  m_CreateClientLns = false;
 
@@ -200,6 +200,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
          m_AppType = appType;
          m_SubnetName = subnetName;
          m_IsReport = isReport;
+         m_CreateClientLns = createClientLns;
 
          return true;
       }
@@ -226,8 +227,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                case ClientLNCheckResult.Error:
                   return false;
                // A matching ExtRef already carries this application's Private, so no second ExtRef
-               // is made; m_ExtRefPath stays null and Undo would then return false at its first
-               // step.
+               // is made; m_ExtRefPath stays null and Undo then skips the ExtRef removal.
                case ClientLNCheckResult.SuccessAlreadyCreated:
                   return true;
                default:
@@ -303,8 +303,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             }
          }
 
-         var clientLNCreationResult = ClientLNHelper.CreateClientLnIfNecessary(m_ApplicationName, sourceObj.FCDA, destObj.LNBase);
-         if (!clientLNCreationResult.Success)
+         var clientLNCreationResult = m_CreateClientLns ? ClientLNHelper.CreateClientLnIfNecessary(m_ApplicationName, sourceObj.FCDA, destObj.LNBase) : null;
+         if (clientLNCreationResult != null && !clientLNCreationResult.Success)
          {
             m_ClientLNError = clientLNCreationResult;
             return ClientLNCheckResult.Error;
@@ -312,7 +312,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
          // CreatedClientLN is null when no client LN was needed, and then the IED update flag is
          // left untouched.
-         if (clientLNCreationResult.CreatedClientLN != null)
+         if (clientLNCreationResult != null && clientLNCreationResult.CreatedClientLN != null)
          {
             this.m_CreatedClientLNPath = clientLNCreationResult.CreatedClientLN.IdStructArray;
 
@@ -365,9 +365,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
          SclExtRef newExtRef = SclObjectFinder.ResolveIdStructArray(m_ExtRefPath) as SclExtRef;
          // Order matters: the ExtRef is deleted first and its failure aborts Undo before anything
          // else is removed.
-         if (newExtRef == null)
+         if (newExtRef == null && m_ExtRefPath != null)
             return false;
-         if (newExtRef.Parent.DeleteChild(newExtRef) != SclErrorNet.sclErrOK)
+         if (newExtRef != null && newExtRef.Parent.DeleteChild(newExtRef) != SclErrorNet.sclErrOK)
             return false;
 
          // Layout-Tag
