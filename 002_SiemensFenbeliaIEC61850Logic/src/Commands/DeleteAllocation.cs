@@ -112,10 +112,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 					if (!isFirstDestination)
 					{
 						m_MutateExtRefStructList.Add(lConn.Destination.IdStructArray);
-						// A destination that is not an SclExtRef makes tmpExtRef null, and reading
-						// intAddr then throws.
+						// A destination that is not an SclExtRef makes tmpExtRef null, and its
+						// intAddr is then not read.
 						SclExtRef	tmpExtRef		= lConn.Destination as SclExtRef;
-						if(tmpExtRef.intAddr != null && tmpExtRef.intAddr.Length == 0)
+						if(tmpExtRef != null && tmpExtRef.intAddr != null && tmpExtRef.intAddr.Length == 0)
 							isFirstDestination	= true;
 					}
 					else		// direct manipulation
@@ -183,9 +183,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             //ConfigVersion
             foreach(string iedName in m_IEDs2Update)
             {
-                // Hashtable.Add throws if the IED name is already a key, which happens when
+                // The indexer replaces an existing key, which happens when
                 // Execute runs again on the same instance.
-                m_PreviousUpdateFlags.Add(iedName, SclFileManager.Instance.ProjectFile.GetIedNeedUpdateFlag(iedName));
+                m_PreviousUpdateFlags[iedName] = SclFileManager.Instance.ProjectFile.GetIedNeedUpdateFlag(iedName);
                 SclFileManager.Instance.ProjectFile.SetIedNeedUpdateFlag(iedName, true);
             }
 
