@@ -253,16 +253,17 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 // sub-command, so nothing is pushed for undo and the result counts as success.
                 if(!(executingAlloc.SourceDeletable) && m_deleteSource && !m_deleteDestination)
                 {
-                    executeSuccess = true;
+                    continue;
                 }
                 else
                 {
                     deleteAllocation.Initialize(executingAlloc, application, m_deleteSource, m_deleteDestination, overrideDeleteSource);
-                    // executeSuccess is overwritten on every iteration, so the returned value
-                    // reflects the last allocation handled, not all of them.
-                    executeSuccess = deleteAllocation.Execute();
+                    // executeSuccess stays false once any allocation fails, so the returned value
+                    // reflects all allocations handled.
+                    bool allocSuccess = deleteAllocation.Execute();
+                    executeSuccess &= allocSuccess;
 
-                    if(executeSuccess)
+                    if(allocSuccess)
                     {
                         if(deleteAllocation.SourceIEDName != null && deleteAllocation.SourceIEDName.Length > 0
                             && ! m_SourceIEDNames.Contains(deleteAllocation.SourceIEDName))
