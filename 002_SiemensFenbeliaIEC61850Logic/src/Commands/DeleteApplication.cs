@@ -225,8 +225,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             if(element != null)
             {
-                // Redo also passes false, the same flag Undo uses.
-                RaiseEvent(element, false);
+                // Redo passes true, the same flag Execute uses.
+                RaiseEvent(element, true);
             }
 
 			m_IsExecuted = true;
