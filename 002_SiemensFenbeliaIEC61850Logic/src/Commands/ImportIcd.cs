@@ -205,12 +205,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             foreach (SclIED ied in SclFileManager.Instance.ScdRoot.IEDs)
             {
                 bool nameContained = false;
-                // For a renamed IED, the comparison is made against that IED's new name as stored
-                // in the project file, not against m_iedName.
+                // For a renamed IED, m_iedName is compared against that IED's new name as stored
+                // in the project file, not against its current name.
                 if (ProjectFileManager.Instance.RenamedIedNames.Contains(ied.name))
                 {
                     string newNameOfRenamedIed = ProjectFileManager.Instance.GetNewNameOfRenamedIED(ied.name);
-                    nameContained = ied.name == newNameOfRenamedIed;
+                    nameContained = m_iedName == newNameOfRenamedIed;
                 }
                 else
                 {
