@@ -147,12 +147,18 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 						{
 							SclSubNetwork elemSubnet = ap.Parent as SclSubNetwork;
 							if (elemSubnet == null)
+							{
+								UndoMovedAPs();
 								return false;
+							}
 
 							// All connected APs must come from a single subnet, because only one
 							// source subnet is kept for Undo.
 							if (elemSubnet != startSubnet)
+							{
+								UndoMovedAPs();
 								return false;
+							}
 						}
 
 						m_SourceSubnet = startSubnet.IdStructArray;
@@ -162,8 +168,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 						{
 							// Error executing command
 							result = false;
-							// Stopping on the first failure keeps only the successful child
-							// commands on the stack, so Undo reverses exactly those.
+							// On the first failure the child commands already done are
+							// reversed, so nothing stays moved.
+							UndoMovedAPs();
 							break;
 						}
 						else
@@ -208,10 +215,19 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 					BasicTools.RaiseChildCountChangedEvent(args);
 				}
 				
-				// Once all the ids resolve, a failed child command still leaves m_IsExecuted false
-				// while the earlier ones stay applied.
+				// Once all the ids resolve, a failed child command still leaves m_IsExecuted false;
+				// when adding, the earlier ones stay applied.
 				m_IsExecuted = result;
 				return result;
+			}
+
+		/// <summary>
+		/// Reverses the connected AP moves done so far in Execute.
+		/// </summary>
+		private void UndoMovedAPs()
+			{
+				while (m_commandStack.Count > 0)
+					((MoveConnectedAP)m_commandStack.Pop()).Undo();
 			}
 
 		/// <summary>
