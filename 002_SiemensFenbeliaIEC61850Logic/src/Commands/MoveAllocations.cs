@@ -167,7 +167,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			ApplicationBase applicationSource = ApplicationBase.GetApplicationByName(subNetworkSource, m_applicationNameSource);
 			ApplicationBase applicationDest   = ApplicationBase.GetApplicationByName(subNetworkDest,   m_applicationNameDest);
 			if (applicationDest==null || applicationSource==null)
+			{
+				DeleteAllocation.RaiseEventAllowed = true;
+				CreateAllocationSource.RaiseEventAllowed = true;
+				CreateAllocationDestination.RaiseEventAllowed = true;
 				return false;
+			}
 			bool delSource, delDest;
 
 			// This first pass only removes existing entries before anything is created.
@@ -213,8 +218,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 						data.Add(aD);
 						success = CreateSource( applicationSource, applicationDest, data);
 						if (success)
+						{
 							sourceSuccess = true;
-						success = DeleteData( applicationSource, data, true, false);
+							success = DeleteData( applicationSource, data, true, false);
+						}
 					}
 					success = sourceSuccess;
 					break;
@@ -521,6 +528,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 							m_ClientLNError = createCommand.ClientLNError;
 							foreach( Command cmd in m_commandStack)
 								cmd.Undo();
+							m_commandStack.Clear();
+							success = false;
+							break;
 						}
 						success = false;
 					}
@@ -528,7 +538,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 				
 			}//foreach
 
-			// Failures do not stop the loop, so the result is that of the last item.
+			// Other failures do not stop the loop, so the result is that of the last item.
 			return success;
 		}//CreateDest()
 		
