@@ -164,6 +164,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			// The new private is created directly, not through a sub-command; Undo removes it by
 			// its path after the sub-commands are undone.
 			SclPrivate newPrivate = DoMutation(extRef, m_ApplicationName, m_ApplicationType, m_SubnetName);
+			if(newPrivate == null) return false;
 			
 			//Gebe Teilen des Kommandos die Chance zu funktionieren
 			m_PrivatePath = newPrivate.IdStructArray;
