@@ -97,10 +97,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			// The path is taken after the rename, so Undo resolves the copy by its new id.
 			m_newChildPath = sclChild.IdStructArray;
 
-			// field is used here without the null check above, so a class without an Id field
-			// fails at this point.
+			// The event names the added copy, so it is raised whether or not an Id field exists.
 			BasicTools.RaiseChildCountChangedEvent(
-				new ChildCountChangedEventArgs(cont_parent, field.ClassId, field));
+				new ChildCountChangedEventArgs(cont_parent, sclChild.ClassId, sclChild));
 
 			m_IsExecuted = true;
 			ExecuteDone();	// send NameStringId to log!
