@@ -115,8 +115,20 @@ namespace Siemens.Fenbelia.IEC61850Logic.ConfPresets
 			//get min/max-values
 			GetMinMaxValues(out minVal, out maxVal, ConfPresets.ParameterValidator.PropertyTypeInfo.VlanId);
 
-			// Characters that are not hex digits throw here instead of returning false.
-			int idConv = Convert.ToInt32(vlanId, 16);
+			// An empty value or characters that are not hex digits make the value invalid.
+			int idConv;
+			try
+			{
+				idConv = Convert.ToInt32(vlanId, 16);
+			}
+			catch (FormatException)
+			{
+				return false;
+			}
+			catch (ArgumentException)
+			{
+				return false;
+			}
 			
 			if (idConv < minVal || idConv > maxVal)
 				return false;
