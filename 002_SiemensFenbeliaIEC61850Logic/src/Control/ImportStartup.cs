@@ -187,7 +187,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
                     m_errorFlags |= StartupError.UnknownSIPROTECDevices;
                 }
 
-                if (m_scdIED.Count > 0)
+                if (m_scdIED.Count > m_siemensScdIed.Count)
                 {
                     m_errorFlags |= StartupError.Unknown3rdPartyDevices;
                 }
