@@ -193,6 +193,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
             m_retryButton    = true;
             m_errormsgs      = String.Empty;
             m_couldReadICDs = true;
+            m_IEDNameNotUnique = false;
             // Retry starts over from InnerExecute: project file, SCD check and crash check all run
             // again. The flags that decide the next message are reset first, and recursion
             // continues for as long as the user picks Retry.
@@ -209,7 +210,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
             Progress_Bar pb,
             ManualResetEvent stop)
         {
-            m_stop = stop;
+            m_stop = stop ?? new ManualResetEvent(false);
             m_pb = pb;
 
             // The step forecast must be added before any NextStep call.
@@ -219,7 +220,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
             SclFileManager.Instance.SupressScdRootChanged = true;
 
             //clear the cancel flag so as to reset the command counter
-            m_pb.Invoke(m_pb.DisableCancel, new object[] { true });
+            if (m_pb != null)
+                m_pb.Invoke(m_pb.DisableCancel, new object[] { true });
 
             // Restore Data
             if (m_restore)
@@ -235,7 +237,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
             else
             {
                 // Cancel is allowed only during the update steps, after loading succeeded.
-                m_pb.Invoke(m_pb.DisableCancel, new object[] { false });
+                if (m_pb != null)
+                    m_pb.Invoke(m_pb.DisableCancel, new object[] { false });
 
                 m_success = true;
                 //Set invalid CB private in GSE privates to contain cb name, 
@@ -356,7 +359,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
                                     else
                                     {
                                         //clear the cancel flag in case autoterminate is enabled so as to reset the command counter
-                                        m_pb.Invoke(m_pb.DisableCancel, new object[] { true });
+                                        if (m_pb != null)
+                                            m_pb.Invoke(m_pb.DisableCancel, new object[] { true });
                                         if (!SclFileManager.Instance.ProjectFile.SaveProjectfile())
                                         {
                                             m_success = false;
@@ -579,8 +583,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
                 msg2disp = MessageTable.GetText("UpdateStartup.ProgressBar");
             else
                 msg2disp = MessageTable.GetText("UpdateStartup.Restore");
-            // m_pb is used without a null check. Restore is called only from Run.
-            InvokeIfWProgessBar(m_pb.NextStep, new object[] { msg2disp , true });
+            // m_pb is null when Run is called on the main thread. Restore is called only from Run.
+            if (m_pb != null)
+                InvokeIfWProgessBar(m_pb.NextStep, new object[] { msg2disp , true });
            
             //restore commands in CommandQueue
             string filename = SclFileManager.Instance.ProjectFile.IEC61850StationInfo.Path;
@@ -601,6 +606,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
                 bool bRes2 = false;
                 bRes2 = SclFileManager.Instance.SaveScdAs(SclFileManager.Instance.ProjectFile.
                     IEC61850StationInfo.Path);
+                bRes = bRes2;
             }
 
             return bRes;
@@ -638,8 +644,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
                                                         iedName);
                                                         
 
-                    InvokeIfWProgessBar(m_pb.NextStep,
-                                        new object[] { msg2Disp, true });
+                    if (m_pb != null)
+                        InvokeIfWProgessBar(m_pb.NextStep,
+                                            new object[] { msg2Disp, true });
 
                     // Abort if thread death is on the way!
                     if (WaitHandle.WaitAll(new [] { m_stop }, 100, true))
@@ -769,9 +776,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
                 string oldName = scdStructIed.name;
                 string newName = oldAndNewNames[scdStructIed] as string;
 
-                InvokeIfWProgessBar(m_pb.NextStep,
-                                    new object[] { MessageTable.GetText("UpdateStartup.RenameIED",
-                                                                        scdStructIed.name), true });
+                if (m_pb != null)
+                    InvokeIfWProgessBar(m_pb.NextStep,
+                                        new object[] { MessageTable.GetText("UpdateStartup.RenameIED",
+                                                                            scdStructIed.name), true });
 
                 // Abort if thread death is on the way!
                 if (WaitHandle.WaitAll(new [] { m_stop }, 100, true))
@@ -834,8 +842,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
                         msg2Disp = MessageTable.GetText("UpdateStartup.ImportIed", iedName);
 
                     //progress bar
-                    InvokeIfWProgessBar(m_pb.NextStep,
-                                        new object[] { msg2Disp , true });
+                    if (m_pb != null)
+                        InvokeIfWProgessBar(m_pb.NextStep,
+                                            new object[] { msg2Disp , true });
                    
 
                     // Abort if thread death is on the way!
