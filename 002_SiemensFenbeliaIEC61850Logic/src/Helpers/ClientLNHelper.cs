@@ -183,12 +183,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
 			// The ClientLN is added to the report before its fields are set.
 			SclClientLN clientLN = rptEnabled.CreateClientLN(-1);
             // When the new entry has no ldInst, the reference is written out field by field and
-            // the preset's no-LD string is used as ldInst. Otherwise RefLNBase sets it from the
-            // destination.
+            // the destination's LD instance, or outside an LD the preset's no-LD string, is used
+            // as ldInst. Otherwise RefLNBase sets it from the destination.
             if (clientLN.ldInst == null || clientLN.ldInst.Length == 0)
             {
                 clientLN.iedName = iedName;
-                clientLN.ldInst = ReportPreset.ClientLnNoLdString;
+                SclLDevice destinationLd = destinationLN.Parent as SclLDevice;
+                clientLN.ldInst = destinationLd != null ? destinationLd.inst : ReportPreset.ClientLnNoLdString;
                 SclLN destinationAslLn = destinationLN as SclLN;
                 if (destinationAslLn != null)
                     clientLN.prefix = destinationAslLn.prefix;
