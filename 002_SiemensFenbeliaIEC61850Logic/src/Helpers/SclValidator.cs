@@ -172,8 +172,8 @@ public sealed class SclValidator
             validator.WaitForExit();
             var error = validator.ExitCode;
 
-            // Any positive exit code counts as failure; zero or a negative code counts as success.
-            s_ValidationErrorOccured = error > 0;
+            // Any non-zero exit code counts as failure; only zero counts as success.
+            s_ValidationErrorOccured = error != 0;
         }
         catch (ObjectDisposedException)
         {
