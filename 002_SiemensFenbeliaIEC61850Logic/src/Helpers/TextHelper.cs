@@ -628,7 +628,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers {
 
 				string numberString = number.ToString(CultureInfo.InvariantCulture);
 
-				if (numberInString.Equals(numberString))
+				if (numberInString != null && numberInString.Equals(numberString))
 					isValueValid = true;
 
 			}
