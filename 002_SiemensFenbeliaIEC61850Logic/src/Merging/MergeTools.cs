@@ -428,7 +428,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 						//container.do not existing is still acceptable .. if it means, that the ExtRef references the LN
 						// (would be a DA instead of that DO)
 					if ( intelliNamedDo == null || intelliNamedDo.DO == null)
-						return false;
+						return hasReferenceToBlacklistedDo;
 					
 					hasReferenceToBlacklistedDo |= m_DoBlackList.Contains(new DOEntry(intelliNamedDo.LNBase, intelliNamedDo.DO.name));
 
