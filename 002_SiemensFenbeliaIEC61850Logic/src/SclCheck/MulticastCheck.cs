@@ -264,10 +264,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck
 			// Alle MAC-Adressen durchgehen und alle GSE-Listen mit mehr als einem 
 			// Element als Problem melden
 			ArrayList gseList;
-			// Duplicates are searched in all accumulated tables, including those of names handled
-			// in earlier iterations, so once one name has a duplicate every later name also fails.
-			foreach(Hashtable ht in m_subnetNames2multicastTables.Values)
+			// Duplicates are searched only in the table of the subnet name given here.
+			foreach(SclSubNetwork subnet in subnets)
 			{
+				Hashtable ht = m_subnetNames2multicastTables[subnet.name] as Hashtable;
 				foreach(string sAddr in ht.Keys)
 				{
 					gseList = ht[sAddr] as ArrayList;
