@@ -142,7 +142,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck
             // remaining text.
             if (hasInvalidCharacters)
                 original = original.Replace("|", "");
-            if (hasTooManyCharacters)
+            if (original.Length > maxLength)
                 original = original.Substring(0, maxLength);
 
             return original;
