@@ -85,14 +85,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck
          // Check Ip address and mask.
          // Do this right away because we will clear empy ones before we check for allocation problems,
          // because allocation problems have impacts on ip address problems.
-         InvokeIfWProgessBar(new Delegate_NextStep(m_progressBar.NextStep), new object[] { progressBarText, true });
+         if (m_progressBar != null) InvokeIfWProgessBar(new Delegate_NextStep(m_progressBar.NextStep), new object[] { progressBarText, true });
          // Runs before the allocation check so empty addresses are already removed when
          // allocations are examined. Only empty addresses are removed here; ambiguous ones are
          // reported and left as they are.
          success &= this.AreIpAddressesCorrect();
 
          // Test for Allocationproblems.
-         InvokeIfWProgessBar(new Delegate_NextStep(m_progressBar.NextStep), new object[] { progressBarText, true });
+         if (m_progressBar != null) InvokeIfWProgessBar(new Delegate_NextStep(m_progressBar.NextStep), new object[] { progressBarText, true });
          success &= this.AreAllAllocationsComplete();
 
          // Cleanup Scl-file.
@@ -103,7 +103,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck
          // With todays SIPROTEC 4 products, this leads to a situation with non-zero IP addresses for receiving devices
          // thet are part of allocations for one or more GOOSE as sender.
          // After executing the command it is save to move on.
-         InvokeIfWProgessBar(new Delegate_NextStep(m_progressBar.NextStep), new object[] { progressBarText, true });
+         if (m_progressBar != null) InvokeIfWProgessBar(new Delegate_NextStep(m_progressBar.NextStep), new object[] { progressBarText, true });
          // Allocation problems have to be collected before this point. Removing subnetworks with
          // no connected access points can make whole sections disappear, for example when no
          // allocation of a sender has a receiver.
@@ -120,7 +120,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck
          this.UpdateStation();
 
          // Get everything out with respect to ConfRevs.
-         InvokeIfWProgessBar(new Delegate_NextStep(m_progressBar.NextStep), new object[] { progressBarText, true });
+         if (m_progressBar != null) InvokeIfWProgessBar(new Delegate_NextStep(m_progressBar.NextStep), new object[] { progressBarText, true });
          // With a new, revised dataset structure, we need different updates on the datasets.
          this.IncrementConfigRevs();
 
