@@ -190,10 +190,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 		{
 			get
 			{
-                // DO is dereferenced without a null check. If a path is stored but no longer
-                // resolves, this throws instead of returning an empty string.
-                if (m_DoPath == null) return string.Empty;
-				string doName = DO.name;
+                // DO is resolved once. If no path is stored or the path no longer resolves,
+                // an empty string is returned.
+                SclDO doObj = DO;
+                if (doObj == null) return string.Empty;
+				string doName = doObj.name;
 				foreach(SclSDO sdo in this.SDOs)
 					doName = doName + Separator + sdo.name;
 				return doName;
