@@ -180,8 +180,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 
 			int estimatedLength=0;
 			// Nested containers are counted recursively, so each one adds its own name twice plus
-			// 50 before the outer total is tripled again; a deep tree grows the estimate
-			// geometrically.
+			// 50; a nested result is divided back by 3 so the tripling is applied only once
+			// overall.
 			estimatedLength += container.SclName.Length *2;
 			estimatedLength += 50;
 
@@ -189,7 +189,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			{
 				SclContainer sc = (block as SclContainer);
 				if (sc != null)
-					estimatedLength +=  EstimateXmlStringLength(sc);
+					estimatedLength +=  EstimateXmlStringLength(sc) / 3;
 				else
 				{
 					estimatedLength += block.SclName.Length *2;
