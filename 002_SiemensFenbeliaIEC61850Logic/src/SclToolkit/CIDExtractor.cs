@@ -556,7 +556,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 // Duplicates are dropped, so each IED appears once no matter how many ExtRefs
                 // point into it.
                 SclIED refIED = IEDTools.GetParentIed(sourceLNBase);
-                if (scdReferencedIEDs.Contains(refIED) == false)
+                if (refIED != null && scdReferencedIEDs.Contains(refIED) == false)
                     scdReferencedIEDs.Add(refIED);
             }
 
