@@ -64,6 +64,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 		{
 			ArrayList listOfAps = new ArrayList();
 			foreach (SclIED actIED in SclObjectFinder.ScdScl.IEDs)
+				if (actIED.AccessPoints != null)
 				foreach (SclAccessPoint actAP in actIED.AccessPoints)
 					if (actAP.clock.ToUpper() == bool.TrueString.ToUpper())
 						listOfAps.Add(actAP);
