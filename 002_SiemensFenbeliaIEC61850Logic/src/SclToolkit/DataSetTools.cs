@@ -618,11 +618,19 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 				if(refContainers.Count != 1)
 					return mmsRCBs;
 				SclConnectedAP connAp = refContainers[0] as SclConnectedAP;
-				// Every report-control private of that ConnectedAP is added, not only the one for
-				// this block. A ConnectedAP shared by two report controls adds its privates twice.
+				// Only report-control privates of that ConnectedAP naming this block's LDevice, LN
+				// and name are added, each at most once.
+				SclLDevice rcbLd = sclReportCtrl.get_Parent(SclClassIdNet.CID_SCL_LDEVICE) as SclLDevice;
+				string rcbLdInst = (rcbLd != null) ? rcbLd.inst : string.Empty;
+				SclLNBase rcbLn = sclReportCtrl.Parent as SclLNBase;
 				foreach(SclPrivate priv in connAp.Privates)
-					if(priv.type == "Siemens-Application-ReportControl")
+				{
+					if(priv.type != "Siemens-Application-ReportControl")
+						continue;
+					string[] ctrlData = PrivateTools.Parse(priv, 4);
+					if((ctrlData[1] == rcbLdInst) && (rcbLn == null || ctrlData[2] == rcbLn.Id) && (ctrlData[3] == sclReportCtrl.name) && !mmsRCBs.Contains(priv))
 						mmsRCBs.Add(priv);
+				}
 			}
 			return mmsRCBs;
 		}
