@@ -195,7 +195,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 }
                 else
                 {
-                    string upperType = ied.type.ToUpper(CultureInfo.InvariantCulture);
+                    string upperType = (ied.type ?? String.Empty).ToUpper(CultureInfo.InvariantCulture);
                     return (upperType.IndexOf(SiprotecType.ToUpper(CultureInfo.InvariantCulture)) == -1);
                 }
             }
