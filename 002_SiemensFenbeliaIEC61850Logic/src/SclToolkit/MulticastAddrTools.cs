@@ -422,8 +422,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             // so addresses below the range never win.
             foreach (string address in existingAddresses)
             {
-                // An unparsable address gives null here, and the indexing below then throws.
+                // An unparsable address gives null here and is skipped.
                 byte[] macAddr = ConvertMulticastToByteFormat(address);
+                if (macAddr == null)
+                    continue;
                 int i;
                 for (i = 0; i < 6; i++)
                 {
