@@ -92,7 +92,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 				{
 					// A prefix missing in the target is copied with the source URI; a failed
 					// insert stops the import at that point and keeps the entries already added.
-					if (!AddNamespaceDefinition(target, key, sourceDefinitions[key]))
+					if (!AddNamespaceDefinition(target, GetOriginalSclName(source, key), sourceDefinitions[key]))
 						return ImportNamespaceDefinitionsResult.UnknownError;
 				}
 				else
@@ -111,6 +111,17 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 				}
 
 		    return ImportNamespaceDefinitionsResult.Success;
+		}
+
+		/// <summary>
+		/// Liefert den Namen des ersten Eintrags in root, der ohne Beachtung der Groß-/Kleinschreibung key entspricht.
+		/// </summary>
+		private static string GetOriginalSclName(SclSCL root, string key)
+		{
+			foreach (Scl container in root.Children)
+				if (string.Compare(container.SclName, key, true) == 0)
+					return container.SclName;
+			return key;
 		}
 
 		/// <summary>
