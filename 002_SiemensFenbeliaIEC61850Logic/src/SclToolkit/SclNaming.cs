@@ -198,7 +198,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 iNewNumber++;
                 bool bExists = false;
                 foreach (string s in usedNames)
-                    if (iNewNumber.ToString() == s)
+                    if (iNewNumber.ToString() == s || (Regex.IsMatch(defaultBase, @"^?[0-9]$") && "_" + iNewNumber.ToString() == s))
                     {
                         bExists = true;
                         break;
