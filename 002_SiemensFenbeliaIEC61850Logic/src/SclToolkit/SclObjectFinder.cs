@@ -1713,7 +1713,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 		/// <param name="iedName">Ied name in question.</param>
 		/// <param name="reportPath">Path that identifies the report control.</param>
 		/// <param name="returnTrueOnNonBufferedControls">If true, this method will return true if the ied in question has non-buffered report controls to circumvent the issue at hand to report-related missing data.</param>
-		/// <returns>True if report control not found, it is not buffered and returnTrueOnNonBufferedControls is true, its DataSet doesn't exist, or its DataSet contains no FCDAs.</returns>
+		/// <returns>True if report control not found, it is not buffered and returnTrueOnNonBufferedControls is true, its DataSet doesn't exist, or its DataSet contains FCDAs.</returns>
 		public static bool IsReportControlUsedAndNonEmpty( string iedName, string reportPath, bool returnTrueOnNonBufferedControls )
 		{
 			SclReportControl rpt = GetReportControlByPath( iedName, reportPath );
@@ -1728,7 +1728,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			if ( rpt.RefDataSet == null )	// We can't say with certainty that the report control is unusable since its DataSet doesn't exist so we return true here.
 				return true;
 
-			return rpt.RefDataSet.FCDACount == 0;
+			return rpt.RefDataSet.FCDACount > 0;
 		}
 
 		/// <summary>
