@@ -138,7 +138,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 					for (int j = 0 ; j < subnetwork.ConnectedAPs[i].Address.PCount ; j++)
 						if (subnetwork.ConnectedAPs[i].Address.Ps[j].type == "IP")
 						{
-							ipAddresses.Add(subnetwork.ConnectedAPs[i].Address.Ps[j].Content);
+							ipAddresses.Add(subnetwork.ConnectedAPs[i].Address.Ps[j].Content == null ? string.Empty : subnetwork.ConnectedAPs[i].Address.Ps[j].Content);
 							containSubnet = true;
 							// Only the first "IP" entry of an access point counts.
 							break;
