@@ -98,7 +98,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 
                 // Only a single substation is merged; documents with several substations are
                 // skipped.
-                if (scl.Substations.Length > 1) 
+                if (scl.Substations.Length != 1) 
                     continue;
 
                 // Assumes the project already has at least one substation; the merge always
@@ -124,9 +124,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                         // siblings.
                         if (vltOld.name == "TEMPLATE")
                           vltOld.name = SclNaming.CreateUniqueChildName(substOld, SclClassIdNet.SclVoltageLevel);
-                        // After a new voltage level is created, the loop stops, so later voltage
-                        // levels and the bays of this one are not merged in this pass.
-                        break;
+                        // A new voltage level is copied whole, so its bays need no separate
+                        // merge; the loop goes on with the next voltage level.
+                        continue;
                     }
 
                     // Reached only when the voltage level already existed; each missing bay is
