@@ -931,7 +931,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 				return;
 			}
 			ArrayList destOnly = new ArrayList();
-			foreach (Allocation alloc in allocs)
+			foreach (Allocation alloc in allocsInApp)
 			{
 				if (alloc.HasDestinationOnly)
 				{
