@@ -201,7 +201,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			get
 			{
 				// source DA lists don't have to exist...
-				if (HasSource && m_DAGroupname != string.Empty && m_DAGroupname != null)
+				if (!HasSource || (m_DAGroupname != string.Empty && m_DAGroupname != null))
 					return null;
 
 				// build the list, all DAs can be retrieved from the LConnections
@@ -233,12 +233,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 					case SclClassIdNet.DOType:
 					case SclClassIdNet.DAType:
 						break;
-					// This branch fills destList, which is then dropped, so an Lnode destination
-					// still yields null.
+					// This branch fills destList with one entry per connection and returns it.
 					case SclClassIdNet.Lnode:
 						ArrayList destList = new ArrayList();
 						foreach (LConnection lconn in LConnections)
 							destList.Add(SclObjectFinder.GetDestinationAllocObject(lconn.Destination));
+						retList = destList;
 						break;
 					case SclClassIdNet.DO:
 						retList = new ArrayList();
