@@ -728,8 +728,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                 }
 
                 // A GSE control whose name matches a GSE private gets the application name stored
-                // there. Any other GSE control gets a generated name. Both cases are recorded as
-                // GooseSiemensApplication.
+                // there and is recorded as GooseSiemensApplication. Any other GSE control gets a
+                // generated name and is recorded as Goose3rdPartyApplication.
                 if (gseNames.Contains(gse.name))
                 {
                     int pos = gseNames.IndexOf(gse.name);
@@ -744,7 +744,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                 else
                 {
                     string appName = Create3rdPartyApplicationName(dataSet, gse.name);
-                    ApplicationInfo appInfo = new ApplicationInfo(appName, ApplicationType.GooseSiemensApplication, subnetName);
+                    ApplicationInfo appInfo = new ApplicationInfo(appName, ApplicationType.Goose3rdPartyApplication, subnetName);
                     ret.Add(appInfo);
                 }
             }
