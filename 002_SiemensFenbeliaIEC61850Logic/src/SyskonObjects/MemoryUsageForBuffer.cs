@@ -136,12 +136,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 		public void CalcMemoryUsage()
 		{
 			// Adding 0.5 before Convert.ToInt32 rounds up halves: 1 SPS + 1 INS = 2.5 + 0.5 = 3.0
-			// gives 3. A value already ending in .0 gets a half added, and Convert.ToInt32 rounds
-			// a .5 result to the even integer.
+			// gives 3. A value already ending in .0 gets a half added, and
+			// Math.Floor drops that half again before the conversion.
 			double memUsage = m_CountInGroup1*m_Coef_1 + m_CountInGroup2*m_Coef_1_5 + m_CountInGroup3*m_Coef_2 +
 				            m_CountInGroup4*m_Coef_5 + m_CountInGroup5*m_Coef_7_5 +0.5;
 
-			m_MemUsageForBuffer = Convert.ToInt32(memUsage);
+			m_MemUsageForBuffer = Convert.ToInt32(Math.Floor(memUsage));
 			string infoTrace = string.Format(CultureInfo.InvariantCulture,
 				"\t\t*** Anzahl von Infos in den Gruppen: Gr.1 = {0}, Gr.2 = {1}, Gr.3 = {2}, Gr.4 = {3}, Gr.5 = {4}",
 				m_CountInGroup1,m_CountInGroup2,m_CountInGroup3,m_CountInGroup4, m_CountInGroup5);
