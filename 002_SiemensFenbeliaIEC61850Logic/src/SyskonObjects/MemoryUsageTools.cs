@@ -206,11 +206,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			Hashtable newBufSizes 	= new Hashtable();
 			// create a temporary Stack to get Commands from RecalculateAndStoreMemoryUsage()
 			Stack comStack = new Stack();
-			// For a new SCD file the store flag is false, so only the usage table is built and
-			// nothing is written. Otherwise the stored percentages are checked with an empty table
+			// For a new SCD file the usage table is built, recalculated and stored. Otherwise the
+			// stored percentages are checked with an empty table
 			// and no recalculation. In both cases the returned commands are dropped.
 			if(isNewScdFile)
-				RecalcBufReportMemoryUsage(isNewScdFile, ref comStack ,ied,false);
+				RecalcBufReportMemoryUsage(isNewScdFile, ref comStack ,ied,true);
 			else
 				RecalculateAndStoreMemoryUsage(isNewScdFile, isNewScdFile, ref newBufSizes, ref comStack, ied);
 		}
