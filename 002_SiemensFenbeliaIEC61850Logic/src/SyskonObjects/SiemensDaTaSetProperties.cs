@@ -82,7 +82,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                 else
                 {                    
                     // If no address parameter has the type "MAC-Address", p stays null and the
-                    // return line throws a NullReferenceException.
+                    // fallback value is returned.
                     SclP p = null;
 
                     // First match wins; any later "MAC-Address" entries are ignored.
@@ -96,6 +96,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                     }
                     // The culture argument has no effect on a string; it only matches the style of
                     // the other properties.
+                    if (p == null)
+                        return (-1).ToString(CultureInfo.InvariantCulture);
                     return this.CheckIsNotUsed(p.Content.ToString(CultureInfo.InvariantCulture));
                 }
             }
