@@ -74,8 +74,9 @@ namespace Siemens.Fenbelia.IEC61850Msg
             case DefaultButton.No:
                ActiveControl = m_Button_No;
                break;
-            // Button1 keeps the first button that ShowDialogBox made active; the second button of
-            // each set is its CancelButton; None leaves Enter without a button.
+            // Button1 keeps the first button that ShowDialogBox made active; Button2 takes the
+            // CancelButton, the second button of each set but Cancel for YesNoCancel; None leaves
+            // Enter without a button.
             case DefaultButton.Button2:
                ActiveControl = (Button)CancelButton;
                break;
@@ -195,8 +196,8 @@ namespace Siemens.Fenbelia.IEC61850Msg
                this.m_Button_No.Location = new Point(m_Button_No.Location.X - 85, m_Button_No.Location.Y);
           
                this.AcceptButton = this.m_Button_Yes;
-               // Escape answers No here, even though Cancel is shown.
-               this.CancelButton = this.m_Button_No;
+               // Escape answers Cancel here.
+               this.CancelButton = this.m_Button_Cancel;
                this.ActiveControl = this.m_Button_Yes;
                break;
                
