@@ -200,31 +200,29 @@ namespace Siemens.Energy.Printing.CompareDocuments
 		/// </summary>
 		private static float CalculateEquality(string text1, string text2)
 		{
-			int numSame = 1;
-			while(numSame < Math.Min(text1.Length, text2.Length))
+			int numSame = 0;
+			while(numSame < Math.Min(text1.Length, text2.Length) - 1)
 			{
-				if(text1.StartsWith(text2.Substring(0,numSame)))
+				if(text1.StartsWith(text2.Substring(0,numSame + 1)))
 				{
 					//ok
 				}
 				else
 				{
-					numSame--;
 					break;
 				}
 				numSame++;
 			}
 			int sum = numSame;
-			numSame = 1;
-			while(numSame < Math.Min(text1.Length, text2.Length))
+			numSame = 0;
+			while(numSame < Math.Min(text1.Length, text2.Length) - 1)
 			{
-				if(text1.EndsWith(text2.Substring(text2.Length - numSame,numSame)))
+				if(text1.EndsWith(text2.Substring(text2.Length - (numSame + 1),numSame + 1)))
 				{
 					//ok
 				}
 				else
 				{
-					numSame--;
 					break;
 				}
 				numSame++;
