@@ -112,8 +112,10 @@ namespace Siemens.Energy.Printing.CompareDocuments
                 // starts, since line 0 starts at 0. With a 390 pixel box and 13 pixel lines,
                 // LargeChange becomes 30.
                 int nextLinePosition = m_PagePreviewControl1.GetPositionFromCharIndex(m_PagePreviewControl1.GetFirstCharIndexFromLine(1)).Y;
-                // A view with fewer than two lines has no line 1, which affects the divisor here.
-                vScrollBar.LargeChange = m_PagePreviewControl1.Height / nextLinePosition;
+                // A view with fewer than two lines has no line 1 and reads 0; LargeChange then
+                // stays as it is.
+                if (nextLinePosition > 0)
+                    vScrollBar.LargeChange = m_PagePreviewControl1.Height / nextLinePosition;
             }
         }
 
@@ -126,7 +128,7 @@ namespace Siemens.Energy.Printing.CompareDocuments
                 int nextLinePosition = m_PagePreviewControl1.GetPositionFromCharIndex(m_PagePreviewControl1.GetFirstCharIndexFromLine(1)).Y;
                 // The comparison keeps LargeChange unchanged unless the number of whole visible
                 // lines has changed.
-                if (vScrollBar.LargeChange != (m_PagePreviewControl1.Height / nextLinePosition))
+                if ((nextLinePosition > 0) && (vScrollBar.LargeChange != (m_PagePreviewControl1.Height / nextLinePosition)))
                 {
                     vScrollBar.LargeChange = m_PagePreviewControl1.Height / nextLinePosition;
                 }
