@@ -142,7 +142,8 @@ namespace Siemens.Energy.Printing
         public void SaveDocument(IDocument document, string fileName)
         {
             // The lookup by title also creates the registry map if it does not exist yet.
-            Trace.Assert(FindDocument(document.Title) == null, "Mixed usage of Siemens.Energy.Printing.DocumentFactory.CreateDocument and Siemens.Energy.Printing.DocumentFactory.GetDocument");
+            IDocument registered = FindDocument(document.Title);
+            Trace.Assert(registered == null || registered == document, "Mixed usage of Siemens.Energy.Printing.DocumentFactory.CreateDocument and Siemens.Energy.Printing.DocumentFactory.GetDocument");
             document.PrintToFile(fileName, new FormatterXML());
         }
     }
