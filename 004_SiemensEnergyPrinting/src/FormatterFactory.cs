@@ -87,7 +87,15 @@ namespace Siemens.Energy.Printing
             string[] files = Directory.GetFiles(myself.Directory.FullName, "Siemens.Energy.Printing???.dll");
             foreach (string file in files)
             {
-                IFormatter fumble = FindFormatterObject(file);
+                IFormatter fumble = null;
+                try
+                {
+                    fumble = FindFormatterObject(file);
+                }
+                catch (Exception)
+                {
+                    // an assembly that cannot be loaded or inspected is skipped
+                }
                 if (fumble != null)
                 {
                     Formatters[fumble.Name] = fumble; 
