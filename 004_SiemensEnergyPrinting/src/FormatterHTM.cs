@@ -246,7 +246,7 @@ namespace Siemens.Energy.Printing
 						{
 							if(IndexExists)
 							{
-								if(i != indexFirstElement)
+								if(i != indexFirstElement && ((DataTypeHeading) data).Level <= DataTypeIndex.MaxLevel)
 								{
 									// Leaves position on the next page's heading so the following
 									// call starts there.
@@ -1040,7 +1040,7 @@ namespace Siemens.Energy.Printing
 						}
 						if(table.Data.Rows[r].RowState != DataRowState.Deleted)
 						{
-							if(m_WithTableErrors)
+							if(m_WithTableErrors && !String.IsNullOrEmpty(table.Data.Rows[r].GetColumnError(c)))
 							{
 								string errMsg = table.Data.Rows[r].GetColumnError(c);
 								if(errMsg != null && errMsg.Length > 0)
