@@ -293,6 +293,7 @@ namespace Siemens.Energy.Printing
             // max height of a line
             SizeF lineSize = p_grfx.MeasureString("Äßg_^", p_Font);
             lineSize.Width = Convert.ToInt32(width);
+            SizeF layoutArea = lineSize;
             numberOfBreaksInserted = 0;
             foreach ( string lineParagraph in lines )
             {
@@ -311,7 +312,7 @@ namespace Siemens.Energy.Printing
                     // Each pass takes as many characters as fit in one word-broken line and then
                     // continues with the trimmed rest. A leading space left by the break therefore
                     // does not count as text.
-                    lineSize = p_grfx.MeasureString(word, p_Font, lineSize, RenderResultText.StringFormatWordBreak, out pcharsFitted, out plinesFilled);
+                    lineSize = p_grfx.MeasureString(word, p_Font, layoutArea, RenderResultText.StringFormatWordBreak, out pcharsFitted, out plinesFilled);
                     string formattedLine = word.Substring(0, pcharsFitted);
 
                     result.Add(formattedLine);
