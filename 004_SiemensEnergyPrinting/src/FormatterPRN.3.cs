@@ -103,7 +103,7 @@ namespace Siemens.Energy.Printing
 			{
 				// The customer logo box runs from the current X to the scaled tab stop 12, where
 				// the title column starts. Its height is one tenth of the page height.
-				RectangleF customerLogoArea = new RectangleF(pagePosition.X, pagePosition.Y, pageMargins.Left + GetTabStopOffset(12) / ScalingFactor - pagePosition.X, pageMargins.Height / 10f);
+				RectangleF customerLogoArea = new RectangleF(pagePosition.X, pageMargins.Top + ExtraSpacing, pageMargins.Left + GetTabStopOffset(12) / ScalingFactor - pagePosition.X, pageMargins.Height / 10f);
 
 				// fit into page depends to the logo acpect ratio
 				Zoom zoom = Zoom.ClipOnPage;
