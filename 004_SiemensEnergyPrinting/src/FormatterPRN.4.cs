@@ -378,9 +378,9 @@ namespace Siemens.Energy.Printing {
                                 moveHeadingTonextPage = true;
                             }
                         }
-                        // Moving the heading drops every page after the one that follows the
-                        // heading's page, then every object placed after the heading, and opens a
-                        // fresh page. Setting currentItem to LastHeadingIndex - 1 makes the loop's
+                        // Moving the heading drops every page after the heading's page, then
+                        // every object placed after the heading, and opens a fresh page.
+                        // Setting currentItem to LastHeadingIndex - 1 makes the loop's
                         // ++ restart at the heading, so the heading and everything after it are
                         // laid out again on the new page.
                         if (moveHeadingTonextPage) {
