@@ -420,6 +420,7 @@ namespace Siemens.Energy.Printing
 					p_Position = new PointF(p_Position.X, p_Margins.Y);
 					rect.X = p_Position.X;
 					rect.Y = p_Position.Y;
+					result = CreateRenderResultText(rect, p_Text, p_Font, p_Align, p_grfx);
 				}
 
 				pageLines.Append(pageNumber.ToInt(), result);
@@ -613,6 +614,7 @@ namespace Siemens.Energy.Printing
 				p_Position = new PointF(p_Position.X, p_Margins.Y);
 				rect.X = p_Position.X;
 				rect.Y = p_Position.Y;
+				result = CreateRenderResultText(rect, p_Text, p_Font, p_Align, p_grfx);
 			}
 
 			pageLines.Append(pageNumber.ToInt(), new RenderResultBox(result.Rectangle, System.Drawing.Color.LightGray));
