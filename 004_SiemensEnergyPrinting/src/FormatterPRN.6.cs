@@ -170,7 +170,7 @@ namespace Siemens.Energy.Printing
                         // Candidate widths rise in fifths of the gap between content and title
                         // width. Example: content 50 and title 100 try 50, 60, 70, 80 and 90. If
                         // none fits, the column keeps its content width.
-                        for (int wantedWidth = mindWidth; wantedWidth < titleWidth; wantedWidth += (titleWidth - mindWidth) / 5)
+                        for (int wantedWidth = mindWidth; wantedWidth < titleWidth; wantedWidth += Math.Max(1, (titleWidth - mindWidth) / 5))
                         {
                             SizeF sizeTitle = p_grfx.MeasureString(col.Caption, fontTitle, wantedWidth, RenderResultText.StringFormatWordBreak);
                             // The first width at which the wrapped caption is less than three
@@ -542,11 +542,16 @@ namespace Siemens.Energy.Printing
                                     String sti = printingRow[col].ToString();
                                     SizeF sizeText = p_grfx.MeasureString(sti, fontTableContent, Convert.ToInt32(rect.Width));
 
-                                    // Whole lines are dropped from the end at each line break
-                                    // until the text fits the slice.
+                                    // Whole lines are dropped from the end at each line break,
+                                    // or words at each space once no line break is left, until
+                                    // the text fits the slice or cannot be cut further.
                                     while (sizeText.Height > rect.Height)
                                     {
                                         int indexSpace = sti.LastIndexOf('\n');
+                                        if (indexSpace < 0)
+                                            indexSpace = sti.LastIndexOf(' ');
+                                        if (indexSpace <= 0)
+                                            break;
                                         sti = sti.Substring(0, indexSpace).TrimEnd();
                                         sizeText = p_grfx.MeasureString(sti, fontTableContent, Convert.ToInt32(rect.Width));
                                     }
@@ -558,7 +563,10 @@ namespace Siemens.Energy.Printing
                                     RenderTextInBox(ref headerPageForSerrations, ref pageLines, p_grfx, rect, ref gPoint, sti, fontTableContent, textalignment);
                                     // The printed part is removed from the live row, so the next
                                     // slice starts with the rest.
+                                    bool bColumnReadOnly = col.ReadOnly;
+                                    col.ReadOnly = false;
                                     printingRow[col] = printingRow[col].ToString().Substring(sti.Length).TrimStart();
+                                    col.ReadOnly = bColumnReadOnly;
 
                                     if (printingRow[col].ToString().Length > 0)
                                     {
@@ -595,7 +603,10 @@ namespace Siemens.Energy.Printing
                     foreach (DataColumn col in p_Table.Data.Columns)
                     {
                         // After the last slice the row gets its original values and height back.
+                        bool bColumnReadOnly = col.ReadOnly;
+                        col.ReadOnly = false;
                         printingRow[col.Ordinal] = sourceRow[col.Ordinal];
+                        col.ReadOnly = bColumnReadOnly;
                     }
                     sourceRow = null;
                     printingRow = null;
