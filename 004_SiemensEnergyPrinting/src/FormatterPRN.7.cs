@@ -554,7 +554,7 @@ namespace Siemens.Energy.Printing
         /// </remarks>
         public string EmfFileName
         {
-            get { return m_EMFFileName.FullName; }
+            get { return m_EMFFileName == null ? null : m_EMFFileName.FullName; }
             set
             {
                 // Setting null turns dump output off.
@@ -989,6 +989,14 @@ namespace Siemens.Energy.Printing
                 if (this.PageNumber != null)
                 {
                     this.PageNumber.Print(iRenderToPDF);
+                }
+            }
+            public override void Print(Siemens.Energy.Printing.PDF.PDFFile file)
+            {
+                base.Print(file);
+                if (this.PageNumber != null)
+                {
+                    this.PageNumber.Print(file);
                 }
             }
         }
