@@ -239,19 +239,20 @@ namespace Siemens.Energy.Printing
 				item.Text = new RenderResultText(new RectangleF(p_Margins.Left + offset, p_Position.Y, textTextSize.Width, textTextSize.Height), text, font, StringAlignment.Near);
 
 				// An entry that would pass the bottom margin moves as a whole to the top of a new
-				// page. In that branch p_Position.Y stays at the top margin rather than below the
-				// entry, so the next entry starts at the same Y.
+				// page. In both branches p_Position.Y ends below the entry, so the next entry
+				// starts under it.
 				if (item.Text.Rectangle.Bottom > p_Margins.Bottom)
 				{
 					pageNumber.Set(pageLines.NewVerticalPage());
 					p_Position = new PointF(p_Position.X, p_Margins.Y);
 					// Item.Rectangle is an empty rectangle set in the constructor and never
-					// resized, so Top is 0 and the offset equals the top margin.
-					item.Offset(0, p_Position.Y - item.Rectangle.Top);
+					// resized, so the entry's top is taken from its number part.
+					item.Offset(0, p_Position.Y - item.Number.Rectangle.Top);
+					p_Position.Y = Math.Max(item.Number.Rectangle.Bottom, item.Text.Rectangle.Bottom);
 				}
 				else
 				{
-					p_Position.Y = item.Number.Rectangle.Bottom;
+					p_Position.Y = Math.Max(item.Number.Rectangle.Bottom, item.Text.Rectangle.Bottom);
 				}
 
 				pageLines.Append(pageNumber.ToInt(), item);
