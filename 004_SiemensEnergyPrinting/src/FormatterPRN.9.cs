@@ -309,7 +309,7 @@ namespace Siemens.Energy.Printing
 			public override void Offset(float x, float y)
 			{
 				this.HeadingBox.Offset(x,y);
-				this.HeadingNumber.Offset(x,y);
+				if (this.HeadingNumber != null) this.HeadingNumber.Offset(x,y);
 				this.HeadingText.Offset(x,y);
 				base.Offset(x, y);
 			}
@@ -731,9 +731,8 @@ namespace Siemens.Energy.Printing
 			{
 				file.WriteStartElement("RenderResultFooter");
 				base.Dump(file);
-				// The footer image is dumped without a null check and comes before the footer
-				// area.
-				m_RenderResultImage.Dump(file);
+				// The footer image, when present, is dumped before the footer area.
+				if (m_RenderResultImage != null) m_RenderResultImage.Dump(file);
 				this.PageFooterArea.Dump(file);
 				if (this.FooterTextLeft != null) this.FooterTextLeft.Dump(file);
 				if (this.FooterTextCenter != null) this.FooterTextCenter.Dump(file);
@@ -758,7 +757,7 @@ namespace Siemens.Energy.Printing
 			public RenderResultFooter CreateCopyForPage(string chapter, bool bChapterContinued, int pageNumber, int pageCount)
 			{
 				// This constructor does not set m_RenderResultImage. Move, Offset, SetSize and
-				// Dump on this class call it without a null check.
+				// Dump on this class skip it when it is null.
 				RenderResultFooter ret = new RenderResultFooter(this.PageFooterArea.Rectangle, this.PageFooterArea.Color);
 
 				// Create copies of texts with ne page number info
@@ -849,14 +848,14 @@ namespace Siemens.Energy.Printing
 				// The base moves first, and the image is then placed at the same absolute
 				// position. It is not shifted by the delta.
 				base.Move(p_Position);
-				m_RenderResultImage.Move(p_Position);
+				if (m_RenderResultImage != null) m_RenderResultImage.Move(p_Position);
 
 			}
 
 			public override void Offset(float x, float y)
 			{
 				base.Offset(x, y);
-				m_RenderResultImage.Offset(x,y);
+				if (m_RenderResultImage != null) m_RenderResultImage.Offset(x,y);
 			}
 
 			public override void SetSize(SizeF size)
@@ -864,7 +863,7 @@ namespace Siemens.Energy.Printing
 				base.SetSize(size);
 				// The image takes the full footer size, so it always covers the whole footer
 				// rectangle.
-				m_RenderResultImage.SetSize(size);
+				if (m_RenderResultImage != null) m_RenderResultImage.SetSize(size);
 			}
 			#endregion
 
