@@ -100,14 +100,14 @@ namespace Siemens.Energy.Printing
 			if (this.Title != null)
 			{
 				buildTitleString.Append(this.Title);
-				buildTitleString.Append(new string(' ',this.LineLength - this.Title.Length));
+				buildTitleString.Append(new string(' ',Math.Max(0, this.LineLength - this.Title.Length)));
 				buildTitleString.Append('\n');
 			}
 			if (this.ChapterHeading != null)
 			{
 				buildTitleString.Append(this.ChapterHeading);
-				buildTitleString.Append(new string(' ',this.LineLength -
-					this.ChapterHeading.Length));		
+				buildTitleString.Append(new string(' ',Math.Max(0, this.LineLength -
+					this.ChapterHeading.Length)));		
 				buildTitleString.Append('\n');
 			}
 			System.DateTime currentTime = System.DateTime.Now;
