@@ -95,6 +95,7 @@ namespace Siemens.Energy.Printing {
                "  var page = document.getElementById(\"0\");\n"+
                "  if ( page == null ) {\n"+
                "    selectPage(\"1\");\n"+
+               "    return;\n"+
                "  }\n"+
                "  selectPage(\"0\")\n"+
                "}\n"+
