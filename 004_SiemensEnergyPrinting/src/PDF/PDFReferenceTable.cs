@@ -9,7 +9,9 @@ namespace Siemens.Energy.Printing.PDF
     class PDFReferenceTable : IPDFItem
     {
         System.Collections.Generic.SortedDictionary<long, int> ObjectMap = new SortedDictionary<long,int>();
-        public int NumberOfEntiresInCrossReferenceTable;
+        // Starts at 1 for the free entry of object 0, so the trailer's Size is one more than the
+        // highest object number.
+        public int NumberOfEntiresInCrossReferenceTable = 1;
 
         public void AddItem(long ByteOffsetOfObject, int GenerationNumber)
         {
@@ -28,8 +30,9 @@ namespace Siemens.Energy.Printing.PDF
             // which matches object number order only if objects are written in ID order.
             stringBuffer.Append("xref\r\n");
             stringBuffer.Append("0 ");
-            stringBuffer.Append(ObjectMap.Count.ToString(PDFObject.dataCulture));
+            stringBuffer.Append((ObjectMap.Count + 1).ToString(PDFObject.dataCulture));
             stringBuffer.Append("\r\n");
+            stringBuffer.Append("0000000000 65535 f\r\n");
 
             foreach (long key in this.ObjectMap.Keys)
             {
