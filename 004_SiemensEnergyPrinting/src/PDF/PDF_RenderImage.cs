@@ -149,10 +149,14 @@ namespace Siemens.Energy.Printing.PDF
                                 binWriter.Write(' ');
                             }
 
-                            // This branch writes colour unchanged and ignores alpha, so
-                            // transparent pixels here are masked only if their RGB is already 0 0
-                            // 0.
+                            // This branch ignores alpha apart from lifting non-transparent black
+                            // to 0 0 1, so transparent pixels here are masked only if their RGB
+                            // is already 0 0 0.
                             Color color = this.Bitmap.GetPixel(i,j);
+                            if (color.A != 0 && color.R == 0 && color.G == 0 && color.B == 0)
+                            {
+                                color = Color.FromArgb(color.A, 0, 0, 1);
+                            }
                             binWriter.Write(string.Format(PDFObject.dataCulture, "{0}{1}{2}", color.R.ToString("X2",PDFObject.dataCulture), color.G.ToString("X2",PDFObject.dataCulture), color.B.ToString("X2",PDFObject.dataCulture)).ToCharArray());
                         }
                     }
