@@ -22,11 +22,15 @@ namespace Siemens.Energy.Printing.StringTable
         protected MyResourceManager m_ResourceManager;
 
         /// <summary>
-        /// Throws if no string has been requested since the culture was set, because the manager is
-        /// created lazily.
+        /// Creates the manager first if no string has been requested since the culture was set,
+        /// because the manager is created lazily.
         /// </summary>
         internal bool IsLocaleSupported()
         {
+            if (m_ResourceManager == null)
+                GetResourceString(string.Empty);
+            if (m_ResourceManager == null)
+                return false;
             return m_ResourceManager.IsLocaleSupported(m_CurrentUICulture);
         }
 
@@ -83,15 +87,13 @@ namespace Siemens.Energy.Printing.StringTable
         }
 
         /// <summary>
-        /// Checks the resource file name the base manager would use for this culture. A match on
-        /// the culture name or its IETF tag means a dedicated satellite exists rather than a
-        /// fallback.
+        /// Asks the base manager for the resource set of exactly this culture, without trying
+        /// parents. A set found means a dedicated satellite exists rather than a fallback.
         /// </summary>
         internal bool IsLocaleSupported(System.Globalization.CultureInfo useUICulture)
         {
-            string resourceFileName = GetResourceFileName(useUICulture);
-            if (resourceFileName.EndsWith("." + useUICulture.Name + ".resources") ||
-                resourceFileName.EndsWith("." + useUICulture.IetfLanguageTag + ".resources"))
+            ResourceSet resourceSet = GetResourceSet(useUICulture, true, false);
+            if (resourceSet != null)
             {
                 return true;
             }
