@@ -370,9 +370,12 @@ namespace Siemens.Energy.UI.Controls
                 {
                     // Example: current hour 10, typed 99 gives AddHours(23 - 10), which makes the
                     // hour 23.
+                    int hour = (value>23?23:value);
+                    if (!DateTimeFormatInfo.CurrentInfo.LongTimePattern.Contains("H"))
+                        hour = hour % 12 + (m_DateTime.Hour >= 12 ? 12 : 0);
                     UpdateDateTime(
                         m_DateTime.AddHours(
-                            (value>23?23:value) - m_DateTime.Hour));
+                            hour - m_DateTime.Hour));
                 }
                 else if (box == m_Box2)
                 {
@@ -616,8 +619,8 @@ namespace Siemens.Energy.UI.Controls
                 m_DateTime.Year, m_DateTime.Month, 1, 
                 m_DateTime.Hour, m_DateTime.Minute, m_DateTime.Second);
 
-            // Week numbers go up by one per row from the week of the 1st. Only the rows are
-            // compared, so a row is matched by week number.
+            // Each row has the week number of the 1st plus 7 days per row, as DrawWeeks shows it,
+            // so the turn of the year is followed. A row's days are matched by week number.
             int         week    = GetWeek(dtNext);
 
             Rectangle   rect    = new Rectangle(s_RectCalendar.X,
@@ -681,7 +684,7 @@ namespace Siemens.Energy.UI.Controls
                     return;
                 }
                 rect.Y   += c_FieldHeight;
-                week++;
+                week      = GetWeek(dtNext.AddDays(7 * (i + 1)));
             }
         }
 
