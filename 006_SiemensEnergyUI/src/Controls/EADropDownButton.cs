@@ -104,9 +104,8 @@ internal class EADropDownButton : CheckBox
 		// Paint Bitmap
 
 		graphics.Dispose();
-		// Drawn into the clip rectangle, so the bitmap is stretched when only part of the control
-		// is repainted.
-		pevent.Graphics.DrawImage(bitmap, pevent.ClipRectangle);
+		// Only the part of the bitmap that matches the clip rectangle is copied, at the same size.
+		pevent.Graphics.DrawImage(bitmap, pevent.ClipRectangle, pevent.ClipRectangle, GraphicsUnit.Pixel);
 		bitmap.Dispose();
 	}
 
