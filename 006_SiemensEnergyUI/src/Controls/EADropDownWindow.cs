@@ -244,7 +244,10 @@ internal class EADropDownWindow: ToolStripDropDown
 				{
 					ctrl = m_Button;
 				}
-				ctrl.Focus();
+				if (ctrl != null)
+				{
+					ctrl.Focus();
+				}
 
 				return true;
 			}
