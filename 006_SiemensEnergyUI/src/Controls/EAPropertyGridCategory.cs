@@ -262,12 +262,13 @@ namespace Siemens.Energy.UI.Controls
                     // Restores the height saved at the last close. A category starts open, so it
                     // is always closed once before this runs.
                     Height = m_Height;                          // go back to old height value
-                    // Reapplies the splitter position stored by SplitPosition, including any value
-                    // set while the category was closed.
+                    // Reapplies the splitter position saved at the last close, or any value set by
+                    // SplitPosition while the category was closed.
                     this.SplitPosition = m_SplitterPos;                     // reset splitter position to last value
                 }
                 else
                 {
+                    m_SplitterPos = m_CatMainArea_Splitter.SplitPosition;  // save current splitter position
                     this.ShowCategoryContents(false);
                     // The current height must be saved before the next line shrinks the category,
                     // or the open size is lost.
@@ -588,7 +589,7 @@ namespace Siemens.Energy.UI.Controls
             }
             set
             {
-                if (m_CatMainArea_Splitter.SplitPosition == value)
+                if (IsOpen && m_CatMainArea_Splitter.SplitPosition == value)
                 {
                     return;     // same value, do nothing
                 }
