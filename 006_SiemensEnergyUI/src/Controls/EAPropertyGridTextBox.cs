@@ -217,7 +217,8 @@ namespace Siemens.Energy.UI.Controls
 				e.Handled = true;
 					if (m_TextBox.Modified)
 					{
-						PropertyGridRow.m_IsModified = true;
+						if (PropertyGridRow != null)
+							PropertyGridRow.m_IsModified = true;
                   
                         OnControlForcesValidation();      
                   
