@@ -24,10 +24,11 @@ namespace Siemens.Energy.UI.Controls {
 
 		/// <summary>
 		/// The native button hookup is released while the handle is still valid;
-		/// base.OnHandleDestroyed is not called here.
+		/// base.OnHandleDestroyed is called afterwards.
 		/// </summary>
 		protected override void OnHandleDestroyed(EventArgs e) {
 			Wrapper.UnInitializeButton(Handle);
+			base.OnHandleDestroyed(e);
 		}
 		#endregion
 
