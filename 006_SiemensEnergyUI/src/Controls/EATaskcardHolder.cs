@@ -102,8 +102,8 @@ namespace Siemens.Energy.UI.Controls
     /// <returns>Return false, if error, successful otherwhise.</returns>
     public bool SetTaskcardPosition(EATaskcard tk, int index)
     {
-      // An index past the end is not checked here; AddTaskcard(tk, index) sends such an index to
-      // the append path instead.
+      // For a card not held yet, an index past the end is not checked here; AddTaskcard(tk, index)
+      // sends such an index to the append path instead.
       if (tk == null || index < 0)
       {
         return false;
@@ -115,6 +115,11 @@ namespace Siemens.Energy.UI.Controls
       if (m_TaskcardList.Contains(tk))
       {
         m_TaskcardList.Remove(tk);
+        // The list is one shorter now, so the former append position maps to the new end.
+        if (index > m_TaskcardList.Count)
+        {
+          index = m_TaskcardList.Count;
+        }
         // Handlers are detached before the reinsert so that attaching them again does not
         // subscribe them twice.
         tk.SizeChanged -= s_TaskcardSizeChanged;
