@@ -54,6 +54,13 @@ namespace Siemens.Energy.UI.Controls
       ColorChanged += new EventHandler(OnSplitterColorChanged);
       MinSize = 75;
     }
+
+    protected override void Dispose(bool disposing)
+    {
+      if (disposing)
+        ColorChanged -= new EventHandler(OnSplitterColorChanged);
+      base.Dispose(disposing);
+    }
     #endregion
 
     #region Event handling
