@@ -132,6 +132,9 @@ namespace Siemens.Energy.UI.Controls {
 				TextBox f							= sender as TextBox;
 				int a								= System.Convert.ToInt32(f.Text);
 				if(f==m_Box1){
+					// A 12-hour pattern shows the hour within the current half of the day.
+					if(formatInfo.LongTimePattern.IndexOf('h')>=0)
+						a							= ((a>12)?12:a)%12 + ((m_DateTime.Hour>=12)?12:0);
 					// The offset is added rather than the hour set, so for 10:xx typing 7 adds -3
 					// hours and keeps the date and other fields.
 					UpdateTime( m_DateTime.AddHours( ((a>23)?23:a)-m_DateTime.Hour ) );
