@@ -64,13 +64,13 @@ namespace Siemens.Energy.UI.Controls {
 
     /// <summary>
     /// With three countable entries the header reads "Name (3)"; with none it shows the plain text.
-    /// The header is only rewritten when the value differs from the stored text, and nothing
+    /// The header is rewritten on every set, so the count stays current, and nothing
     /// happens before the header exists.
     /// </summary>
     public override string Text {
       get { return m_Text; }
       set {
-        if (m_CardTitle != null && m_Text != value) {
+        if (m_CardTitle != null) {
           if (m_CountableEntries > 0) {
             m_CardTitle.Text = string.Format("{0} ({1})", value, m_CountableEntries);
           }
