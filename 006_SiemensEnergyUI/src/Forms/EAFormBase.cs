@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
+using Siemens.Energy.Common;
 
 namespace Siemens.Energy.UI.Forms
 {
@@ -241,7 +242,13 @@ namespace Siemens.Energy.UI.Forms
       // Fill with transparent brush.
       gr.FillRectangle(Brushes.Transparent, new Rectangle(0, 0, bmp.Width, bmp.Height));
       // Get icon instance.
-      retVal = Icon.FromHandle(bmp.GetHicon());
+      IntPtr hIcon = bmp.GetHicon();
+      using (Icon tmpIcon = Icon.FromHandle(hIcon))
+      {
+        // Owned copy, so the native handle can be released at once.
+        retVal = (Icon)tmpIcon.Clone();
+      }
+      Win32.DestroyIcon(hIcon);
       // Release graphics and bitmap ressources. 
       gr.Dispose();
       bmp.Dispose();
