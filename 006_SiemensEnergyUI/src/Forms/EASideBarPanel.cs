@@ -220,7 +220,6 @@ namespace Siemens.Energy.UI.Forms
                         case DockStyle.Bottom:
                             // Fit height to ItemSize
                             this.Height = m_Splitter.Enabled ? m_Size : (m_TabCtrl.ItemSize.Height + 2);
-                            m_Size = this.Height;
                             break;
 
                         default:
