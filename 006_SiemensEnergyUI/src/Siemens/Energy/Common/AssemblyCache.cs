@@ -31,7 +31,7 @@ namespace Siemens.Energy.Common
 					m_htAssemblyCache = new Hashtable ();
 					try
 					{
-						string path = string.Format ("{0}.Extension.dll", Assembly.GetCallingAssembly ().GetType ().Namespace);
+						string path = string.Format ("{0}.Extension.dll", typeof (AssemblyCache).Namespace);
 						Assembly ExtensionAssembly = Assembly.LoadFrom (path);
 						CachedAssemblies.Add (path, ExtensionAssembly);
 						CachedAssemblies.Add (Assembly.GetCallingAssembly ().GetType ().Namespace, Assembly.GetCallingAssembly ());
@@ -146,6 +146,7 @@ namespace Siemens.Energy.Common
 								if (instance != null)
 								{
 									assemblyInstance = a;
+									classNamespace = type.Namespace;
 									break;
 								}
 							}
@@ -165,9 +166,12 @@ namespace Siemens.Energy.Common
 					try
 					{
 						Assembly ass = Assembly.GetCallingAssembly ();
-						instance = ass.CreateInstance (String.Format ("{0}.{1}", ass.GetType ().Namespace, className));
+						instance = ass.CreateInstance (String.Format ("{0}.{1}", typeof (AssemblyCache).Namespace, className));
 						if (instance != null)
+						{
 							assemblyInstance = ass;
+							classNamespace = typeof (AssemblyCache).Namespace;
+						}
 					}
 					catch
 					{
