@@ -547,6 +547,26 @@ namespace Tests.Routing
     }
 
     [Fact]
+    public void GooseTimesSetBackToAPresetStoreThatProfilesName()
+    {
+      Run(delegate
+      {
+        GooseApplicationBase app = NewGooseApplication();
+        Connect(app, XcbrPos, "Q02/CTRL/CSWI1");
+        Func<string> stored = () => PrivateTools.Parse((SclPrivate)app.GetRepresentationElement(), 11)[4];
+        Select(app);
+        Set("E_Profile", GOOSEProfileTools.GetUITextByProfileName("Priority medium"));
+        Expert(true);
+        Select(app);
+        Set("G_MaxTime", "3000");
+        Assert.NotEqual("Priority medium", stored());
+        // Back at the preset's values (its VLAN ID among them) the preset's name is stored again.
+        Set("G_MaxTime", "2000");
+        Assert.Equal("Priority medium", stored());
+      });
+    }
+
+    [Fact]
     public void DataSetPropertiesSetGoIdMacAddressAndName()
     {
       Run(delegate
