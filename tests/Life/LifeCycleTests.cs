@@ -113,5 +113,33 @@ namespace Tests.Life
         m_Fixture.Invoke(() => { for (int i = 0; i < views.Length; i++) views[i].Visible = visible[i]; });
       }
     }
+
+    [Fact]
+    public void SessionMemorySavedTwiceKeepsTheLatestChoices()
+    {
+      const string key = "SclExpert.MulticastAddrNotUnique";
+      Form[] views = { (Form)ProgramFixture.Field(m_Fixture.Frame, "m_Netzwerk"), (Form)ProgramFixture.Field(m_Fixture.Frame, "m_Rangierung") };
+      bool[] visible = m_Fixture.Invoke(() => new bool[] { views[0].Visible, views[1].Visible });
+      object memory = MessageMemory.Instance.GetMementoObject();
+      try
+      {
+        m_Fixture.Invoke(() =>
+        {
+          MessageMemory.Instance.SetMementoObject(new Hashtable());
+          MessageMemory.Instance.SetMessageSilent(key, DialogResult.No);
+          SessionManager.Instance.SaveSessionMemory();
+          MessageMemory.Instance.SetMessageSilent(key, DialogResult.Yes);
+          SessionManager.Instance.SaveSessionMemory();
+          MessageMemory.Instance.SetMementoObject(new Hashtable());
+          SessionManager.Instance.LoadUserAndProjectSessionMemory();
+        });
+        Assert.Equal(DialogResult.Yes, MessageMemory.Instance.GetMessageAnswer(key));
+      }
+      finally
+      {
+        MessageMemory.Instance.SetMementoObject(memory);
+        m_Fixture.Invoke(() => { for (int i = 0; i < views.Length; i++) views[i].Visible = visible[i]; });
+      }
+    }
   }
 }
