@@ -195,6 +195,13 @@ namespace Siemens.Fenbelia.IEC61850Conf
 					m_barItem_Export_Device.Selected -= new EventHandler(mf.On_BarItem_Selected);
 					m_barItem_Export_Device.Unselected -= new EventHandler(mf.On_BarItem_Unselected);
 				}
+
+				Siemens.Fenbelia.IEC61850Logic.Control.SclFileManager.Instance.ScdRootChanged -= new EventHandler(On_ScdRootChanged);
+				SclToolkit.BasicTools.SclChildCountChanged -= new SclToolkit.SclChildCountChangedHandler(On_SclChildCountChanged);
+				SclToolkit.BasicTools.SclItemChanged -= new SclToolkit.SclItemChangedHandler(On_SclItemChanged);
+				SclToolkit.BasicTools.SclItemMoved -= new SclToolkit.SclItemMovedHandler(On_SclItemMoved);
+				SessionManager.Instance.RequestProjectSessionData -= new SessionManager.RequestSessionDataEventHandler(On_RequestProjectSessionData);
+				SessionManager.Instance.RestoreProjectSessionData -= new SessionManager.RestoreSessionDataEventHandler(On_RestoreProjectSessionData);
 			}
 			base.Dispose( disposing );
 		}
