@@ -168,6 +168,12 @@ namespace Siemens.Fenbelia.IEC61850Conf
         {
           components.Dispose();
         }
+
+        SessionManager.Instance.RequestProjectSessionData -= new SessionManager.RequestSessionDataEventHandler(On_SessionManager_RequestProjectSessionData);
+        SessionManager.Instance.RestoreProjectSessionData -= new SessionManager.RestoreSessionDataEventHandler(On_SessionManager_RestoreProjectSessionData);
+        SclFileManager.Instance.ScdRootChanged -= new EventHandler(Reload);
+        BasicTools.SclChildCountChanged -= new SclChildCountChangedHandler(On_SubstationDec_ChildCountChanged);
+        BasicTools.SclItemChanged -= new SclItemChangedHandler(On_SubstationDec_ItemChanged);
       }
       
       base.Dispose(disposing);
