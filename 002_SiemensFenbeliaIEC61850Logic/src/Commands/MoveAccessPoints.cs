@@ -148,7 +148,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 							SclSubNetwork elemSubnet = ap.Parent as SclSubNetwork;
 							if (elemSubnet == null)
 							{
-								UndoMovedAPs();
+								UndoChildCommands();
 								return false;
 							}
 
@@ -156,7 +156,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 							// source subnet is kept for Undo.
 							if (elemSubnet != startSubnet)
 							{
-								UndoMovedAPs();
+								UndoChildCommands();
 								return false;
 							}
 						}
@@ -170,7 +170,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 							result = false;
 							// On the first failure the child commands already done are
 							// reversed, so nothing stays moved.
-							UndoMovedAPs();
+							UndoChildCommands();
 							break;
 						}
 						else
@@ -192,6 +192,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 						{
 							// Error executing command
 							result = false;
+							UndoChildCommands();
 							break;
 						}
 						else
@@ -215,19 +216,19 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 					BasicTools.RaiseChildCountChangedEvent(args);
 				}
 				
-				// Once all the ids resolve, a failed child command still leaves m_IsExecuted false;
-				// when adding, the earlier ones stay applied.
+				// Once all the ids resolve, a failed child command leaves m_IsExecuted false and
+				// the earlier ones taken back.
 				m_IsExecuted = result;
 				return result;
 			}
 
 		/// <summary>
-		/// Reverses the connected AP moves done so far in Execute.
+		/// Reverses the connected AP moves or additions done so far in Execute.
 		/// </summary>
-		private void UndoMovedAPs()
+		private void UndoChildCommands()
 			{
 				while (m_commandStack.Count > 0)
-					((MoveConnectedAP)m_commandStack.Pop()).Undo();
+					((Command)m_commandStack.Pop()).Undo();
 			}
 
 		/// <summary>
