@@ -469,6 +469,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 							// and the loop ends. The error is exposed through ClientLNError.
 							foreach( Command cmd in m_commandStack)
                                 cmd.Undo();
+							m_commandStack.Clear();
+							hasSuccess = false;
 							break;
 						}
 						hasSuccess = false;
@@ -589,6 +591,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 									m_ClientLNError = createCommand.ClientLNError;
 									foreach( Command cmd in m_commandStack)
 										cmd.Undo();
+									m_commandStack.Clear();
 								}
 								success = false;
 							}
@@ -647,6 +650,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 								m_ClientLNError = createCommand.ClientLNError;
 								foreach( Command cmd in m_commandStack)
 									cmd.Undo();
+								m_commandStack.Clear();
+								success = false;
+								break;
 							}
 							success = false;
 						}
