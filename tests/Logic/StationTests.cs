@@ -122,5 +122,24 @@ namespace Tests.Logic
         Assert.NotEmpty(ConnectedAP("Q01").GSEs);
       }
     }
+
+    [Fact]
+    public void AppIdCheckTakesANonHexAppIdAsZero()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        Assert.True(station.Open());
+        ApplicationBase app = (ApplicationBase)GooseApplicationBase.GetApplications(SubnetworkTools.GetAllSubnetworks()[0])[0];
+        SclLNBase xcbr = Ln("Q01", "XCBR1");
+        CreateAllocationSources sources = new CreateAllocationSources();
+        Assert.True(sources.Initialize(new ArrayList { new CreateAllocationSources.InitializerSet(
+          app, null, xcbr, SclObjectFinder.GetDoByFullName(xcbr.RefLNodeType, "Pos"), string.Empty) }));
+        Assert.True(CommandManager.Instance.Execute(sources));
+        AccessPointTools.FindP(ConnectedAP("Q01").GSEs[0], "APPID").Content = "G1";
+
+        Assert.True(new AdaptAppIds().Initialize());
+      }
+    }
+
   }
 }
