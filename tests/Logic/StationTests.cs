@@ -3,6 +3,7 @@ using System.Collections.Specialized;
 using System.IO;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.Control;
+using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.PTD.CommandHandling;
@@ -141,5 +142,21 @@ namespace Tests.Logic
       }
     }
 
+    [Fact]
+    public void UndoOfABufferMemoryChangeKeepsTheDevicesUpdateMark()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        Assert.True(station.Open());
+        ProjectFileManager.Instance.SetIedNeedUpdateFlag("Q01", true);
+        ChangeBufferedReportMemoryAllocation allocate = new ChangeBufferedReportMemoryAllocation();
+        allocate.NeedUpdatedFlagChange = false;
+        Assert.True(allocate.Initialize(new ArrayList(), IEDTools.GetIEDByName("Q01")));
+        Assert.True(CommandManager.Instance.Execute(allocate));
+
+        Assert.True(CommandManager.Instance.Undo());
+        Assert.True(ProjectFileManager.Instance.GetIedNeedUpdateFlag("Q01"));
+      }
+    }
   }
 }
