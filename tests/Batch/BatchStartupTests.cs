@@ -320,6 +320,27 @@ namespace Tests.Batch
     }
 
     [Fact]
+    public void ImportOfAnScdWithAnUnknownSiprotec4DeviceOnlyIsRefusedAsSuch()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        OpenAgain(station);
+        string import = Path.Combine(station.Folder, "import.scd");
+        Assert.True(Run(ExportScd(import)));
+        XmlDocument doc = Read(import);
+        XmlNode q03 = Select(doc, "/s:SCL/s:IED[@name='Q03']")[0];
+        XmlNode extra = q03.ParentNode.InsertAfter(q03.CloneNode(true), q03);
+        extra.Attributes["name"].Value = "Q09";
+        extra.Attributes["manufacturer"].Value = "SIEMENS";
+        doc.Save(import);
+
+        ImportStartup unknown = ImportScd(import, false);
+        Assert.False(Run(unknown));
+        Assert.Equal(StartupError.UnknownSIPROTECDevices, unknown.ErrorFlags);
+      }
+    }
+
+    [Fact]
     public void ImportOfAMissingFileFails()
     {
       using (SampleStation station = new SampleStation())
