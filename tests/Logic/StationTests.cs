@@ -45,6 +45,20 @@ namespace Tests.Logic
     }
 
     [Fact]
+    public void OpeningTheSampleStationWithoutTheProgressWindowCreatesTheScdToo()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        UpdateStartup startup = new UpdateStartup();
+        startup.ProjectFilePath = station.Kpf;
+        startup.ExitApplicationOnInitialError = false;
+        startup.WProgressBar = false;
+        Assert.True(SclFileManager.Instance.Startup(startup));
+        Assert.Equal(4, SclFileManager.Instance.ScdRoot.IEDCount);
+      }
+    }
+
+    [Fact]
     public void SavedStationReadsBackWithItsDevicesAndAddresses()
     {
       using (SampleStation station = new SampleStation())
