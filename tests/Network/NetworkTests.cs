@@ -250,6 +250,22 @@ namespace Tests.Network
     }
 
     [Fact]
+    public void OverlongDescriptionLosesItsBarsBeforeItIsCut()
+    {
+      m_Fixture.Invoke(delegate
+      {
+        SclSubNetwork subnet = AddSubnet();
+        Select(subnet);
+        string[] words = new string[100];
+        for (int i = 0; i < words.Length; i++)
+          words[i] = "segment " + (i % 10) + ".";
+        Set("B_Description", string.Join("|", words));
+        Assert.Equal(string.Join("", words), Get("B_Description"));
+        Delete(subnet);
+      });
+    }
+
+    [Fact]
     public void SubnetworkMaskAndGatewayGoToAllItsAccessPoints()
     {
       m_Fixture.Invoke(delegate
