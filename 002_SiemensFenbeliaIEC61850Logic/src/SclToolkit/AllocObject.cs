@@ -208,8 +208,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 		{
 			get
 			{
-                if (m_DaPath == null) return string.Empty;
-				string daName = DA.name;
+                SclDA daObj = DA;
+                if (daObj == null) return string.Empty;
+				string daName = daObj.name;
 				foreach(SclBDA bda in this.BDAs)
 					daName = daName + Separator + bda.name;
 				return daName;
@@ -226,7 +227,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 // An explicitly set FC takes precedence over the FC of the DA. Without either, the
                 // result is an empty string.
                 if (m_FcName == String.Empty)
-                    return m_DaPath == null ? String.Empty : DA.fc;
+                    return DA == null ? String.Empty : DA.fc;
                 else
                     return m_FcName;
             }
