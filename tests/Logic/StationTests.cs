@@ -172,5 +172,19 @@ namespace Tests.Logic
         Assert.True(ProjectFileManager.Instance.GetIedNeedUpdateFlag("Q01"));
       }
     }
+
+    [Fact]
+    public void ThirdPartyGooseControlIsReportedAsThirdPartyApplication()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        Assert.True(station.Open());
+        SclLDevice ld = IEDTools.GetIEDByName("Q03").AccessPoints[0].Server.get_LDevice("CTRL");
+        SclFCDA fcda = ((SclDataSet)ld.LN0.get_ChildById(SclClassIdNet.DataSet, "DsGoose")).FCDAs[0];
+
+        ApplicationInfo info = (ApplicationInfo)ApplicationBase.GetApplicationInfos(fcda)[0];
+        Assert.Equal(ApplicationType.Goose3rdPartyApplication, info.ApplicationType);
+      }
+    }
   }
 }
