@@ -186,5 +186,20 @@ namespace Tests.Logic
         Assert.Equal(ApplicationType.Goose3rdPartyApplication, info.ApplicationType);
       }
     }
+
+    [Fact]
+    public void ChildNamesOnABaseEndingInADigitStayUnique()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        Assert.True(station.Open());
+        SclLN0 ln0 = IEDTools.GetIEDByName("Q01").AccessPoints[0].Server.get_LDevice("CTRL").LN0;
+        string first = SclNaming.CreateUniqueChildName(ln0, "Control_Ds1", true);
+        ln0.CreateGSEControl(-1).name = first;
+
+        Assert.Equal("Control_Ds1_1", first);
+        Assert.Equal("Control_Ds1_2", SclNaming.CreateUniqueChildName(ln0, "Control_Ds1", true));
+      }
+    }
   }
 }
