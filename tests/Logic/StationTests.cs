@@ -201,5 +201,29 @@ namespace Tests.Logic
         Assert.Equal("Control_Ds1_2", SclNaming.CreateUniqueChildName(ln0, "Control_Ds1", true));
       }
     }
+
+    [Fact]
+    public void BufferMemoryOfAWholeWeightIsNotRoundedUp()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        Assert.True(station.Open());
+        SclLN0 ln0 = IEDTools.GetIEDByName("Q01").AccessPoints[0].Server.get_LDevice("CTRL").LN0;
+        SclDataSet dataSet = ln0.CreateDataSet(-1);
+        foreach (string da in new[] { "stVal", "q" })
+        {
+          SclFCDA fcda = dataSet.CreateFCDA(-1);
+          fcda.RefLNBase = ln0;
+          fcda.doName = "Mod";
+          fcda.daName = da;
+          fcda.fc = "ST";
+        }
+
+        MemoryUsageForBuffer buffer = new MemoryUsageForBuffer();
+        buffer.CalcDiffSourcesInDataSet(dataSet.FCDAs);
+        buffer.CalcMemoryUsage();
+        Assert.Equal(15, buffer.MemUsageForBuffer);
+      }
+    }
   }
 }
