@@ -571,7 +571,7 @@ namespace Siemens.Energy.Printing
 
         public string DumpFileName
         {
-            get { return m_DumpFileName.FullName; }
+            get { return m_DumpFileName == null ? null : m_DumpFileName.FullName; }
             set
             {
                 if (value == null)
