@@ -2032,9 +2032,7 @@ namespace Siemens.Energy.Printing
 		{
 			get
 			{
-				// Throws NullReferenceException when no file name has been set or after it was
-				// cleared with null.
-				return m_EMFFileName.FullName;
+				return m_EMFFileName == null ? null : m_EMFFileName.FullName;
 			}
 			set
 			{
@@ -2053,7 +2051,7 @@ namespace Siemens.Energy.Printing
 		{
 			get
 			{
-				return m_DumpFileName.FullName;
+				return m_DumpFileName == null ? null : m_DumpFileName.FullName;
 			}
 			set
 			{
