@@ -82,6 +82,36 @@ namespace Tests.Msg
       Assert.True(MessageMemory.Instance.IsSilent(key));
     }
 
+    [Fact]
+    public void EscapeOnAYesNoCancelQuestionAnswersCancel()
+    {
+      // The question of the network view's automatic addressing, which returns on Cancel only.
+      Timer timer = new Timer();
+      timer.Interval = 50;
+      timer.Tick += delegate
+      {
+        foreach (Form form in Application.OpenForms)
+        {
+          if (form is MessageBoxForm && form.Visible)
+          {
+            // Escape presses the form's CancelButton.
+            timer.Stop();
+            form.CancelButton.PerformClick();
+            return;
+          }
+        }
+      };
+      timer.Start();
+      try
+      {
+        Assert.Equal(DialogResult.Cancel, MessageBox.Show("Netzwerk.AutoAddressingOverwrite", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Information));
+      }
+      finally
+      {
+        timer.Stop();
+      }
+    }
+
     private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
     {
       foreach (Control c in parent.Controls)
