@@ -129,6 +129,20 @@ namespace Tests.Printing
     }
 
     [Fact]
+    public void RowTallerThanAPageOfAReadOnlyColumnContinuesOnMorePdfPages()
+    {
+      IDocument document = new DocumentFactory().CreateDocument("Tall");
+      DataTable table = new DataTable("Notes");
+      table.Columns.Add("Note");
+      table.Rows.Add(string.Join("\n", Enumerable.Range(1, 150).Select(i => "Note line " + i)));
+      table.Columns[0].ReadOnly = true;
+      document.AddTable(table, 1);
+      string file = Print(document, "PDF file");
+      Assert.True(PageCount(file) > 1);
+      Assert.Contains("Note line 150", PrnTests.PdfText(file));
+    }
+
+    [Fact]
     public void OmittedEmptyColumnIsLeftOutOfTheTable()
     {
       IDocument document = new DocumentFactory().CreateDocument("Omit");
