@@ -68,6 +68,21 @@ namespace Tests.Printing
     }
 
     [Fact]
+    public void HeadingBelowTheIndexDepthStaysOnItsChaptersHtmlPage()
+    {
+      IDocument document = new DocumentFactory().CreateDocument("Deep");
+      document.AddIndex();
+      document.AddHeading(1, "Bay E01");
+      document.AddHeading(5, "Feeder details");
+      document.AddText("Breaker closed");
+      document.AddHeading(1, "Bay E02");
+      document.AddText("Breaker open");
+      Print(document, "HTML file");
+      string page = Directory.GetFiles(m_Folder, "body*.HTML", SearchOption.AllDirectories).Select(f => File.ReadAllText(f)).Single(t => t.Contains("Bay E01"));
+      Assert.Contains("Breaker closed", page);
+    }
+
+    [Fact]
     public void PdfFormatterWritesOnePageForAShortDocument()
     {
       Assert.Equal(1, PageCount(Print(NewDocument("Report"), "PDF file")));
