@@ -207,6 +207,10 @@ namespace Siemens.Energy.UI.Controls {
       m_CardPanel.ControlAdded -= new ControlEventHandler(OnControlAdded);
       m_CardPanel.ControlRemoved -= new ControlEventHandler(OnControlRemoved);
 
+      // A splitter outside any holder is released here; one in a holder goes with the holder.
+      if (disposing && m_SplitNext.Parent == null)
+        m_SplitNext.Dispose();
+
       base.Dispose(disposing);
     }
 
