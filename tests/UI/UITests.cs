@@ -172,6 +172,32 @@ namespace Tests.UI
         Assert.Equal(AccessRights.Read | AccessRights.Button, supplied.Rights);
       }
     }
+
+    [Fact]
+    public void ErrorCardHeadingCountsTheRowsWithErrors()
+    {
+      DataTable table = EAPropertyGrid.CreateBlankTable();
+      AddRow(table, "Bay", 1, "Name", "TextBox", "", "N", "Y", null);
+      using (EAPropertyGrid grid = new EAPropertyGrid())
+      {
+        grid.DataSource = table;
+        grid.DataSource.Rows[0].SetColumnError(Definitions.RowError, "A name is needed");
+        grid.UpdateView();
+        Assert.Contains("Errors (1)", Headings(grid));
+      }
+    }
+
+    static List<string> Headings(Control control)
+    {
+      List<string> headings = new List<string>();
+      foreach (Control child in control.Controls)
+      {
+        if (child is EATaskcardHeader)
+          headings.Add(child.Text);
+        headings.AddRange(Headings(child));
+      }
+      return headings;
+    }
   }
 
   // Dialog that keeps what the grid hands it.
@@ -274,4 +300,5 @@ namespace Tests.UI
       }
     }
   }
+
 }
