@@ -1,7 +1,10 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 using Siemens.Energy.UI.Controls;
 using Siemens.Energy.UI.Forms;
@@ -301,4 +304,29 @@ namespace Tests.UI
     }
   }
 
+  public class DateTimeControlTests
+  {
+    [Fact]
+    public void AfternoonTimeKeepsItsHourInATwelveHourCulture()
+    {
+      DateTime afternoon = new DateTime(2024, 5, 6, 15, 30, 0);
+      CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+      Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+      try
+      {
+        using (EADateTimeControl dateTime = new EADateTimeControl())
+        using (EATimeControl time = new EATimeControl())
+        {
+          dateTime.DateTime = afternoon;
+          time.DateTime = afternoon;
+          Assert.Equal(afternoon, dateTime.DateTime);
+          Assert.Equal(afternoon, time.DateTime);
+        }
+      }
+      finally
+      {
+        Thread.CurrentThread.CurrentCulture = culture;
+      }
+    }
+  }
 }
