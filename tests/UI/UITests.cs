@@ -306,6 +306,37 @@ namespace Tests.UI
 
   public class DateTimeControlTests
   {
+    // Control that lets a test click into its calendar.
+    class Calendar : EADateTimeControl
+    {
+      public void ClickAt(int x, int y)
+      {
+        OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+      }
+    }
+
+    [Fact]
+    public void ClickInTheSecondRowOfJanuarySelectsItsDay()
+    {
+      CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+      Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+      try
+      {
+        using (Calendar calendar = new Calendar())
+        {
+          // January 2027 starts on a Friday in week 53; the second row is Monday 4 to Sunday 10.
+          calendar.DateTime = new DateTime(2027, 1, 20);
+          // Grid at (37, 70) with 23 x 21 pixel cells: the Monday of the second row.
+          calendar.ClickAt(50, 101);
+          Assert.Equal(new DateTime(2027, 1, 4), calendar.DateTime);
+        }
+      }
+      finally
+      {
+        Thread.CurrentThread.CurrentCulture = culture;
+      }
+    }
+
     [Fact]
     public void AfternoonTimeKeepsItsHourInATwelveHourCulture()
     {
