@@ -501,7 +501,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			{
 				if (priv.type == "Siemens-Application")
 				{
-					string[] contents = PrivateTools.ParseContent(priv.Content, 11);
+					string[] contents = PrivateTools.ParseContent(priv.Content, PrivateTools.PrivateSubApplicationPropCount);
 					if (contents[0] == guidToChange)
 					{
 						privForChange = priv;
@@ -560,7 +560,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 						SclPrivate privForChange = null;
 						GetCorrespondigPrivateForCorrection(allPrivInSubnet, allPrivInConnAp, p, out privForChange);
 						if (privForChange == null) { continue; }
-						string[] contents = PrivateTools.ParseContent(privForChange.Content, 11);
+						string[] contents = PrivateTools.ParseContent(privForChange.Content, PrivateTools.PrivateSubApplicationPropCount);
 						
 						//Checks whether it is still incorrect, i.e. the guid is still containing an invalid guid (Error-AppIds are written with <null>-string in the guid bit).
 						//Apart from this, IEC61850 Errors can also be checked here, because FENBELIA doesn't support double publishing (i.e. one device publishing the same device but differing structure of content under the same GoCBName)

@@ -159,7 +159,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 if (sclPrivate.type != "Siemens-Application")
                     continue;
 
-                string[] privContents = PrivateTools.Parse(sclPrivate, 11);
+                string[] privContents = PrivateTools.Parse(sclPrivate, PrivateTools.PrivateSubApplicationPropCount);
 
                 // An application that already exists under the same name in the target is kept as
                 // it is, even if its content differs, and is never overwritten.

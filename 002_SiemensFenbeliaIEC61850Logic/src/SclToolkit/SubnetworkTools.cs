@@ -671,7 +671,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			{
 				if (privApp.type == "Siemens-Application")
 				{
-					string privAppName = PrivateTools.Parse(privApp, 11)[0];
+					string privAppName = PrivateTools.Parse(privApp, PrivateTools.PrivateSubApplicationPropCount)[0];
 					if (applicationName == privAppName)
 					{
 						Trace.WriteLineIf(s_traceSwitch.TraceInfo, string.Format(CultureInfo.InvariantCulture, "Privat-Bereich der Gruppe {0} gefunden", applicationName));

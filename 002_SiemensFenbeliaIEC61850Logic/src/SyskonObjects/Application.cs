@@ -410,7 +410,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                     || ((SclPrivate)scl).type != "Siemens-Application")
                     continue;
                 SclPrivate appPriv = scl as SclPrivate;
-                String[] parts = PrivateTools.Parse(appPriv, 11);
+                String[] parts = PrivateTools.Parse(appPriv, PrivateTools.PrivateSubApplicationPropCount);
                 if (parts.Length <= 11)
                     retList.Add(new GooseSiemensApplication(appPriv));
             }

@@ -84,7 +84,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                 // applications from matching anything by name.
                 if ( ( (Scl)m_Priv ).IsDeleted )
                     return string.Empty;
-                return PrivateTools.Parse( m_Priv, 11 )[ 0 ];
+                return PrivateTools.Parse( m_Priv, PrivateTools.PrivateSubApplicationPropCount )[ 0 ];
             }
             set
             {
@@ -103,7 +103,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
         {
             get
             {
-                return PrivateTools.Parse( m_Priv, 11 )[ 1 ];
+                return PrivateTools.Parse( m_Priv, PrivateTools.PrivateSubApplicationPropCount )[ 1 ];
             }
             set
             {
@@ -116,7 +116,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
             {
                 // The constructor never yields null; an unparsable or out-of-range string gives an
                 // AppId of -1 whose hex string is empty.
-                GSEAppId gseAppId = new GSEAppId( PrivateTools.Parse( m_Priv, 11 )[ 2 ] );
+                GSEAppId gseAppId = new GSEAppId( PrivateTools.Parse( m_Priv, PrivateTools.PrivateSubApplicationPropCount )[ 2 ] );
                 if ( gseAppId == null )
                     return null;
                 // In the converted file the Private GSE is (sometimes) not up to date compared to the GSEs. 
@@ -158,7 +158,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
         {
             get
             {
-                return PrivateTools.Parse( m_Priv, 11 )[ 3 ];
+                return PrivateTools.Parse( m_Priv, PrivateTools.PrivateSubApplicationPropCount )[ 3 ];
             }
             set
             {
@@ -178,7 +178,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
             {
                 // With no data sets the stored name is returned as is, because timing and VLAN
                 // cannot be compared against any GSE.
-                string profileName = PrivateTools.Parse( m_Priv, 11 )[ 4 ];
+                string profileName = PrivateTools.Parse( m_Priv, PrivateTools.PrivateSubApplicationPropCount )[ 4 ];
                 // We cannot get a profile if there is no DataSet.
                 if ( ( DataSets.Length == 0 ) )
                 {
@@ -658,7 +658,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
             {
                 if ( priv == null )
                     continue;
-                string[] entriesText = PrivateTools.Parse( priv, 11 );
+                string[] entriesText = PrivateTools.Parse( priv, PrivateTools.PrivateSubApplicationPropCount );
                 // Entries are indexed by pos, so a length equal to pos would pass this check yet
                 // give no entry.
                 if ( entriesText.Length >= pos && appName == entriesText[ 0 ] )
