@@ -42,14 +42,14 @@ namespace Siemens.Fenbelia.IEC61850Conf
 		}
 		public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 		{
-			ArrayList a1 = new ArrayList();
-			ArrayList a2 = new ArrayList();
+			ArrayList values = new ArrayList();
+			ArrayList gateways = new ArrayList();
 			if (m_Subnet != null)
 			{
 				string s = SubnetworkTools.GetDefaultStandardGateway(m_Subnet);
-				if (s !=  String.Empty && !a2.Contains(s))
+				if (s !=  String.Empty && !gateways.Contains(s))
 				{
-					a2.Add(s);
+					gateways.Add(s);
 				}
 				foreach (SclConnectedAP connAP in m_Subnet.ConnectedAPs)
 				{
@@ -59,33 +59,33 @@ namespace Siemens.Fenbelia.IEC61850Conf
 						{// die Routeradressen zeigen wir nicht als absolute/StandardGW an, da zur Laufzeit mehr als eine
                             // vorhanden sein kann Routing-Tabellenadmin...
 							s = AccessPointTools.GetIPAddress(connAP);
-							if (s != String.Empty && !a1.Contains(s))
+							if (s != String.Empty && !values.Contains(s))
 							{
-								a1.Add(s);
+								values.Add(s);
 							}
 						}
 						else
 						{
 							s = AccessPointTools.GetStandardGateway(connAP);
-							if (s !=  String.Empty && !a2.Contains(s))
+							if (s !=  String.Empty && !gateways.Contains(s))
 							{
-								a2.Add(s);
+								gateways.Add(s);
 							}
 						}
 					}
 				}
 			}
-			a1.Sort();
-			a2.Sort();
-			foreach (string s in a2)
+			values.Sort();
+			gateways.Sort();
+			foreach (string s in gateways)
 			{
-				if (!a1.Contains(s))
+				if (!values.Contains(s))
 				{
-					a1.Add(s);
+					values.Add(s);
 				}
 			}
 			
-			return new TypeConverter.StandardValuesCollection(a1);
+			return new TypeConverter.StandardValuesCollection(values);
 		}
 		#endregion
 	}

@@ -1223,8 +1223,8 @@ namespace Siemens.Fenbelia.IEC61850Conf
       {
         // Reading IdStructArray serves only as a probe. If either container throws here, insertion
         // is refused.
-        SclIdStructNet[] Crc = src.IdStructArray;
-        SclIdStructNet[] CIm = item.IdStructArray;
+        SclIdStructNet[] srcIdPath = src.IdStructArray;
+        SclIdStructNet[] itemIdPath = item.IdStructArray;
       }
       catch
       {

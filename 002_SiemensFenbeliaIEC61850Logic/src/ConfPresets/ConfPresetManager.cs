@@ -102,10 +102,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.ConfPresets
             //use the start address only if it is valid, otherwise fall back to the default.
 
             string s = m_preset.CommunicationPresets.SubnetworkPreset.AutoAddressStartAddress;
-            Siemens.Fenbelia.IEC61850Logic.Helpers.IPErrorCode errorCodE = Siemens.Fenbelia.IEC61850Logic.Helpers.IPControlling.ValidateIP(s,
+            Siemens.Fenbelia.IEC61850Logic.Helpers.IPErrorCode errorCode = Siemens.Fenbelia.IEC61850Logic.Helpers.IPControlling.ValidateIP(s,
                                                                                                                                        string.Empty,
                                                                                                                                        out s);
-            m_preset.CommunicationPresets.SubnetworkPreset.AutoAddressStartAddress = errorCodE == Siemens.Fenbelia.IEC61850Logic.Helpers.IPErrorCode.None ? s : "172.16.0.1";
+            m_preset.CommunicationPresets.SubnetworkPreset.AutoAddressStartAddress = errorCode == Siemens.Fenbelia.IEC61850Logic.Helpers.IPErrorCode.None ? s : "172.16.0.1";
 
             return true;
         }
