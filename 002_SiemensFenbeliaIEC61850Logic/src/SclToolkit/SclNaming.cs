@@ -210,9 +210,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 
                     // test for single numeric char as a name ending
                     const string ConstRegExp = @"^?[0-9]$";
-                    // The pattern is tested against the whole base, not only its last char, so
-                    // only a one-digit base such as "3" matches and gets "_" before the number; a
-                    // base like "Bay1" is followed directly by the number.
+                    // The leading anchor is optional ("^?"), so any base that ends in a digit, such
+                    // as "3" or "Bay1", gets "_" before the number.
                     if (Regex.IsMatch(defaultBase, ConstRegExp))
                         sNewName = defaultBase + "_" + iNewNumber.ToString();
                     else
