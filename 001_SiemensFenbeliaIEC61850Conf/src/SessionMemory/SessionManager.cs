@@ -584,14 +584,6 @@ namespace Siemens.Fenbelia.IEC61850Conf.SessionMemory
                     Trace.WriteLineIf(s_traceSwitch.TraceError, 
                         "Das Erstellen des Sitzungsgedächtnisverzeichnisses ist fehlgeschlagen.",
                         "SessionManager.InitializeSessionMemoryPaths");
-                    if (usr)
-                    {
-                        m_usrDir = di.FullName;
-                    }
-                    else
-                    {
-                        m_projDir = di.FullName;
-                    }
                     return false;
                 }
                 else
