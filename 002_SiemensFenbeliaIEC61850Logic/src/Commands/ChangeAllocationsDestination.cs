@@ -99,14 +99,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands {
             CreateAllocationDestination.RaiseEventAllowed = false;
             // Deleting runs before any create; a failed deletion does not stop the creates by
             // itself.
-            bool deleted = DeleteData(app, m_AllocationData, false, true);
-            result = deleted;
+            result = DeleteData(app, m_AllocationData, false, true);
             foreach (Command cmd in m_commands) {
                 if (cmd.Execute()) {
                     m_commandStack.Push(cmd);
                     CreateAllocationDestination cad = cmd as CreateAllocationDestination;
                     if (cad.NewAllocation != null) newAllocationNames.Add(cad.NewAllocation.DestinationName);
-                    result = deleted;
                 } else {
                     CreateAllocationDestination cad = cmd as CreateAllocationDestination;
                     // Keeps the client LN error of the failing command for callers to read through
