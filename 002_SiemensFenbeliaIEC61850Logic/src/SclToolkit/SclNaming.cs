@@ -191,6 +191,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             // do identify new name
             string sNewName = null;
             int iNewNumber = 0;
+            // test for single numeric char as a name ending
+            const string ConstRegExp = @"^?[0-9]$";
+            // The leading anchor is optional ("^?"), so any base that ends in a digit, such
+            // as "3" or "Bay1", gets "_" before the number.
+            bool baseEndsInDigit = Regex.IsMatch(defaultBase, ConstRegExp);
             // Counts up from 1 and takes the first number whose text is not among the used
             // suffixes; with children "Bay1" and "Bay3" under base "Bay" the result is "Bay2".
             while (sNewName == null)
@@ -198,7 +203,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 iNewNumber++;
                 bool bExists = false;
                 foreach (string s in usedNames)
-                    if (iNewNumber.ToString() == s || (Regex.IsMatch(defaultBase, @"^?[0-9]$") && "_" + iNewNumber.ToString() == s))
+                    if (iNewNumber.ToString() == s || (baseEndsInDigit && "_" + iNewNumber.ToString() == s))
                     {
                         bExists = true;
                         break;
@@ -208,11 +213,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 {
                     // new valid number found, create new Name
 
-                    // test for single numeric char as a name ending
-                    const string ConstRegExp = @"^?[0-9]$";
-                    // The leading anchor is optional ("^?"), so any base that ends in a digit, such
-                    // as "3" or "Bay1", gets "_" before the number.
-                    if (Regex.IsMatch(defaultBase, ConstRegExp))
+                    if (baseEndsInDigit)
                         sNewName = defaultBase + "_" + iNewNumber.ToString();
                     else
                         sNewName = defaultBase + iNewNumber.ToString();
