@@ -227,7 +227,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 // An explicitly set FC takes precedence over the FC of the DA. Without either, the
                 // result is an empty string.
                 if (m_FcName == String.Empty)
-                    return DA == null ? String.Empty : DA.fc;
+                {
+                    SclDA daObj = DA;
+                    return daObj == null ? String.Empty : daObj.fc;
+                }
                 else
                     return m_FcName;
             }
