@@ -94,10 +94,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                             break;
                         }
                     }
-                    // The culture argument has no effect on a string; it only matches the style of
-                    // the other properties.
                     if (p == null)
                         return (-1).ToString(CultureInfo.InvariantCulture);
+                    // The culture argument has no effect on a string; it only matches the style of
+                    // the other properties.
                     return this.CheckIsNotUsed(p.Content.ToString(CultureInfo.InvariantCulture));
                 }
             }
