@@ -90,34 +90,34 @@ namespace Tests.Life
     public void SessionMemoryKeepsTheMessageBoxChoicesAcrossStarts()
     {
       const string key = "SclExpert.MulticastAddrNotUnique";
-      Form[] views = { (Form)ProgramFixture.Field(m_Fixture.Frame, "m_Netzwerk"), (Form)ProgramFixture.Field(m_Fixture.Frame, "m_Rangierung") };
-      bool[] visible = m_Fixture.Invoke(() => new bool[] { views[0].Visible, views[1].Visible });
-      object memory = MessageMemory.Instance.GetMementoObject();
-      try
+      SaveAndLoadSessionMemory(() =>
       {
-        m_Fixture.Invoke(() =>
-        {
-          MessageMemory.Instance.SetMementoObject(new Hashtable());
-          MessageMemory.Instance.SetMessageSilent(key, DialogResult.No);
-          SessionManager.Instance.SaveSessionMemory();
-          MessageMemory.Instance.SetMementoObject(new Hashtable());
-          SessionManager.Instance.LoadUserAndProjectSessionMemory();
-        });
+        MessageMemory.Instance.SetMessageSilent(key, DialogResult.No);
+        SessionManager.Instance.SaveSessionMemory();
+      }, () =>
+      {
         Assert.True(MessageMemory.Instance.IsSilent(key));
         Assert.Equal(DialogResult.No, MessageMemory.Instance.GetMessageAnswer(key));
-      }
-      finally
-      {
-        MessageMemory.Instance.SetMementoObject(memory);
-        // Saving the frame's session hides its views: show them as they were.
-        m_Fixture.Invoke(() => { for (int i = 0; i < views.Length; i++) views[i].Visible = visible[i]; });
-      }
+      });
     }
 
     [Fact]
     public void SessionMemorySavedTwiceKeepsTheLatestChoices()
     {
       const string key = "SclExpert.MulticastAddrNotUnique";
+      SaveAndLoadSessionMemory(() =>
+      {
+        MessageMemory.Instance.SetMessageSilent(key, DialogResult.No);
+        SessionManager.Instance.SaveSessionMemory();
+        MessageMemory.Instance.SetMessageSilent(key, DialogResult.Yes);
+        SessionManager.Instance.SaveSessionMemory();
+      }, () => Assert.Equal(DialogResult.Yes, MessageMemory.Instance.GetMessageAnswer(key)));
+    }
+
+    // Runs save on the UI thread from an empty message memory, loads the session memory into an
+    // empty one, runs check, and puts the memory and the views back.
+    private void SaveAndLoadSessionMemory(Action save, Action check)
+    {
       Form[] views = { (Form)ProgramFixture.Field(m_Fixture.Frame, "m_Netzwerk"), (Form)ProgramFixture.Field(m_Fixture.Frame, "m_Rangierung") };
       bool[] visible = m_Fixture.Invoke(() => new bool[] { views[0].Visible, views[1].Visible });
       object memory = MessageMemory.Instance.GetMementoObject();
@@ -126,18 +126,16 @@ namespace Tests.Life
         m_Fixture.Invoke(() =>
         {
           MessageMemory.Instance.SetMementoObject(new Hashtable());
-          MessageMemory.Instance.SetMessageSilent(key, DialogResult.No);
-          SessionManager.Instance.SaveSessionMemory();
-          MessageMemory.Instance.SetMessageSilent(key, DialogResult.Yes);
-          SessionManager.Instance.SaveSessionMemory();
+          save();
           MessageMemory.Instance.SetMementoObject(new Hashtable());
           SessionManager.Instance.LoadUserAndProjectSessionMemory();
         });
-        Assert.Equal(DialogResult.Yes, MessageMemory.Instance.GetMessageAnswer(key));
+        check();
       }
       finally
       {
         MessageMemory.Instance.SetMementoObject(memory);
+        // Saving the frame's session hides its views: show them as they were.
         m_Fixture.Invoke(() => { for (int i = 0; i < views.Length; i++) views[i].Visible = visible[i]; });
       }
     }
