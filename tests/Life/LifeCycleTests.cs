@@ -114,6 +114,27 @@ namespace Tests.Life
       }, () => Assert.Equal(DialogResult.Yes, MessageMemory.Instance.GetMessageAnswer(key)));
     }
 
+    [Fact]
+    public void SessionFileHoldingAValueOfAnotherTypeIsNotRestored()
+    {
+      const string key = "SclExpert.MulticastAddrNotUnique";
+      SaveAndLoadSessionMemory(() =>
+      {
+        SessionManager.Instance.SaveSessionMemory();
+        Hashtable choices = new Hashtable();
+        choices.Add(key, new MessageVisibility(key, DialogResult.No, false));
+        choices.Add("Version", new Version(1, 0));
+        SessionMemento memento = new SessionMemento();
+        memento.Id = SessionMemoryId.MessageBox;
+        memento.SerializableTag = choices;
+        Stack mementos = new Stack();
+        mementos.Push(memento);
+        string file = Path.Combine((string)ProgramFixture.Field(SessionManager.Instance, "m_usrDir"), Environment.UserName + ".kpm");
+        using (FileStream stream = File.Create(file))
+          new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, mementos);
+      }, () => Assert.False(MessageMemory.Instance.IsSilent(key)));
+    }
+
     // Runs save on the UI thread from an empty message memory, loads the session memory into an
     // empty one, runs check, and puts the memory and the views back.
     private void SaveAndLoadSessionMemory(Action save, Action check)

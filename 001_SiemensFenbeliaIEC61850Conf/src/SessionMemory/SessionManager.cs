@@ -363,12 +363,37 @@ namespace Siemens.Fenbelia.IEC61850Conf.SessionMemory
 
         #endregion
         #region Deserialization and Serialization
+        /// <summary>
+        /// Lets a session file hold only the types that the views store in it; any other type
+        /// ends the loading before it is created.
+        /// </summary>
+        private class SessionMementoBinder : SerializationBinder
+        {
+            private static readonly Type[] s_allowedTypes = { typeof(Stack), typeof(Hashtable), typeof(ArrayList),
+                typeof(MemoryStream), typeof(System.Drawing.Point), typeof(System.Drawing.Size), typeof(FormWindowState),
+                typeof(DialogResult), typeof(SessionMemento), typeof(MessageVisibility) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                string assembly = new System.Reflection.AssemblyName(assemblyName).Name;
+                foreach (Type type in s_allowedTypes)
+                    if (type.FullName == typeName && type.Assembly.GetName().Name == assembly)
+                        return type;
+                // The views' memory keys are enums of this program.
+                Type key = assembly == typeof(SessionMemento).Assembly.GetName().Name ? typeof(SessionMemento).Assembly.GetType(typeName) : null;
+                if (key != null && key.IsEnum)
+                    return key;
+                throw new SerializationException("Type not allowed in a session file: " + typeName);
+            }
+        }
+
         private bool DeserializeMementoStack(ref Stack stk, string path )
         {
             stk.Clear();
             bool bRetVal = true;
 
             IFormatter dessa = new BinaryFormatter();
+            dessa.Binder = new SessionMementoBinder();
             Stream stream = null;
 
             try
