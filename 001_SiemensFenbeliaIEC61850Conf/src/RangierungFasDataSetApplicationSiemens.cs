@@ -183,6 +183,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
             }
             set
             {
+                if (m_DataSetProperties == null) return;
                 // GoID validation needs no bound object, because CheckGoId gets only the text and
                 // uniqueness is checked across all applications.
                 AcsiCheckResult result = PropertyValidator.CheckGoId(value);
@@ -238,6 +239,9 @@ namespace Siemens.Fenbelia.IEC61850Conf
             }
             set
             {
+                // The address can only change on the GSE element of the data set, so without one
+                // the input is dropped without a message.
+                if (m_DataSetProperties == null || m_DataSetProperties.Gse == null) return;
                 // The MAC format, its start octets and uniqueness are all checked before any
                 // command is built.
                 MacAddressCheckResult result = PropertyValidator.CheckMacAddress(value);
@@ -268,7 +272,7 @@ namespace Siemens.Fenbelia.IEC61850Conf
                         // When the AppId/MAC coupling is on, the user is asked first, with No as
                         // the default button. Only Yes switches the coupling off, and that happens
                         // before the address change.
-                        if (m_GooseApp.AppIdMACAddrCoupling)
+                        if (m_GooseApp != null && m_GooseApp.AppIdMACAddrCoupling)
                         {
                             DialogResult dlgres = Siemens.Fenbelia.IEC61850Msg.MessageBox.Show("RangierungFasGooseApplicationSiemens.MACChangeOnCouplingON", MessageBoxButtons.YesNo, MessageBoxIcon.Question, Siemens.Fenbelia.IEC61850Msg.DefaultButton.Button2);
                             if (dlgres == DialogResult.Yes)
