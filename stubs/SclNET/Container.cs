@@ -48,7 +48,7 @@ namespace Siemens.Siprotec.SclNET
     {
       if (E == null) return;
       XmlAttribute a = E.GetAttributeNode(name);
-      List<KeyValuePair<SclContainer, SclContainer>> refs = name == "name" && a != null && a.Value.Length > 0 && a.Value != value ? RefsInto() : null;
+      List<KeyValuePair<SclContainer, SclContainer>> refs = (name == "name" || name == "id") && a != null && a.Value.Length > 0 && a.Value != value ? RefsInto() : null;
       if (value == null) { if (a != null) E.Attributes.Remove(a); }
       else
       {

@@ -628,6 +628,7 @@ namespace Siemens.Siprotec.SclNET
     public SclDOType RefDOType { get { return GetRef<SclDOType>(); } }
     internal override SclClassIdNet RefKind { get { return SclClassIdNet.Ref; } }
     internal override SclContainer Resolve() { return FindType<SclDOType>(A("type")); }
+    internal override void WriteRef(SclContainer target) { if (target is SclDOType) A("type", target.Id); }
   }
 
   public class SclDO : SclDataObjectElement { }
@@ -640,6 +641,7 @@ namespace Siemens.Siprotec.SclNET
     public SclDAType RefDAType { get { return GetRef<SclDAType>(); } }
     internal override SclClassIdNet RefKind { get { return SclClassIdNet.Ref; } }
     internal override SclContainer Resolve() { return A("bType") == "Enum" ? (SclContainer)FindType<SclEnumType>(A("type")) : FindType<SclDAType>(A("type")); }
+    internal override void WriteRef(SclContainer target) { if (target is SclDAType || target is SclEnumType) A("type", target.Id); }
   }
 
   public class SclDA : SclDataAttributeElement { }

@@ -188,7 +188,10 @@ namespace Tests.Station
     public void ImportIcdAddsTheDeviceUnderANewName()
     {
       string icd = InFolder("Extra.icd");
-      File.Copy(InFolder("Q01.icd"), icd, true);
+      // The breaker's type in this file has one data object more than the station's type of that id.
+      string text = File.ReadAllText(InFolder("Q01.icd"));
+      int at = text.IndexOf("<DO name=\"BlkCls\"");
+      File.WriteAllText(icd, text.Insert(at, "<DO name=\"CBOpCap\" type=\"INS_1\"/>"));
       int before = m_Fixture.Invoke(() => SclFileManager.Instance.ScdRoot.IEDs.Length);
       Assert.True(m_Fixture.Invoke(() => Item("m_BarItem_Station_Import_ICD").Enabled));
       Run(delegate { Item("m_BarItem_Station_Import_ICD").PerformClick(); }, FileName(icd));
@@ -197,6 +200,9 @@ namespace Tests.Station
       string name = ieds[ieds.Length - 1].name;
       Assert.NotNull(SclFileManager.Instance.ProjectFile.AllIedInfos[name]);
       Assert.Equal(icd, SclFileManager.Instance.ProjectFile.AllIedInfos[name].Path);
+      Assert.True(SclFileManager.Instance.ProjectFile.AllIedInfos[name].ExplicitUserImport);
+      SclLN breaker = Array.Find(ieds[ieds.Length - 1].AccessPoints[0].Server.LDevices[0].LNs, ln => ln.lnClass == "XCBR");
+      Assert.NotNull(m_Fixture.Invoke(() => breaker.RefLNodeType.get_DO("CBOpCap")));
     }
 
     const string Section =

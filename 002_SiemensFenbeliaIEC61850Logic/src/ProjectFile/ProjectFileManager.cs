@@ -237,17 +237,15 @@ namespace Siemens.Fenbelia.IEC61850Logic.ProjectFile
             ied.Name = name;
             ied.HierName = hierName;
             ied.Path = path;
-            // These two calls run before the IED is added to the array, so FindIedInfoByName
-            // cannot find it yet and both return false; the new entry gets no date and no import
-            // flag here.
-            SetIedImportDateToCurrentLastWriteTime(name);
-            SetIedExplicitUserImportFlag(name, true);
 
             IedInfoCollection iedInfoColl = new IedInfoCollection(m_currentProjectFile.IED);
             iedInfoColl.Add(ied);
             // The serializable model holds a plain array, so the list is rebuilt and assigned
             // back; changes to the collection alone would not be kept.
             m_currentProjectFile.IED = (IedInfo[])iedInfoColl.ToArray(typeof(IedInfo));
+            // These two calls run once the IED is in the array, where FindIedInfoByName finds it.
+            SetIedImportDateToCurrentLastWriteTime(name);
+            SetIedExplicitUserImportFlag(name, true);
             return true;
         }
 
