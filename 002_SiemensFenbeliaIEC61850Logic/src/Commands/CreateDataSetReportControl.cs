@@ -142,7 +142,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
 			m_isBufferedApp = buffered;
 
-			bool correctReportControls = CheckForValidLN0(m_isBufferedApp);
+			bool correctReportControls = CheckForValidLN0(true);
 			// The generic "no buffered controls" message is replaced by the message for the
 			// maximum number of buffered reports.
 			if (!correctReportControls && ErrorMessage == "NoBufferedReportControlsAvailable")
@@ -161,7 +161,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			// Set while the check runs so CheckForValidLN0 records a move to another LN0 in
 			// m_WasLNChanged; it is cleared on both paths.
 			m_IsExecuteStarted = true;
-			if (!CheckForValidLN0(m_isBufferedApp))
+			if (!CheckForValidLN0(true))
 			{
 				m_IsExecuteStarted = false;
 				// handle b1 devices

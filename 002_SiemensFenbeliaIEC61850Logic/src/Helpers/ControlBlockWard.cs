@@ -18,9 +18,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
         { }
 
         /// <summary>
-        /// Returns null on null input. If any stored block exists, the result comes only from
-        /// Release, even when that yields null, and no new block is created. A new block is refused
-        /// for Sip4 devices and for Siemens devices that disallow creation.
+        /// Returns null on null input. If a stored block of the requested kind exists, the result
+        /// comes only from Release, even when that yields null, and no new block is created. A new
+        /// block is refused for Sip4 devices and for Siemens devices that disallow creation.
         /// </summary>
         public static SclReportControl HandOut(SclLNBase lnBase, SclDataSet connectedDataSet, bool buffered)
         {
@@ -84,8 +84,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
         }
 
         /// <summary>
-        /// With buffered true, only stored buffered blocks count. With false, any non-empty storage
-        /// counts, buffered or not.
+        /// Only stored blocks of the requested kind count: buffered ones for true, unbuffered ones
+        /// for false.
         /// </summary>
         public static bool StillPrisonersLeft(SclLNBase lnBase, bool buffered)
         {
@@ -94,7 +94,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             {
                 if (cell.type == "Siemens-ControlBlockStorage" && cell.Content != null && cell.Content.Length != 0)
                 {
-                    if (buffered && !IsPrisonerBuffered(cell)) continue;
+                    if (buffered != IsPrisonerBuffered(cell)) continue;
                     return true;
                 }
             }
