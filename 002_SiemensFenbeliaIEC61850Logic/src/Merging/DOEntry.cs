@@ -82,8 +82,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 				return;
 
 			m_iedName = ied.name;
-            // The flag is set when the IED has more than one access point.
-            if (ied.AccessPointCount > 1)
+            // The flag is set when the IED has exactly one access point.
+            if (ied.AccessPointCount == 1)
                 m_singleAp = true;
 
 			// get LdInst

@@ -196,11 +196,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 
                 // nicht mehr benötigte ConnectedAPs löschen
                 SclDump.EliminateSclElements(connectedAPsToDelete);
-                // This is called once per subnet, after that subnet's deletions. On a later call
-                // the clockmaster may already have been deleted.
-                RestoreClockmasters();
                 #endregion
             }
+            // This runs once, after every subnet's ConnectedAPs are restored, so a clockmaster in
+            // a later subnet is found again before it is compared.
+            RestoreClockmasters();
             return true;
         }
 
