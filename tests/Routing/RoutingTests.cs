@@ -580,10 +580,15 @@ namespace Tests.Routing
         node.Expand();
         Explorer.SelectedNodes = new TreeListViewNode[] { node.Nodes[0] };
         Set("S_GOIDGseCtrl", "RoutingGoId");
+        SclFileManager.Instance.ProjectFile.SetIedNeedUpdateFlag("Q02", false);
+        Set("S_GSECtrlName", "RoutingGse");
+        // The subscriber of the renamed control block needs an update too.
+        Assert.True(SclFileManager.Instance.ProjectFile.GetIedNeedUpdateFlag("Q02"));
         Set("S_MAC_Address", "01-0C-CD-01-00-3E");
         Set("S_DataSetName", "RoutingSet");
         Expert(false);
         Assert.Equal("RoutingGoId", control.appID);
+        Assert.Equal("RoutingGse", control.name);
         Assert.Equal("01-0C-CD-01-00-3E", P(GseOf(control), "MAC-Address"));
         Assert.Equal("RoutingSet", ds.name);
         Assert.Equal("RoutingSet", control.datSet);

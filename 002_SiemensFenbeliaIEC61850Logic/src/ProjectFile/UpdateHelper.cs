@@ -90,7 +90,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.ProjectFile
 
 		/// <summary>
 		/// This returns the flag snapshot taken before any change. Every edited element marks its
-		/// parent IED, and data sets and subscriber GSEs also mark the IEDs that use the data set.
+		/// parent IED, and data sets and GSE controls also mark the IEDs that use the data set.
 		/// </summary>
 		public static Hashtable HandleUpdateFlagsExecuteIED(SclContainer iedElement)
 		{
@@ -171,8 +171,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.ProjectFile
 
 		private static bool IsGOOSEPublisherAndSubscriberParameterIED(SclContainer container)
 		{
-			// is Dataset or subscribergse
-			if (container.IsClass(SclClassIdNet.DataSet) || container.IsClass(SclClassIdNet.SubscriberGSE))
+			// is Dataset or GSE control
+			if (container.IsClass(SclClassIdNet.DataSet) || container.IsClass(SclClassIdNet.GSEControl))
 				return true;
 			else
 				return false;
