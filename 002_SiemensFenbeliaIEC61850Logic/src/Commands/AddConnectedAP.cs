@@ -121,6 +121,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			// set Standard gateway proporty 
 			SetStandardGateway( newConnectedAP );
 
+			// store and update flags
+			this.m_previousUpdateFlags = new Hashtable();
+
 			// set sprofile
 			SetSProfileIfClock( newConnectedAP, accPointToConnect );
 
@@ -132,9 +135,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			if( m_newConnectedAPPath == null )
 				return false;
 
-			// store and update flags
-			this.m_previousUpdateFlags = new Hashtable();
-			// SetUpdate fills the table with the earlier flag values; it must run after every
+			// SetUpdate adds the earlier flag values to the table; it must run after every
 			// sub-command so the stored state covers all of them.
 			AccessPointTools.SetUpdate(newConnectedAP, ref this.m_previousUpdateFlags);
 	

@@ -753,13 +753,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers {
 		/// <returns>The report control reference.</returns>
 		public static string CreateReportControlReference ( SclReportControl repControl )
 		{
-			// buffered is compared with bool.TrueString ("True") and the comparison is
-			// case-sensitive, so any other text, including "true", builds an RP reference.
+			// buffered is compared with bool.TrueString ("True") regardless of case, so "true"
+			// builds a BR reference and any other text an RP reference.
 			if ( repControl == null || repControl.buffered == null )
 				return String.Empty;
 
 			return CreateReportControlReference( repControl,
-					repControl.buffered == bool.TrueString );
+					String.Compare( repControl.buffered, bool.TrueString, true, CultureInfo.InvariantCulture ) == 0 );
 		}
 
 		public static string CreateReportControlReference ( SclReportControl repControl,

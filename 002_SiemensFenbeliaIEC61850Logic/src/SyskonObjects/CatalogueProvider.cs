@@ -880,16 +880,16 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			{
 				if ( CheckSourceOfList )
 				{
-					// When checking sources, the CDCs of existing destinations are collected, and
-					// the reverse when checking destinations. Sets without existing data add
-					// nothing, which can leave the list empty and so FitToSelection.
-					if ( initSet.ExistingAllocationData != null && initSet.ExistingAllocationData.destination != null )
-						cdcList.Add( initSet.ExistingAllocationData.destination.CDC );
+					// When checking sources, the CDCs of existing sources are collected, and the
+					// reverse when checking destinations, as GetAllocState does. Sets without
+					// existing data add nothing, which can leave the list empty and so FitToSelection.
+					if ( initSet.ExistingAllocationData != null && initSet.ExistingAllocationData.source != null )
+						cdcList.Add( initSet.ExistingAllocationData.source.CDC );
 				}
 				else
 				{
-					if ( initSet.ExistingAllocationData != null && initSet.ExistingAllocationData.source != null )
-						cdcList.Add( initSet.ExistingAllocationData.source.CDC );
+					if ( initSet.ExistingAllocationData != null && initSet.ExistingAllocationData.destination != null )
+						cdcList.Add( initSet.ExistingAllocationData.destination.CDC );
 				}
 			}
 			return GetAllocStateFromCDCList( cdcList, alloc, CheckSourceOfList );
