@@ -14,6 +14,9 @@ namespace Siemens.Energy.Printing
         EventInteger m_Ready;
         EventInteger m_PageNumber;
         Label m_Label = new Label();
+        // Checks the thread's state from the dialog's own loop: under Mono a Close that runs
+        // before that loop has started is lost.
+        Timer m_ReadyCheck = new Timer();
 
         public ProgressWindow(EventInteger ready, FormatterPRN formatter)
         {
@@ -29,6 +32,8 @@ namespace Siemens.Energy.Printing
             Controls.Add(m_Label);
             m_Ready.ValueChanged += new EventInteger.ValueChangedDelegate(Ready_ValueChanged);
             m_PageNumber.ValueChanged += new EventInteger.ValueChangedDelegate(PageNumber_ValueChanged);
+            m_ReadyCheck.Interval = 100;
+            m_ReadyCheck.Tick += delegate { if (m_Ready.ToInt() != 0) Close(); };
         }
 
         protected override void OnShown(EventArgs e)
@@ -37,12 +42,14 @@ namespace Siemens.Energy.Printing
             // The thread may have finished before the window was shown.
             if (m_Ready.ToInt() != 0)
                 Close();
+            m_ReadyCheck.Start();
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             m_Ready.ValueChanged -= new EventInteger.ValueChangedDelegate(Ready_ValueChanged);
             m_PageNumber.ValueChanged -= new EventInteger.ValueChangedDelegate(PageNumber_ValueChanged);
+            m_ReadyCheck.Dispose();
             base.OnFormClosed(e);
         }
 
