@@ -900,7 +900,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			if ( cdcList.Count == 0 )
 				return AllocState.FitToSelection;
 
-			// More than one destination CDC can never match a single source, so this is Available
+			// More than one source CDC can never match a single destination, so this is Available
 			// without comparing values.
 			if ( checkSourceOfList && cdcList.Count > 1 )
 				return AllocState.Available;
