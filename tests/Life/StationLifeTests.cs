@@ -9,6 +9,7 @@ using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
 using Siemens.Fenbelia.IEC61850Logic.SclCheck;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Msg;
+using Siemens.Fenbelia.IEC61850SharedReporterPage;
 using Siemens.PTD.CommandHandling;
 using Siemens.Siprotec.SclNET;
 using Tests.Logic;
@@ -124,6 +125,31 @@ namespace Tests.Life
         foreach (SclConnectedAP ap in SubnetworkTools.GetAllSubnetworks()[0].ConnectedAPs)
           connected.Add(ap.iedName);
         Assert.Equal(new[] { "Q01", "Q12", "Q05" }, connected.ToArray());
+      }
+    }
+
+    [Fact]
+    public void ReimportReportsARemovedSourceOfAOneAccessPointDeviceWithoutItsAccessPoint()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        Assert.True(station.Open());
+        SaveAndClose(station);
+        // The re-imported Q01 no longer has XCBR1 Pos, which its GOOSE and report data sets use.
+        string icd = Path.Combine(station.Folder, "Q01.icd");
+        File.WriteAllText(icd, Regex.Replace(File.ReadAllText(icd), "(id=\"XCBR_1\".*?)<DO name=\"Pos\"[^>]*/>", "$1", RegexOptions.Singleline));
+        EditProject(station, "(<Name>Q01</Name>.*?<NeedReimport>)false", "$1true");
+
+        Assert.True(station.Open());
+        TreeView tree = (TreeView)SharedReporterPage.Instance.Controls[0];
+        TreeNode section = tree.Nodes[tree.Nodes.Count - 1];
+        Assert.Equal(MessageTable.GetText("UpdateReporterController.Title"), section.Text);
+        List<string> sources = new List<string>();
+        foreach (TreeNode line in section.Nodes)
+          if (line.Text.Contains(" - Q01/"))
+            sources.Add(Regex.Replace(line.Text.Trim(), "  \\(.*", ""));
+        // Q01 has one access point (S1): the path is IED/LD/LN/DO.
+        Assert.Equal(new[] { "- Q01/CTRL/XCBR1/Pos", "- Q01/CTRL/XCBR1/Pos" }, sources.ToArray());
       }
     }
 
