@@ -225,5 +225,45 @@ namespace Tests.Logic
         Assert.Equal(15, buffer.MemUsageForBuffer);
       }
     }
+
+    [Fact]
+    public void UnbufferedReportGetsANewBlockWhereTheLnStoresOnlyBufferedOnes()
+    {
+      using (SampleStation station = new SampleStation())
+      {
+        // Q01 ships a second buffered block without a data set; opening stores it on the LLN0.
+        string icd = Path.Combine(station.Folder, "Q01.icd");
+        File.WriteAllText(icd, File.ReadAllText(icd).Replace("</ReportControl>", "</ReportControl>" +
+          "<ReportControl name=\"brcb02\" rptID=\"Q01CTRL/LLN0$BR$brcb02\" confRev=\"1\" buffered=\"true\" bufTime=\"100\">" +
+          "<TrgOps dchg=\"true\"/><OptFields seqNum=\"true\"/><RptEnabled max=\"1\"/></ReportControl>"));
+        Assert.True(station.Open());
+        SclLN0 ln0 = IEDTools.GetIEDByName("Q01").AccessPoints[0].Server.get_LDevice("CTRL").LN0;
+        Assert.NotNull(PrivateTools.GetPrivateByType(ln0.Privates, "Siemens-ControlBlockStorage"));
+        Assert.Equal(1, ln0.ReportControlCount);
+
+        // A new report application is unbuffered.
+        CreateReportApplication create = new CreateReportApplication();
+        Assert.True(create.Initialize());
+        Assert.True(CommandManager.Instance.Execute(create));
+        ReportApplicationBase app = null;
+        foreach (ReportApplicationBase a in ReportApplicationBase.GetApplications())
+          if (a is ReportSiemensApplication)
+            app = a;
+        Assert.False(app.DefaultBufferedSetting);
+
+        SclLNBase xcbr = Ln("Q01", "XCBR1");
+        CreateAllocationSources sources = new CreateAllocationSources();
+        Assert.True(sources.Initialize(new ArrayList { new CreateAllocationSources.InitializerSet(
+          app, null, xcbr, SclObjectFinder.GetDoByFullName(xcbr.RefLNodeType, "Pos"), string.Empty) }));
+        bool published = CommandManager.Instance.Execute(sources);
+
+        // The stored buffered block is no unbuffered one: a new unbuffered block is created.
+        Assert.True(ln0.ReportControlCount == 2, "no new report control on Q01's LLN0");
+        SclReportControl made = ln0.ReportControls[1];
+        Assert.Equal("false", made.buffered);
+        Assert.Same(app.DataSets[0], made.RefDataSet);
+        Assert.True(published);
+      }
+    }
   }
 }
